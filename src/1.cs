@@ -1,0 +1,713 @@
+using System;
+using System.IO;
+using System.Text;
+
+using System.Windows.Forms;
+
+
+using Dbasic;
+
+	
+	using Dbasic.EnhancedControls;
+
+namespace Dbasic 
+{
+public partial class b4p	{
+	
+	private string _calculatevalues	()
+	{
+		try
+		{
+			var_lambda=("0.00055").ToString(cul);
+			var_mu=(_cmbred.Items[(int)((double)_cmbred.SelectedIndex)]).ToString();
+			var_ap=(_txtap.Text).ToString(cul);
+			var_fl=((double.Parse(_txtfl.Text, cul)*(var_mu==""?0:double.Parse(var_mu, cul)))).ToString(cul);
+			var_oc=(_txtoc.Text).ToString(cul);
+			var_fo=(_txtfov.Text).ToString(cul);
+			var_ob=((double.Parse(_txtobs.Text, cul)*(0.01))).ToString(cul);
+			var_ob=(1D-((var_ob==""?0:double.Parse(var_ob, cul))*(new DDouble(2)))).ToString(cul);
+			var_fr=(((var_fl==""?0:double.Parse(var_fl, cul))/(var_ap==""?0:double.Parse(var_ap, cul)))).ToString(cul);
+			var_apob=(((var_ap==""?0:double.Parse(var_ap, cul))*(var_ob==""?0:double.Parse(var_ob, cul)))).ToString(cul);
+			var_linres=((double)1/((var_fr==""?0:double.Parse(var_fr, cul))*(var_lambda==""?0:double.Parse(var_lambda, cul)))).ToString(cul);
+			if(var_ccdcam.ToLower(cul)=="true")
+			{
+				var_ccdx=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_ccdy=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_pixx=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_pixy=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_ccdr=(Math.Sqrt(((var_pixx==""?0:double.Parse(var_pixx, cul))*(var_pixx==""?0:double.Parse(var_pixx, cul)))+((var_pixy==""?0:double.Parse(var_pixy, cul))*(var_pixy==""?0:double.Parse(var_pixy, cul))))).ToString(cul);
+				var_fowx=((Math.Atan(((var_ccdx==""?0:double.Parse(var_ccdx, cul))/(var_fl==""?0:double.Parse(var_fl, cul)))))*((var_rad==""?0:double.Parse(var_rad, cul)))).ToString(cul);
+				var_fowy=((Math.Atan(((var_ccdy==""?0:double.Parse(var_ccdy, cul))/(var_fl==""?0:double.Parse(var_fl, cul)))))*((var_rad==""?0:double.Parse(var_rad, cul)))).ToString(cul);
+				var_res=(((206D*(var_ccdr==""?0:double.Parse(var_ccdr, cul)))/(var_fl==""?0:double.Parse(var_fl, cul)))).ToString(cul);
+				var_ccdres=(((double)1/(((double)2*(var_pixy==""?0:double.Parse(var_pixy, cul)))/1000D))).ToString(cul);
+			}
+			else
+			{
+				var_pw=(((var_fl==""?0:double.Parse(var_fl, cul))/(var_oc==""?0:double.Parse(var_oc, cul)))).ToString(cul);
+				var_fow=(((var_fo==""?0:double.Parse(var_fo, cul))/(var_pw==""?0:double.Parse(var_pw, cul)))).ToString(cul);
+			}
+			_showperformance();
+			_frmperf.show();
+			_imgswap.MyBitmap=(Other.GetBitmapFromString(new System.Drawing.Bitmap((System.Drawing.Image)_frmperf.MyBitmap))); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameo)
+		{
+			ShowError(VBdotNETexceptionnameo, "_calculatevalues");
+			return "";
+		}
+	}
+
+	private string _numrealvisibility_valuechanged	()
+	{
+		try
+		{
+			_computerealmagnitudelimit();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_numrealvisibility_valuechanged");
+			return "";
+		}
+	}
+
+	private string _cmbred_selectionchanged	(string var_index, string var_value)
+	{
+		try
+		{
+			if((var_value==""?0:double.Parse(var_value, cul))<(1D))
+			{
+				_frmmain.drawImage(_frmmain.graphics,Other.GetBitmapFromString("images\\reducer.gif"),5,180);
+			}
+			else
+			{
+				if((var_value==""?0:double.Parse(var_value, cul))>(1D))
+				{
+					_frmmain.drawImage(_frmmain.graphics,Other.GetBitmapFromString("images\\barlow.gif"),5,180);
+				}
+				else
+				{
+					_frmmain.drawImage(_frmmain.graphics,Other.GetBitmapFromString("images\\none.gif"),5,180);
+				}
+			}
+			var_changes=("true").ToString(cul);
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_cmbred_selectionchanged");
+			return "";
+		}
+	}
+
+	private string _cmdepl_click	()
+	{
+		try
+		{
+			_frmselecteyepiece.show();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_cmdepl_click");
+			return "";
+		}
+	}
+
+	private string _saveinifile	()
+	{
+		string var_a="";
+		try
+		{
+			htStreams.Add("c1",new CStreamWriter(Path.Combine(b4pdir,"kogaku.ini"),false,System.Text.Encoding.UTF8));
+			((StreamWriter)htStreams["c1"]).WriteLine(_txtscope.Text);
+			((StreamWriter)htStreams["c1"]).WriteLine(_txtap.Text);
+			((StreamWriter)htStreams["c1"]).WriteLine(_txtfl.Text);
+			((StreamWriter)htStreams["c1"]).WriteLine(_txtoc.Text);
+			((StreamWriter)htStreams["c1"]).WriteLine(_txtfov.Text);
+			((StreamWriter)htStreams["c1"]).WriteLine(_txtobs.Text);
+			((StreamWriter)htStreams["c1"]).WriteLine(_cmbcam.SelectedIndex.ToString(cul));
+			((StreamWriter)htStreams["c1"]).WriteLine(_cmbred.SelectedIndex.ToString(cul));
+			((StreamWriter)htStreams["c1"]).WriteLine(_cmbbino.SelectedIndex.ToString(cul));
+			var_a=("1").ToString(cul);
+			for(double vbdotnetiterator0=((double.Parse(var_a==""?"0":var_a, cul))), vbdotnetiterator1=((double)20);vbdotnetiterator0<=vbdotnetiterator1;vbdotnetiterator0+=(1D))
+			{
+				((StreamWriter)htStreams["c1"]).WriteLine("0");
+				var_a=(double.Parse(var_a==""?"0":var_a, cul)+(1D)).ToString(cul);
+			}
+			if(htStreams.Contains("c1"))
+			{
+				((CStreamWriter)htStreams["c1"]).Close();
+				htStreams.Remove("c1");
+				System.GC.Collect();
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameo)
+		{
+			ShowError(VBdotNETexceptionnameo, "_saveinifile");
+			return "";
+		}
+	}
+
+	private string _frmreallimmag_show	()
+	{
+		try
+		{
+			_computerealmagnitudelimit();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_frmreallimmag_show");
+			return "";
+		}
+	}
+
+	private string _frmtransit_show	()
+	{
+		string var_a="";string var_b="";string var_c="";string var_d="";
+		try
+		{
+			var_mu=(_cmbred.Items[(int)((double)_cmbred.SelectedIndex)]).ToString();
+			var_fl=(_txtfl.Text).ToString(cul);
+			var_oc=(_txtoc.Text).ToString(cul);
+			var_pw=((((var_fl==""?0:double.Parse(var_fl, cul))*(var_mu==""?0:double.Parse(var_mu, cul)))/(var_oc==""?0:double.Parse(var_oc, cul)))).ToString(cul);
+			var_a=("Selected Scope && Eyepiece:"+"\r\n");
+			var_d=("N0").ToLower(cul);
+			var_a=(var_a+("Scope focal length: ")+(var_d[0]=='d'?((int)((var_fl==""?0:double.Parse(var_fl, cul)))).ToString(var_d, cul):((var_fl==""?0:double.Parse(var_fl, cul))).ToString(var_d, cul))+"mm (")+(var_mu)+("x)"+"\r\n");
+			var_b=("N0").ToLower(cul);
+			var_a=(var_a+("Eyepiece focal length: ")+(var_b[0]=='d'?((int)((var_oc==""?0:double.Parse(var_oc, cul)))).ToString(var_b, cul):((var_oc==""?0:double.Parse(var_oc, cul))).ToString(var_b, cul))+"mm"+"\r\n");
+			var_c=("N0").ToLower(cul);
+			var_a=(var_a+("Magnification: ")+(var_c[0]=='d'?((int)((var_pw==""?0:double.Parse(var_pw, cul)))).ToString(var_c, cul):((var_pw==""?0:double.Parse(var_pw, cul))).ToString(var_c, cul))+"x"+"\r\n");
+			_labtr.Text =(var_a).ToString(cul); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_frmtransit_show");
+			return "";
+		}
+	}
+
+	private string _chkfht_click	()
+	{
+		string var_a="";
+		try
+		{
+			var_a=((decimal)_numtemp.Value).ToString(cul);
+			if(_chkfht.Checked.ToString(cul).ToLower(cul)=="true")
+			{
+				_label50.Text =("T["+((('°').ToString(cul)))+("F]")).ToString(cul); 
+				_numtemp.Minimum=((decimal)-58);
+				_numtemp.Maximum=((decimal)122);  
+				_numtemp.Value=((int)(Math.Round(((var_a==""?0:double.Parse(var_a, cul))*(1.8)+(32D)), 0))); 
+			}
+			else
+			{
+				_label50.Text =("T["+((('°').ToString(cul)))+("C]")).ToString(cul); 
+				_numtemp.Minimum=((decimal)-50);
+				_numtemp.Maximum=((decimal)50);  
+				_numtemp.Value=((int)(Math.Round((((var_a==""?0:double.Parse(var_a, cul))-(32D))/(1.8)), 0))); 
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_chkfht_click");
+			return "";
+		}
+	}
+
+	private string _registerpath	()
+	{
+		try
+		{
+			_reg.CreateSubKey("",var_regkey);
+			_reg.SetStringValue(var_regkey,"Path",b4pdir+"\\kogaku.exe");
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_registerpath");
+			return "";
+		}
+	}
+
+	private string _numfocallength_valuechanged	()
+	{
+		try
+		{
+			_calpixres();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_numfocallength_valuechanged");
+			return "";
+		}
+	}
+
+	private string _mnubino_click	()
+	{
+		try
+		{
+			_numbinomag.Minimum=((decimal)5);
+			  
+			_numbinolens.Minimum=((decimal)40);
+			   
+			_panbino.Left=(-240);
+			  
+			_frmbino.drawImage(_frmbino.graphics,Other.GetBitmapFromString("images/m45bino.gif"),0,40);
+			 
+			_frmbino.show();_buttbino1_click();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnubino_click");
+			return "";
+		}
+	}
+
+	private string _mnutextb_click	()
+	{
+		try
+		{
+			if(_txtb.Height<(230D))
+			{
+				_txtb.Height=(250);
+				 
+				_txtb.Top=(20);
+				  
+			}
+			else
+			{
+				_txtb.Height=(82);
+				
+				_txtb.Top=(188);
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnutextb_click");
+			return "";
+		}
+	}
+
+	private string _loadinifile	()
+	{
+		string var_a="";string var_b="";string var_c="";string var_d="";string var_e="";string var_g="";string var_i="";string var_j="";string var_m="";string var_o="";
+		string var_p="";
+		try
+		{
+			var_p=(File.Exists(Path.Combine(b4pdir,"kogaku.ini"))).ToString(cul);
+			if(var_p.ToLower(cul)=="true")
+			{
+				htStreams.Add("c2",new CStreamReader(Path.Combine(b4pdir,"kogaku.ini"),System.Text.Encoding.UTF8));
+				_txtscope.Text =((var_j=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_j)); 
+				_txtap.Text =((var_g=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_g)); 
+				_txtfl.Text =((var_i=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_i)); 
+				_txtoc.Text =((var_d=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_d)); 
+				_txtfov.Text =((var_e=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_e)); 
+				_txtobs.Text =((var_o=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_o)); 
+				_cmbcam.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul)));  
+				_cmbred.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul)));  
+				_cmbbino.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul))); 
+				if(htStreams.Contains("c2"))
+				{
+					((CStreamReader)htStreams["c2"]).Close();
+					htStreams.Remove("c2");
+					System.GC.Collect();
+				}
+				var_changes="false";
+			}
+			else
+			{
+				_txtscope.Text =("My Scope").ToString(cul);
+				_txtap.Text=("125").ToString(cul);
+				_txtfl.Text=("1250").ToString(cul); 
+				_txtoc.Text =("14").ToString(cul);
+				_txtfov.Text=("65").ToString(cul); 
+				_txtobs.Text=("0").ToString(cul); 
+				_cmbcam.SelectedIndex=(0); 
+				_cmbred.SelectedIndex=(7); 
+				_cmbbino.SelectedIndex=(0); 
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_loadinifile");
+			return "";
+		}
+	}
+
+	private string _cmdtransitstart_click	()
+	{
+		try
+		{
+			var_cosstar=(Math.Cos(((double)_numtransit.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))).ToString(cul);
+			var_elapse=("0").ToString(cul);
+			_numtransit.Enabled=bool.Parse("false".ToLower(cul)); 
+			_timertransit.Enabled=bool.Parse("true".ToLower(cul)); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_cmdtransitstart_click");
+			return "";
+		}
+	}
+
+	private string _numrealap_valuechanged	()
+	{
+		try
+		{
+			_computerealmagnitudelimit();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_numrealap_valuechanged");
+			return "";
+		}
+	}
+
+	private string _txtfov_keypress	(string var_key)
+	{
+		try
+		{
+			if(((((((int)var_key[0]).ToString(cul)))!=("8"))&&((var_key[0])<(43D)))||((var_key[0])>(57D)))
+			{
+				_txtfov.handled =(true); 
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_txtfov_keypress");
+			return "";
+		}
+	}
+
+	private string _mnubinocalc_click	()
+	{
+		string var_a="";string var_b="";string var_c="";
+		try
+		{
+			if(_panbino.Left.ToString(cul)==(((double)-240)).ToString(cul))
+			{
+				var_c=("0").ToString(cul);
+				var_a=("5").ToString(cul);
+			}
+			else
+			{
+				var_c=(((double)-240)).ToString(cul);
+				var_a=(((double)-10)).ToString(cul);
+			}
+			var_b=((_panbino.Left)).ToString(cul);
+			for(double vbdotnetiterator2=((var_a==""?0:double.Parse(var_a, cul))), vbdotnetiterator3=((var_c==""?0:double.Parse(var_c, cul))), vbdotnetiterator4=((double.Parse(var_b==""?"0":var_b, cul)));!(((vbdotnetiterator2)>0D)?vbdotnetiterator4>vbdotnetiterator3:vbdotnetiterator4<vbdotnetiterator3);vbdotnetiterator4+=vbdotnetiterator2)
+			{
+				_panbino.Left =((int)((var_b==""?0:double.Parse(var_b, cul)))); 
+				System.Windows.Forms.Application.DoEvents();
+				var_b=(double.Parse(var_b==""?"0":var_b, cul)+(var_a==""?0:double.Parse(var_a, cul))).ToString(cul);
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnubinocalc_click");
+			return "";
+		}
+	}
+
+	private string _numrealobstruction_valuechanged	()
+	{
+		try
+		{
+			_computerealmagnitudelimit();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_numrealobstruction_valuechanged");
+			return "";
+		}
+	}
+
+	private string _mnufiltercassegrain_click	()
+	{
+		try
+		{
+			_tblsco.dataTable.DefaultView.RowFilter = "Type LIKE '*Schmi*'";
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnufiltercassegrain_click");
+			return "";
+		}
+	}
+
+	private string _numrealtransmittance_valuechanged	()
+	{
+		try
+		{
+			_computerealmagnitudelimit();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_numrealtransmittance_valuechanged");
+			return "";
+		}
+	}
+
+	private string _buttbino1_click	()
+	{
+		try
+		{
+			_labbinodisplay.Text =(Math.Round(((double)_numbinolens.Value)/((double)_numbinomag.Value),1)).ToString(cul); 
+			_labbinounit.Text =("Exit Pupil ["+('m'.ToString(cul))+(('m').ToString(cul))+("]")).ToString(cul); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_buttbino1_click");
+			return "";
+		}
+	}
+
+	private string _mnutext_click	()
+	{
+		try
+		{
+			if(_txtp.Height<(250D))
+			{
+				_txtp.Height=(270); 
+				_txtp.Top=(0);       
+			}
+			else
+			{
+				_txtp.Height=(100);  
+				_txtp.Top=(170);    
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnutext_click");
+			return "";
+		}
+	}
+
+	private string _calcmaxexposure	()
+	{
+		string var_a="";
+		try
+		{
+			var_a=("N0").ToLower(cul);
+			_labbasexp.Text =(var_a[0]=='d'?((int)(((1000*(double)_numfilm.Value)/36)/(((double)_numfl.Value)*Math.Cos(((double)_numdec.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))))).ToString(var_a, cul):((((1000*(double)_numfilm.Value)/36)/(((double)_numfl.Value)*Math.Cos(((double)_numdec.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))))).ToString(var_a, cul)); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_calcmaxexposure");
+			return "";
+		}
+	}
+
+	private string _frmtransit_close	()
+	{
+		try
+		{
+			_timertransit.Enabled=bool.Parse("false".ToLower(cul)); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_frmtransit_close");
+			return "";
+		}
+	}
+
+	private string _mnusimbasic_click	()
+	{
+		try
+		{
+			_frmbasics.show();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnusimbasic_click");
+			return "";
+		}
+	}
+
+	private string _txtb_keypress	(string var_key)
+	{
+		try
+		{
+			if((var_key[0])<(255D))
+			{
+				_txtb.handled =(true); 
+			}
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_txtb_keypress");
+			return "";
+		}
+	}
+
+	private string _btncalcfl_click	()
+	{
+		try
+		{
+			_numfocallength.Value=(decimal)((int)(Math.Round(((double)_numpixelsize.Value)*((20.5))/(((var_seeing==""?0:double.Parse(var_seeing, cul)))), 0))); 
+			_calpixres();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_btncalcfl_click");
+			return "";
+		}
+	}
+
+	private string _numfilm_valuechanged	()
+	{
+		try
+		{
+			_calcmaxexposure();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_numfilm_valuechanged");
+			return "";
+		}
+	}
+
+	private string _mnufilterdobsonian_click	()
+	{
+		try
+		{
+			_tblsco.dataTable.DefaultView.RowFilter = "Type LIKE '*Dobs*'";
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnufilterdobsonian_click");
+			return "";
+		}
+	}
+
+	private string _buttbino8_click	()
+	{
+		try
+		{
+			_labbinodisplay.Text =(Math.Round(((115.8)/((double)_numbinolens.Value)),1)).ToString(cul); 
+			_labbinounit.Text =("Angular Resolution ["+(('"').ToString(cul))+("]")).ToString(cul); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_buttbino8_click");
+			return "";
+		}
+	}
+
+	private string _mnusun_click	()
+	{
+		try
+		{
+			_frmperf.drawImage(_frmperf.graphics,Other.GetBitmapFromString("images/sunppc.jpg"),0,0,240,170); 
+			_drawondsobject();
+			_frmperf.drawString(_frmperf.graphics,"USE A SAFE SUN FILTER!",8D,110,150,400,400,System.Drawing.Color.FromArgb(-256)); 
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnusun_click");
+			return "";
+		}
+	}
+
+	private string _mnum31_click	()
+	{
+		try
+		{
+			_frmperf.drawImage(_frmperf.graphics,Other.GetBitmapFromString("images/m31ppc.jpg"),0,0,240,170); 
+			_drawondsobject();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnum31_click");
+			return "";
+		}
+	}
+
+	private string _mnuapphelp_click	()
+	{
+		try
+		{
+			Other.Shell(var_browser,b4pdir+"\\kogaku-help.htm");  
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnuapphelp_click");
+			return "";
+		}
+	}
+
+	private string _cmbccdobj_selectionchanged	(string var_index, string var_value)
+	{
+		try
+		{
+			_calculateccdfield();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_cmbccdobj_selectionchanged");
+			return "";
+		}
+	}
+
+	private string _numtemp_valuechanged	()
+	{
+		try
+		{
+			_computedewpoint();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_numtemp_valuechanged");
+			return "";
+		}
+	}
+
+	private string _mnusimperformance_click	()
+	{
+		try
+		{
+			_frmsimulate.show();
+			return "";
+		}
+		catch(Exception VBdotNETexceptionnameO)
+		{
+			ShowError(VBdotNETexceptionnameO, "_mnusimperformance_click");
+			return "";
+		}
+	}
+}
+}

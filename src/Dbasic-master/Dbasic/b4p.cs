@@ -1,0 +1,199 @@
+using System;
+using System.Windows.Forms;
+using Dbasic.EnhancedControls;
+
+namespace Dbasic
+{
+    public partial class b4p
+    {
+        private string _cmbbino_selectionchanged(string var_index, string var_value)
+        {
+            string formatExitPupil = "";string trueFov = "";string text = "";string formatResolving = "";
+            string eyeRelief = "";
+            string nearFocus = "";
+            string objective = "";
+            string formatLightGathering = "";
+            string magnification = "";string formatTwilight = "";string formatLimitingMagnitude = "";string formatApparentFov = "";string formatLinearFov = "";string formatBrightness = "";string weight = "";
+            string exitPupil = "";
+            try
+            {
+                var_changes = "true";
+                if (_txtb.Height > 230d)
+                {
+                    _txtb.Height = 102;
+                }
+                _txtb.Top = 188;
+                magnification = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                objective = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[2].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                trueFov = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                eyeRelief = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                nearFocus = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                weight = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                formatExitPupil = "n1".ToLower(cul);
+                exitPupil = formatExitPupil.Substring(0, 1) != "d" ? ((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString(formatExitPupil, cul) : ((int)((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)))).ToString(formatExitPupil, cul);
+                _frmbino.line(_frmbino.foreGraphics, 0, 35, 240, 215, System.Drawing.Color.FromArgb(System.Drawing.Color.FromArgb(4, 4, 4).ToArgb()), true, true);
+                _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16777216), true);
+                _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16776961), false);
+                _frmbino.drawString(_frmbino.graphics, "FOV " + trueFov + '°'.ToString(cul), 7d, 3, 25, 400, 400, System.Drawing.Color.FromArgb(-1));
+                text = ("Objective: " + objective + "mm" + "\r\n");
+                text = (text + ("Magnification: " + magnification + "x" + "\r\n"));
+                text = (text + ("Exit pupil: " + exitPupil + "mm" + "\r\n"));
+                if (!CompareEqual(eyeRelief, "-999"))
+                {
+                    text = (text + ("Eye relief: " + eyeRelief + "mm" + "\r\n"));
+                }
+                text = (text + ("Relative brightness: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)) * new DDouble(2d)).ToString(formatBrightness = "n1".ToLower(cul), cul) + "\r\n"));
+                text = (text + ("True FOV: " + trueFov + '°'.ToString(cul) + "\r\n"));
+                text = (text + ("Apparent FOV: " + ((trueFov == "" ? 0d : double.Parse(trueFov, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString(formatApparentFov = "n1".ToLower(cul), cul) + '°'.ToString(cul) + "\r\n"));
+                text = (text + ("Linear FOV: " + (Math.Sin((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / (var_rad == "" ? 0d : double.Parse(var_rad, cul))) * 1000d).ToString(formatLinearFov = "n0".ToLower(cul), cul) + "m/1000m" + "\r\n"));
+                text = (text + ("Twilight factor: " + Math.Sqrt((objective == "" ? 0d : double.Parse(objective, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString(formatTwilight = "n1".ToLower(cul), cul) + "\r\n"));
+                text = (text + ("Limiting magnitude: " + (7.5 + 5d * Math.Log10((objective == "" ? 0d : double.Parse(objective, cul)) / 10d)).ToString(formatLimitingMagnitude = "n1".ToLower(cul), cul) + "mv" + "\r\n"));
+                text = (text + ("Light gathering ability: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / 7d * new DDouble(2d)).ToString(formatLightGathering = "n0".ToLower(cul), cul) + "x" + "\r\n"));
+                text = (text + ("Resolving limit: " + (115.80d / (objective == "" ? 0d : double.Parse(objective, cul))).ToString(formatResolving = "n1".ToLower(cul), cul) + '"'.ToString(cul) + "\r\n"));
+                if (!CompareEqual(nearFocus, "-999"))
+                {
+                    text = (text + ("Near focus: " + nearFocus + "m" + "\r\n"));
+                }
+                text = (text + ("Weight: " + weight + "gr" + "\r\n" + "\r\n"));
+                _txtb.Text = text;
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_cmbbino_selectionchanged");
+                return "";
+            }
+        }
+        private string _mnufilterreseteyepieces_click()
+        {
+            try
+            {
+                _tblepc.dataTable.DefaultView.RowFilter = "";
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_mnufilterreseteyepieces_click");
+                return "";
+            }
+        }
+        private string _cmdselectscope_click()
+        {
+            try
+            {
+                _txtscope.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[0].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
+                _txtap.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[1].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
+                _txtfl.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[2].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
+                _txtobs.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[4].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
+                var_changes = "true";
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_cmdselectscope_click");
+                return "";
+            }
+        }
+        private string _cmbcamlens_selectionchanged(string var_index, string var_value)
+        {
+            string focalLength = "";
+            try
+            {
+                focalLength = ((string[])var_lensfl)[(int)(var_index == "" ? 0d : double.Parse(var_index, cul))];
+                _numobjfl.Value = (decimal)(int)(focalLength == null ? 0d : double.Parse(focalLength == "" ? "0" : focalLength, cul));
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_cmbcamlens_selectionchanged");
+                return "";
+            }
+        }
+        private string _mnumfcmeade_click()
+        {
+            try
+            {
+                _tblsco.dataTable.DefaultView.RowFilter = "TELESCOPE LIKE '*meade*'";
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_mnumfcmeade_click");
+                return "";
+            }
+        }
+        private string _cmdcancelscope_click()
+        {
+            try
+            {
+                _frmselectscope.close();
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_cmdcancelscope_click");
+                return "";
+            }
+        }
+        private string _placeorientationimage(string var_j)
+        {
+            string imagePath = "";
+            try
+            {
+                imagePath = ((string[,])var_ori)[_cmbteltype.SelectedIndex, (int)(var_j == "" ? 0d : double.Parse(var_j, cul))];
+                _frmorientation.drawImage(_frmorientation.graphics, this.Other.GetBitmapFromString(imagePath == null ? "" : imagePath), 0, 40, 240, 180);
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_placeorientationimage");
+                return "";
+            }
+        }
+        private string _mnuccdmatch_click()
+        {
+            try
+            {
+                _frmccdmatch.show();
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_mnuccdmatch_click");
+                return "";
+            }
+        }
+        private string _frmorientation_show()
+        {
+            try
+            {
+                _cmbteltype.Items.Clear();
+                _cmbteltype.Items.Add("Refractor");
+                _cmbteltype.Items.Add("Cassegrain");
+                _cmbteltype.Items.Add("Newtonian Reflector");
+                _imgbuttcd.MyBitmap = this.Other.GetBitmapFromString("images/cd.gif");
+                _imgbuttep.MyBitmap = this.Other.GetBitmapFromString("images/ep.gif");
+                _imgbuttsd.MyBitmap = this.Other.GetBitmapFromString("images/sd.gif");
+                _imgbutted.MyBitmap = this.Other.GetBitmapFromString("images/ed.gif");
+                ((string[,])var_ori)[0, 0] = "images/r0.jpg";
+                ((string[,])var_ori)[0, 1] = "images/r3.jpg";
+                ((string[,])var_ori)[0, 2] = "images/r1.jpg";
+                ((string[,])var_ori)[0, 3] = "images/r0.jpg";
+                ((string[,])var_ori)[1, 0] = "images/r0.jpg";
+                ((string[,])var_ori)[1, 1] = "images/r3.jpg";
+                ((string[,])var_ori)[1, 2] = "images/r1.jpg";
+                ((string[,])var_ori)[1, 3] = "images/r0.jpg";
+                ((string[,])var_ori)[2, 0] = "images/r0.jpg";
+                ((string[,])var_ori)[2, 1] = "images/r3.jpg";
+                _cmbteltype.SelectedIndex = 0;
+                _labimager.Text = " Camera on focal plane";
+                return "";
+            }
+            catch (Exception errException)
+            {
+                ShowError(errException, "_frmorientation_show");
+                return "";
+            }
+        }
+    }
+}
