@@ -414,10 +414,10 @@ namespace Dbasic
                 dateFormat = "MM/dd/yyyy";
                 timeFormat = "HH:mm";
                 tdRunning = Thread.CurrentThread;
-                b4pdir = Application.StartupPath;
+                b4pdir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 cPPC = "false";
                 alFormsDisplayOrder = new ArrayList();
-                initialize();
+                initializeApplication(); initialize();
                 _globals();
                 _app_start();
                 if (shownForm != null) Application.Run(shownForm);
@@ -428,7 +428,7 @@ namespace Dbasic
             }
         }
 
-        private void initialize()
+        private void initializeApplication()
         {
             // *** application globals
             this.lastError = null;
@@ -437,7 +437,7 @@ namespace Dbasic
             this.caseCompare = new System.Collections.Comparer(cul);
             this.numbersCompare = new CCompareNumbers();
             // *** app command line arguments
-            this.b4pdir = System.Windows.Forms.Application.StartupPath;
+            this.b4pdir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         }
 
         private string _globals()
@@ -516,9 +516,9 @@ namespace Dbasic
             return "";
         }
 
-        private object var_lensfl = null;
-        private object var_ori = null;
-        private object var_apt = null;
+        private string[] var_lensfl = null;
+        private string[,] var_ori = null;
+        private string[] var_apt = null;
         private string var_oc = "";
         private string var_pi2 = "";
         private string var_ccdy = "";

@@ -1,0 +1,155 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Kogaku started as Main starts it, on its own STA thread, and worked through its screens as a user would
+public sealed class Program : IDisposable
+{
+    public static readonly string Folder = Path.GetDirectoryName(typeof(Dbasic.b4p).Assembly.Location);
+    private readonly Thread thread;
+    private readonly Form main;
+
+    public Program(bool keepSettings = false)
+    {
+        if (!keepSettings) File.Delete(Path.Combine(Folder, "kogaku.ini"));
+        thread = new Thread(() => new Dbasic.b4p(new string[0]));
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.IsBackground = true;
+        thread.Start();
+        main = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "_frmmain" && f.Visible && f.IsHandleCreated));
+    }
+
+    public static T WaitFor<T>(Func<T> found, int seconds = 20) where T : class
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(50))
+        {
+            try
+            {
+                T value = found();
+                if (value != null) return value;
+            }
+            catch (InvalidOperationException) { }
+        }
+        throw new TimeoutException("not shown in time");
+    }
+
+    public T Ui<T>(Func<T> action)
+    {
+        return (T)main.Invoke(action);
+    }
+
+    public void Ui(Action action)
+    {
+        main.Invoke(action);
+    }
+
+    // the screen in front, which must be the named one
+    public Form Screen(string name)
+    {
+        return WaitFor(() => Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == name && f.Visible)));
+    }
+
+    // a dialog or message box, by its title
+    public Form Dialog(string title, int seconds = 20)
+    {
+        return WaitFor(() => Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.Visible)), seconds);
+    }
+
+    public T Get<T>(string screen, string name) where T : Control
+    {
+        Form form = Screen(screen);
+        return Ui(() => (T)form.Controls.Find(name, true).Single());
+    }
+
+    public string Text(string screen, string name)
+    {
+        Control control = Get<Control>(screen, name);
+        return Ui(() => control.Text);
+    }
+
+    public void SetText(string screen, string name, string text)
+    {
+        Control control = Get<Control>(screen, name);
+        Ui(() => control.Text = text);
+    }
+
+    public void Click(string screen, string name)
+    {
+        Button button = Get<Button>(screen, name);
+        Ui(() => button.PerformClick());
+    }
+
+    public void Choose(string screen, string name, int index)
+    {
+        ComboBox combo = Get<ComboBox>(screen, name);
+        Ui(() => combo.SelectedIndex = index);
+    }
+
+    public void SetNumber(string screen, string name, decimal value)
+    {
+        NumericUpDown number = Get<NumericUpDown>(screen, name);
+        Ui(() => number.Value = value);
+    }
+
+    // a menu of the screen's menu bar, by the texts of its path
+    public void Menu(string screen, params string[] path)
+    {
+        Form form = Screen(screen);
+        Ui(() =>
+        {
+            Menu.MenuItemCollection items = form.Menu.MenuItems;
+            MenuItem item = null;
+            foreach (string text in path)
+            {
+                item = items.Cast<MenuItem>().Single(m => m.Text.Replace("&", "").Trim() == text);
+                items = item.MenuItems;
+            }
+            item.PerformClick();
+        });
+    }
+
+    public MenuItem MenuItem(string screen, params string[] path)
+    {
+        Form form = Screen(screen);
+        return Ui(() =>
+        {
+            MenuItem item = null;
+            foreach (string text in path) item = (item == null ? form.Menu.MenuItems : item.MenuItems).Cast<MenuItem>().Single(m => m.Text.Replace("&", "").Trim() == text);
+            return item;
+        });
+    }
+
+    // keys typed into the control, which takes the focus first
+    public void Type(string screen, string name, string keys)
+    {
+        Control control = Get<Control>(screen, name);
+        Ui(() => control.Focus());
+        SendKeys.SendWait(keys);
+        Ui(() => Application.DoEvents());
+    }
+
+    // what the screen shows: its back layer, under its controls
+    public Bitmap Drawing(string screen)
+    {
+        Form form = Screen(screen);
+        return Ui(() => new Bitmap(((Dbasic.EnhancedControls.CEnhancedForm)form).MyBitmap));
+    }
+
+    public void Close(Form dialog)
+    {
+        Ui(() => dialog.Close());
+    }
+
+    // Program > Exit, and the program ends
+    public void Dispose()
+    {
+        if (thread.IsAlive) Menu("_frmmain", "Program", "Exit");
+        Assert.True(thread.Join(20000), "the program did not end");
+    }
+}
