@@ -125,13 +125,32 @@ public sealed class Program : IDisposable
         });
     }
 
-    // keys typed into the control, which takes the focus first
+    // keys typed into the control: the character messages that the system sends it
     public void Type(string screen, string name, string keys)
     {
         Control control = Get<Control>(screen, name);
-        Ui(() => control.Focus());
-        SendKeys.SendWait(keys);
-        Ui(() => Application.DoEvents());
+        Ui(() =>
+        {
+            foreach (char key in keys) Send(control, 0x0102, (IntPtr)key, IntPtr.Zero);   // WM_CHAR
+        });
+    }
+
+    // a click of the mouse in the middle of the control
+    public void ClickMouse(string screen, string name)
+    {
+        Control control = Get<Control>(screen, name);
+        Ui(() =>
+        {
+            IntPtr middle = (IntPtr)((control.Height / 2 << 16) | control.Width / 2);
+            Send(control, 0x0201, (IntPtr)1, middle);   // WM_LBUTTONDOWN
+            Send(control, 0x0202, IntPtr.Zero, middle);   // WM_LBUTTONUP
+        });
+    }
+
+    private static void Send(Control control, int message, IntPtr wParam, IntPtr lParam)
+    {
+        Message m = Message.Create(control.Handle, message, wParam, lParam);
+        control.WindowTarget.OnMessage(ref m);
     }
 
     // what the screen shows: its back layer, under its controls
@@ -146,10 +165,14 @@ public sealed class Program : IDisposable
         Ui(() => dialog.Close());
     }
 
-    // Program > Exit, and the program ends
+    // back to the main screen, Program > Exit, and the program ends
     public void Dispose()
     {
-        if (thread.IsAlive) Menu("_frmmain", "Program", "Exit");
+        if (thread.IsAlive)
+        {
+            for (Form front; (front = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f != main))) != null; ) Close(front);
+            Menu("_frmmain", "Program", "Exit");
+        }
         Assert.True(thread.Join(20000), "the program did not end");
     }
 }
