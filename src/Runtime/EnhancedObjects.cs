@@ -126,8 +126,9 @@ namespace Dbasic.EnhancedControls
         // starts the program, or opens the file with the system's handler when there is no program
         public void Shell(string program, string args)
         {
-            if (program == "") Process.Start(new ProcessStartInfo(LocalPath(args)) { UseShellExecute = true });
-            else Process.Start(program, args);
+            if (program != "") Process.Start(program, args);
+            else if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + LocalPath(args) + "\"");
+            else Process.Start(new ProcessStartInfo(args) { UseShellExecute = true });
         }
 
         public string GetStringFromObject(object value)

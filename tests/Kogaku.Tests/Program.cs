@@ -82,7 +82,16 @@ public sealed class Program : IDisposable
     public void Click(string screen, string name)
     {
         Button button = Get<Button>(screen, name);
-        Ui(() => button.PerformClick());
+        Run(() => button.PerformClick());
+    }
+
+    // a click runs on its own, as a click that opens a dialog returns only when the dialog is closed:
+    // this waits until it returns, or until it shows a dialog
+    private void Run(Action click)
+    {
+        ManualResetEvent done = new ManualResetEvent(false);
+        main.BeginInvoke((Action)(() => { click(); done.Set(); }));
+        WaitFor(() => done.WaitOne(0) || Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal && f.Visible)) ? done : null);
     }
 
     public void Choose(string screen, string name, int index)
@@ -100,18 +109,8 @@ public sealed class Program : IDisposable
     // a menu of the screen's menu bar, by the texts of its path
     public void Menu(string screen, params string[] path)
     {
-        Form form = Screen(screen);
-        Ui(() =>
-        {
-            Menu.MenuItemCollection items = form.Menu.MenuItems;
-            MenuItem item = null;
-            foreach (string text in path)
-            {
-                item = items.Cast<MenuItem>().Single(m => m.Text.Replace("&", "").Trim() == text);
-                items = item.MenuItems;
-            }
-            item.PerformClick();
-        });
+        MenuItem item = MenuItem(screen, path);
+        Run(() => item.PerformClick());
     }
 
     public MenuItem MenuItem(string screen, params string[] path)
@@ -171,7 +170,8 @@ public sealed class Program : IDisposable
         if (thread.IsAlive)
         {
             for (Form front; (front = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f != main))) != null; ) Close(front);
-            Menu("_frmmain", "Program", "Exit");
+            MenuItem exit = MenuItem("_frmmain", "Program", "Exit");
+            main.BeginInvoke((Action)(() => exit.PerformClick()));
         }
         Assert.True(thread.Join(20000), "the program did not end");
     }
