@@ -59,12 +59,15 @@ public class PerformanceTests
         {
             kogaku.Click("_frmmain", "_btncalc");
             Assert.False(kogaku.MenuItem("_frmperf", "Performance").Enabled);
-            kogaku.Menu("_frmperf", "FOV", "Moon");
-            // 65 / 89.3 = 0.728 degrees: a circle of radius 29 px round (119, 85)
-            Bitmap view = kogaku.Drawing("_frmperf");
-            Assert.Equal(Color.Red.ToArgb(), view.GetPixel(148, 85).ToArgb());
-            Assert.Equal(Color.Black.ToArgb(), view.GetPixel(119, 85).ToArgb());
-            Assert.True(kogaku.MenuItem("_frmperf", "Performance").Enabled);
+            foreach (string sky in new[] { "M31", "M42", "M45", "Moon", "Sun" })
+            {
+                kogaku.Menu("_frmperf", "FOV", sky);
+                // 65 / 89.3 = 0.728 degrees: a circle of radius 29 px round (119, 85)
+                Bitmap view = kogaku.Drawing("_frmperf");
+                Assert.Equal(Color.Red.ToArgb(), view.GetPixel(148, 85).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), view.GetPixel(119, 85).ToArgb());
+                Assert.True(kogaku.MenuItem("_frmperf", "Performance").Enabled);
+            }
 
             kogaku.Menu("_frmperf", "Text");
             Assert.Equal(0, kogaku.Get<System.Windows.Forms.TextBox>("_frmperf", "_txtp").Top);
