@@ -143,6 +143,24 @@ namespace Dbasic.EnhancedControls
         public CEnhancedLabel(b4p b4p) { }
 
         public string name { get { return Name; } set { Name = value; } }
+
+        // its text drawn here, whole lines only as on Windows, but the first line always: Mono leaves out a line
+        // taller than the label
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Rectangle room = ClientRectangle;
+            room.Height = Math.Max(room.Height, Font.Height);
+            DrawText(this, e.Graphics, room, TextFormatFlags.TextBoxControl);
+        }
+
+        // the control's text in its own font and colour, clipped to the control; lines break between words only,
+        // as on Windows, where Mono would also break a word, or after leading spaces, that is wider than the control
+        internal static void DrawText(Control control, Graphics g, Rectangle room, TextFormatFlags format)
+        {
+            format |= TextFormatFlags.HidePrefix | (control.Text.Trim().IndexOf(' ') >= 0 ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine);
+            if (control.Enabled) TextRenderer.DrawText(g, control.Text, control.Font, room, control.ForeColor, format);
+            else ControlPaint.DrawStringDisabled(g, control.Text, control.Font, control.BackColor, room, format);
+        }
     }
 
     public class CEnhancedButton : Button, IEnhancedControl
@@ -164,6 +182,14 @@ namespace Dbasic.EnhancedControls
         public void AddRunTimeEvent(string eventName, string subName)
         {
             b4p.CEnhancedObject.AddRunTimeEvent(this, name, eventName, subName);
+        }
+
+        // its face and its text drawn here: Mono leaves out a caption taller than the room inside its border
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, Capture ? Border3DStyle.Sunken : Border3DStyle.Raised);
+            if (Focused && ShowFocusCues) ControlPaint.DrawFocusRectangle(e.Graphics, Rectangle.Inflate(ClientRectangle, -3, -3));
+            CEnhancedLabel.DrawText(this, e.Graphics, ClientRectangle, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
     }
 

@@ -30,6 +30,38 @@ public class CalculatorTests
         }
     }
 
+    // pixels of the colour, or near it, that the control draws inside its border
+    private static int Drawn(Program kogaku, string screen, string name, Color color, int border)
+    {
+        Control control = kogaku.Get<Control>(screen, name);
+        return kogaku.Ui(() =>
+        {
+            using (Bitmap drawn = new Bitmap(control.Width, control.Height))
+            {
+                control.DrawToBitmap(drawn, new Rectangle(Point.Empty, control.Size));
+                int count = 0;
+                for (int x = border; x < drawn.Width - border; x++)
+                    for (int y = border; y < drawn.Height - border; y++)
+                    {
+                        Color pixel = drawn.GetPixel(x, y);
+                        if (Math.Abs(pixel.R - color.R) + Math.Abs(pixel.G - color.G) + Math.Abs(pixel.B - color.B) < 96) count++;
+                    }
+                return count;
+            }
+        });
+    }
+
+    [Fact]
+    public void TextTallerThanItsControlIsDrawnClipped()
+    {
+        using (Program kogaku = new Program())
+        {
+            Assert.True(Drawn(kogaku, "_frmmain", "_cmdsco", Color.Black, 4) > 0, "the < caption");   // 9 pt in 20 x 22
+            kogaku.Menu("_frmmain", "Data", "Telescope Performance");
+            Assert.True(Drawn(kogaku, "_frmsimulate", "_labmag", Color.Lime, 0) > 0, "the magnification");   // 20 pt in 30
+        }
+    }
+
     [Fact]
     public void LimitingMagnitude()
     {
