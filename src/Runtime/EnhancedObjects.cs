@@ -118,8 +118,9 @@ namespace Dbasic.EnhancedControls
         public Bitmap GetBitmapFromResource(string name)
         {
             using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(name))
+            using (Image image = Image.FromStream(stream))
             {
-                return new Bitmap(stream);
+                return new Bitmap(image);
             }
         }
 

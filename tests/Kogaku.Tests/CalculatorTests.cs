@@ -82,7 +82,7 @@ public class CalculatorTests
         {
             kogaku.Menu("_frmmain", "Data", "Aperture");
             kogaku.Choose("_frmaperture", "_cmbaperture", 5);
-            Assert.Equal("\r\n THEORETICAL PERFORMANCE:\r\n Maximum magnification: 317x\r\n Light gathering area: 3,142 cm²\r\n"
+            Assert.Equal("\r\n THEORETICAL PERFORMANCE:\r\n Maximum magnification: 317x\r\n Light gathering area: 314 cm²\r\n"
                 + " Light gathering power: 816x\r\n Limiting magnitude: 14.0 mv\r\n Resolution power: 0.58\"\r\n", kogaku.Text("_frmaperture", "_labap"));
         }
     }
