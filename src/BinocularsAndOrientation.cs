@@ -58,9 +58,9 @@ namespace Dbasic
                 _txtb.Text = text;
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_cmbbino_selectionchanged");
+                ShowError(ex, "_cmbbino_selectionchanged");
                 return "";
             }
         }
@@ -71,9 +71,9 @@ namespace Dbasic
                 _tblepc.dataTable.DefaultView.RowFilter = "";
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_mnufilterreseteyepieces_click");
+                ShowError(ex, "_mnufilterreseteyepieces_click");
                 return "";
             }
         }
@@ -88,9 +88,9 @@ namespace Dbasic
                 var_changes = "true";
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_cmdselectscope_click");
+                ShowError(ex, "_cmdselectscope_click");
                 return "";
             }
         }
@@ -103,9 +103,9 @@ namespace Dbasic
                 _numobjfl.Value = (decimal)(int)(focalLength == null ? 0d : double.Parse(focalLength == "" ? "0" : focalLength, cul));
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_cmbcamlens_selectionchanged");
+                ShowError(ex, "_cmbcamlens_selectionchanged");
                 return "";
             }
         }
@@ -116,9 +116,9 @@ namespace Dbasic
                 _tblsco.dataTable.DefaultView.RowFilter = "TELESCOPE LIKE '*meade*'";
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_mnumfcmeade_click");
+                ShowError(ex, "_mnumfcmeade_click");
                 return "";
             }
         }
@@ -129,24 +129,24 @@ namespace Dbasic
                 _frmselectscope.close();
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_cmdcancelscope_click");
+                ShowError(ex, "_cmdcancelscope_click");
                 return "";
             }
         }
-        private string _placeorientationimage(string var_j)
+        private string _placeorientationimage(string var_imager)
         {
             string imagePath = "";
             try
             {
-                imagePath = ((string[,])var_ori)[_cmbteltype.SelectedIndex, (int)(var_j == "" ? 0d : double.Parse(var_j, cul))];
+                imagePath = ((string[,])var_ori)[_cmbteltype.SelectedIndex, (int)(var_imager == "" ? 0d : double.Parse(var_imager, cul))];
                 _frmorientation.drawImage(_frmorientation.graphics, this.Other.GetBitmapFromString(imagePath == null ? "" : imagePath), 0, 40, 240, 180);
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_placeorientationimage");
+                ShowError(ex, "_placeorientationimage");
                 return "";
             }
         }
@@ -157,9 +157,9 @@ namespace Dbasic
                 _frmccdmatch.show();
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_mnuccdmatch_click");
+                ShowError(ex, "_mnuccdmatch_click");
                 return "";
             }
         }
@@ -189,9 +189,9 @@ namespace Dbasic
                 _labimager.Text = " Camera on focal plane";
                 return "";
             }
-            catch (Exception errException)
+            catch (Exception ex)
             {
-                ShowError(errException, "_frmorientation_show");
+                ShowError(ex, "_frmorientation_show");
                 return "";
             }
         }

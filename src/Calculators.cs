@@ -217,11 +217,11 @@ namespace Dbasic
 
         private string _imgbuttsd_click()
         {
-            string var_z = "";
+            string var_imager = "";
             try
             {
                 _labmark.Left = _imgbuttsd.Left;
-                var_z = "2"; _placeorientationimage(var_z);
+                var_imager = "2"; _placeorientationimage(var_imager);
                 _labimager.Text = " Star diagonal";
                 return "";
             }
@@ -234,11 +234,11 @@ namespace Dbasic
 
         private string _imgbutted_click()
         {
-            string var_z = "";
+            string var_imager = "";
             try
             {
                 _labmark.Left = _imgbutted.Left;
-                var_z = "3"; _placeorientationimage(var_z);
+                var_imager = "3"; _placeorientationimage(var_imager);
                 _labimager.Text = " Erecting diagonal";
                 return "";
             }

@@ -28,7 +28,7 @@ namespace Dbasic
 
         private string _calpixres()
         {
-            string stmp = "";
+            string shalfpixel = "";
             string sfmt = "";
             string spixres = "", sdelta = "";
             try
@@ -46,13 +46,13 @@ namespace Dbasic
                 if ((sdelta == "" ? 0 : Double.Parse(sdelta, cul)) > 0.5) {
                     _imgbuttmatch.MyBitmap = this.Other.GetBitmapFromString("images\\ledred.gif");
                 }
-                stmp = ((spixres == "" ? 0 : Double.Parse(spixres, cul)) * 5).ToString(cul);
+                shalfpixel = ((spixres == "" ? 0 : Double.Parse(spixres, cul)) * 5).ToString(cul);
                 _frmccdmatch.drawImage(_frmccdmatch.graphics, this.Other.GetBitmapFromString("images/matchback.jpg"), 0, 130, 240, 250);
                 _frmccdmatch.circle(_frmccdmatch.graphics, 117, 191, (int)((double)_numseeing.Value / 20 * 10), Color.FromArgb(-10496), true);
-                _frmccdmatch.line(_frmccdmatch.graphics, (int)(117 - (stmp == "" ? 0 : Double.Parse(stmp, cul)))
-            , (int)(191 - (stmp == "" ? 0 : Double.Parse(stmp, cul)))
-            , (int)(117 + (stmp == "" ? 0 : Double.Parse(stmp, cul)))
-            , (int)(191 + (stmp == "" ? 0 : Double.Parse(stmp, cul))), Color.FromArgb(-65536), true, false);
+                _frmccdmatch.line(_frmccdmatch.graphics, (int)(117 - (shalfpixel == "" ? 0 : Double.Parse(shalfpixel, cul)))
+            , (int)(191 - (shalfpixel == "" ? 0 : Double.Parse(shalfpixel, cul)))
+            , (int)(117 + (shalfpixel == "" ? 0 : Double.Parse(shalfpixel, cul)))
+            , (int)(191 + (shalfpixel == "" ? 0 : Double.Parse(shalfpixel, cul))), Color.FromArgb(-65536), true, false);
                 return "";
             }
             catch (Exception ex)
@@ -296,14 +296,14 @@ namespace Dbasic
 
         private string _calculateccdfield()
         {
-            string stmp = "";
-            string ssizefov = "";
-            string sfov = "";
+            string shalfheight = "";
+            string shalfwidth = "";
+            string sscale = "";
             string si = "";
-            string sccdobj = "";
+            string simagetop = "";
             string sfl = "";
             string sfmt = "";
-            string xx = "", yy = "", fl = "", res = "", resy = "";
+            string sfovx = "", sfovy = "", sfovacross = "", sresx = "", sresy = "";
             try
             {
                 si = _cmbccdobj.SelectedIndex.ToString(cul);
@@ -311,65 +311,65 @@ namespace Dbasic
                     return "";
                 }
                 
-                sccdobj = "35";
+                simagetop = "35";
                 sfl = _numobjfl.Value.ToString(cul);
                 var_ccdx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
                 var_ccdy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
                 var_pixx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
                 var_pixy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
-                xx = (Math.Atan((var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))) * (var_rad == "" ? 0 : Double.Parse(var_rad, cul))).ToString(cul);
-                yy = (Math.Atan((var_ccdy == "" ? 0 : Double.Parse(var_ccdy, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))) * (var_rad == "" ? 0 : Double.Parse(var_rad, cul))).ToString(cul);
-                fl = Math.Sqrt((xx == "" ? 0 : Double.Parse(xx, cul)) * (xx == "" ? 0 : Double.Parse(xx, cul)) + (yy == "" ? 0 : Double.Parse(yy, cul)) * (yy == "" ? 0 : Double.Parse(yy, cul))).ToString(cul);
-                res = (206  * (var_pixx == "" ? 0 : Double.Parse(var_pixx, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))).ToString(cul);
-                resy = (206  * (var_pixy == "" ? 0 : Double.Parse(var_pixy, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))).ToString(cul);
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 0 && (xx == "" ? 0 : Double.Parse(xx, cul)) < 1) {
+                sfovx = (Math.Atan((var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))) * (var_rad == "" ? 0 : Double.Parse(var_rad, cul))).ToString(cul);
+                sfovy = (Math.Atan((var_ccdy == "" ? 0 : Double.Parse(var_ccdy, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))) * (var_rad == "" ? 0 : Double.Parse(var_rad, cul))).ToString(cul);
+                sfovacross = Math.Sqrt((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) * (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) + (sfovy == "" ? 0 : Double.Parse(sfovy, cul)) * (sfovy == "" ? 0 : Double.Parse(sfovy, cul))).ToString(cul);
+                sresx = (206  * (var_pixx == "" ? 0 : Double.Parse(var_pixx, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))).ToString(cul);
+                sresy = (206  * (var_pixy == "" ? 0 : Double.Parse(var_pixy, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))).ToString(cul);
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 0 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) < 1) {
                     var_fov = "1";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 1 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 1.5) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 1 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 1.5) {
                     var_fov = "1.5";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 1.5 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 2.5) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 1.5 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 2.5) {
                     var_fov = "2.5";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 2.5 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 5) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 2.5 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 5) {
                     var_fov = "5";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 5 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 10) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 5 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 10) {
                     var_fov = "10";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 10 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 15) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 10 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 15) {
                     var_fov = "15";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 15 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 20) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 15 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 20) {
                     var_fov = "20";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 20 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 30) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 20 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 30) {
                     var_fov = "30";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 30 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 40) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 30 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 40) {
                     var_fov = "40";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 40 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 50) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 40 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 50) {
                     var_fov = "50";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 50 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 60) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 50 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 60) {
                     var_fov = "60";
                 }
-                if ((xx == "" ? 0 : Double.Parse(xx, cul)) > 60 && (xx == "" ? 0 : Double.Parse(xx, cul)) <= 75) {
+                if ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) > 60 && (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) <= 75) {
                     var_fov = "75";
                 }
                 _frmccdobjective.line(_frmccdobjective.graphics, 0, 20, 240, 240, Color.FromArgb(-16777216), true, true);
-                _frmccdobjective.drawImage(_frmccdobjective.graphics, this.Other.GetBitmapFromString("images\\orion" + var_fov + ".jpg"), 0, (int)(sccdobj == "" ? 0 : Double.Parse(sccdobj, cul)), 240, 214);
-                sfov = (240  / (var_fov == "" ? 0 : Double.Parse(var_fov, cul))).ToString(cul);
-                ssizefov = ((xx == "" ? 0 : Double.Parse(xx, cul)) / 2 * (sfov == "" ? 0 : Double.Parse(sfov, cul))).ToString(cul); // display CCD dims
-                stmp = ((yy == "" ? 0 : Double.Parse(yy, cul)) / 2 * (sfov == "" ? 0 : Double.Parse(sfov, cul))).ToString(cul);
-                _frmccdobjective.line(_frmccdobjective.graphics, (int)(120 - (ssizefov == "" ? 0 : Double.Parse(ssizefov, cul)))
-            , (int)(124 - (stmp == "" ? 0 : Double.Parse(stmp, cul)))
-            , (int)(120 + (ssizefov == "" ? 0 : Double.Parse(ssizefov, cul)))
-            , (int)(124 + (stmp == "" ? 0 : Double.Parse(stmp, cul))), Color.FromArgb(-65536), true, false);
+                _frmccdobjective.drawImage(_frmccdobjective.graphics, this.Other.GetBitmapFromString("images\\orion" + var_fov + ".jpg"), 0, (int)(simagetop == "" ? 0 : Double.Parse(simagetop, cul)), 240, 214);
+                sscale = (240  / (var_fov == "" ? 0 : Double.Parse(var_fov, cul))).ToString(cul);
+                shalfwidth = ((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) / 2 * (sscale == "" ? 0 : Double.Parse(sscale, cul))).ToString(cul); // display CCD dims
+                shalfheight = ((sfovy == "" ? 0 : Double.Parse(sfovy, cul)) / 2 * (sscale == "" ? 0 : Double.Parse(sscale, cul))).ToString(cul);
+                _frmccdobjective.line(_frmccdobjective.graphics, (int)(120 - (shalfwidth == "" ? 0 : Double.Parse(shalfwidth, cul)))
+            , (int)(124 - (shalfheight == "" ? 0 : Double.Parse(shalfheight, cul)))
+            , (int)(120 + (shalfwidth == "" ? 0 : Double.Parse(shalfwidth, cul)))
+            , (int)(124 + (shalfheight == "" ? 0 : Double.Parse(shalfheight, cul))), Color.FromArgb(-65536), true, false);
                 _frmccdobjective.drawString(_frmccdobjective.graphics, "FOV = " + var_fov + '°'.ToString(cul), 7, 6, 24, 400, 400, Color.FromArgb(-1));
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "CCD FOV: " + ((sfmt = "N2".ToLower(cul))[0] == 'd' ? ((int)(xx == "" ? 0 : Double.Parse(xx, cul))).ToString(sfmt, cul) : (xx == "" ? 0 : Double.Parse(xx, cul)).ToString(sfmt, cul)) + " x " + ((sfmt = "N2".ToLower(cul))[0] == 'd' ? ((int)(yy == "" ? 0 : Double.Parse(yy, cul))).ToString(sfmt, cul) : (yy == "" ? 0 : Double.Parse(yy, cul)).ToString(sfmt, cul)) + '°'.ToString(cul) + " (" + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(fl == "" ? 0 : Double.Parse(fl, cul))).ToString(sfmt, cul) : (fl == "" ? 0 : Double.Parse(fl, cul)).ToString(sfmt, cul)) + '°'.ToString(cul) + " across)", 7, 6, 34, 400, 400, Color.FromArgb(-1));
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "Resolution: " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(res == "" ? 0 : Double.Parse(res, cul))).ToString(sfmt, cul) : (res == "" ? 0 : Double.Parse(res, cul)).ToString(sfmt, cul)) + " x " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(resy == "" ? 0 : Double.Parse(resy, cul))).ToString(sfmt, cul) : (resy == "" ? 0 : Double.Parse(resy, cul)).ToString(sfmt, cul)) + '"'.ToString(cul) + "/pixel", 7, 6, 44, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "CCD FOV: " + ((sfmt = "N2".ToLower(cul))[0] == 'd' ? ((int)(sfovx == "" ? 0 : Double.Parse(sfovx, cul))).ToString(sfmt, cul) : (sfovx == "" ? 0 : Double.Parse(sfovx, cul)).ToString(sfmt, cul)) + " x " + ((sfmt = "N2".ToLower(cul))[0] == 'd' ? ((int)(sfovy == "" ? 0 : Double.Parse(sfovy, cul))).ToString(sfmt, cul) : (sfovy == "" ? 0 : Double.Parse(sfovy, cul)).ToString(sfmt, cul)) + '°'.ToString(cul) + " (" + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sfovacross == "" ? 0 : Double.Parse(sfovacross, cul))).ToString(sfmt, cul) : (sfovacross == "" ? 0 : Double.Parse(sfovacross, cul)).ToString(sfmt, cul)) + '°'.ToString(cul) + " across)", 7, 6, 34, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "Resolution: " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sresx == "" ? 0 : Double.Parse(sresx, cul))).ToString(sfmt, cul) : (sresx == "" ? 0 : Double.Parse(sresx, cul)).ToString(sfmt, cul)) + " x " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sresy == "" ? 0 : Double.Parse(sresy, cul))).ToString(sfmt, cul) : (sresy == "" ? 0 : Double.Parse(sresy, cul)).ToString(sfmt, cul)) + '"'.ToString(cul) + "/pixel", 7, 6, 44, 400, 400, Color.FromArgb(-1));
                 _frmccdobjective.drawString(_frmccdobjective.graphics, "Unguided exposure: " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(1000 * (var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / 36 / (sfl == "" ? 0 : Double.Parse(sfl, cul)))).ToString(sfmt, cul) : (1000 * (var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / 36 / (sfl == "" ? 0 : Double.Parse(sfl, cul))).ToString(sfmt, cul)) + " s x cos(decl) max.", 7, 6, 215, 400, 400, Color.FromArgb(-1));
                 return "";
             }
@@ -429,20 +429,20 @@ namespace Dbasic
         private string _computedewpoint()
         {
             string sdewpoint = "";
-            string relhum = "", dewpoint = "";
-            string srelhum = "", swork = "", sfmt = "";
+            string vapourpressure = "", dewpoint = "";
+            string srelhum = "", stemperature = "", sfmt = "";
             try
             {
-                swork = _numtemp.Value.ToString(cul);
+                stemperature = _numtemp.Value.ToString(cul);
                 bool isFahrenheit = _chkfht.Checked;
                 if (isFahrenheit.ToString(cul).ToLower(cul) == "true") { // if in fahrenheit then do a conversion
-                    swork = ((double.Parse(swork, cul) - 32) / 1.8).ToString(cul); // fahrenheit to celsius
+                    stemperature = ((double.Parse(stemperature, cul) - 32) / 1.8).ToString(cul); // fahrenheit to celsius
                 }
                 srelhum = _numrh.Value.ToString(cul);
 
-                relhum = (10 * new DDouble(0.66077 + 7.5 * double.Parse(swork, cul) / (237.3 + double.Parse(swork, cul)))).ToString(cul);
-                relhum = (double.Parse(relhum, cul) * double.Parse(srelhum, cul)  / 100).ToString(cul);
-                dewpoint = ((0.66077 - Math.Log10(double.Parse(relhum, cul))) * 237.3 / (Math.Log10(double.Parse(relhum, cul)) - 8.16077)).ToString(cul);
+                vapourpressure = (10 * new DDouble(0.66077 + 7.5 * double.Parse(stemperature, cul) / (237.3 + double.Parse(stemperature, cul)))).ToString(cul);
+                vapourpressure = (double.Parse(vapourpressure, cul) * double.Parse(srelhum, cul)  / 100).ToString(cul);
+                dewpoint = ((0.66077 - Math.Log10(double.Parse(vapourpressure, cul))) * 237.3 / (Math.Log10(double.Parse(vapourpressure, cul)) - 8.16077)).ToString(cul);
 
                 bool showFahrenheit = _chkfht.Checked;
                 if (showFahrenheit.ToString(cul).ToLower(cul) == "true") {
@@ -454,13 +454,13 @@ namespace Dbasic
                     _labbasdew.Text = (sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul))).ToString(sfmt, cul) : (sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul)).ToString(sfmt, cul);
                 }
 
-                if (double.Parse(swork, cul)  - double.Parse(dewpoint, cul) < 5) {
+                if (double.Parse(stemperature, cul)  - double.Parse(dewpoint, cul) < 5) {
                     _imgbuttled.MyBitmap = this.Other.GetBitmapFromString("images\\ledred.gif");
                 }
-                if (double.Parse(swork, cul)  - double.Parse(dewpoint, cul) > 5 && (double.Parse(swork, cul)  - double.Parse(dewpoint, cul)) < 10) {
+                if (double.Parse(stemperature, cul)  - double.Parse(dewpoint, cul) > 5 && (double.Parse(stemperature, cul)  - double.Parse(dewpoint, cul)) < 10) {
                     _imgbuttled.MyBitmap = this.Other.GetBitmapFromString("images\\ledyellow.gif");
                 }
-                if (double.Parse(swork, cul)  - double.Parse(dewpoint, cul) > 10) {
+                if (double.Parse(stemperature, cul)  - double.Parse(dewpoint, cul) > 10) {
                     _imgbuttled.MyBitmap = this.Other.GetBitmapFromString("images\\ledgreen.gif");
                 }
 

@@ -13,18 +13,18 @@ public partial class b4p
  }
 
  string _computerealmagnitudelimit()
- {string var_pupil = "", var_v = "", var_t = "", var_obstr = "";
+ {string var_pupil = "", var_visibility = "", var_transmittance = "", var_obstr = "";
 try
    {
-    var_ap = _numrealap.Value.ToString(cul); var_pupil = _numrealpupil.Value.ToString(cul); var_v = _numrealvisibility.Value.ToString(cul);
-    var_t = ((double)_numrealtransmittance.Value * 0.01).ToString(cul); var_obstr = ((double)_numrealobstruction.Value * 0.01).ToString(cul);
-    _labrealistic.Text = "  " + FormatNumberValue((var_v == "" ? 0d : double.Parse(var_v, cul)) + 2.512 * System.Math.Log10((var_ap == "" ? 0d : double.Parse(var_ap, cul)) / (var_pupil == "" ? 0d : double.Parse(var_pupil, cul)) * new DDouble(2d) * (var_t == "" ? 0d : double.Parse(var_t, cul)) * (1d - (var_obstr == "" ? 0d : double.Parse(var_obstr, cul)) * new DDouble(2d))), "F2");
+    var_ap = _numrealap.Value.ToString(cul); var_pupil = _numrealpupil.Value.ToString(cul); var_visibility = _numrealvisibility.Value.ToString(cul);
+    var_transmittance = ((double)_numrealtransmittance.Value * 0.01).ToString(cul); var_obstr = ((double)_numrealobstruction.Value * 0.01).ToString(cul);
+    _labrealistic.Text = "  " + FormatNumberValue((var_visibility == "" ? 0d : double.Parse(var_visibility, cul)) + 2.512 * System.Math.Log10((var_ap == "" ? 0d : double.Parse(var_ap, cul)) / (var_pupil == "" ? 0d : double.Parse(var_pupil, cul)) * new DDouble(2d) * (var_transmittance == "" ? 0d : double.Parse(var_transmittance, cul)) * (1d - (var_obstr == "" ? 0d : double.Parse(var_obstr, cul)) * new DDouble(2d))), "F2");
     _labtheoretic.Text = "  " + FormatNumberValue(7.5 + 5 * System.Math.Log10((var_ap == "" ? 0d : double.Parse(var_ap, cul)) / 10), "F2");
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_computerealmagnitudelimit");
+  ShowError(ex,"_computerealmagnitudelimit");
   return "";
  }
 }
@@ -35,9 +35,9 @@ try
     _tblsco.dataTable.DefaultView.RowFilter = "TELESCOPE LIKE '*vixen*'";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnumfcvixen_click");
+  ShowError(ex,"_mnumfcvixen_click");
   return "";
  }
 }
@@ -48,9 +48,9 @@ try
     _frmselectscope.show();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_cmdsco_click");
+  ShowError(ex,"_cmdsco_click");
   return "";
  }
 }
@@ -61,9 +61,9 @@ try
     _tblsco.dataTable.DefaultView.RowFilter = "Type LIKE '*Newton*'";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnufilternewton_click");
+  ShowError(ex,"_mnufilternewton_click");
   return "";
  }
 }
@@ -74,9 +74,9 @@ try
     _tblsco.dataTable.DefaultView.RowFilter = "TELESCOPE LIKE '*tele vue*'";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnumfctelevue_click");
+  ShowError(ex,"_mnumfctelevue_click");
   return "";
  }
 }
@@ -87,33 +87,33 @@ try
     _tblsco.dataTable.DefaultView.RowFilter = "";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnufilterresetscopes_click");
+  ShowError(ex,"_mnufilterresetscopes_click");
   return "";
  }
 }
 
- string _showccddata(string var_k)
- {string var_res = "", var_l = "", var_text = "", var_cx = "", var_cy = "", var_sx = "", var_sy = "";
+ string _showccddata(string var_row)
+ {string var_lineres = "", var_pixels = "", var_text = "", var_cx = "", var_cy = "", var_sx = "", var_sy = "";
 try
    {
     _frmccdfacts.drawImage(_frmccdfacts.graphics, this.Other.GetBitmapFromString("images\\film-pos.gif"), 37, 110);
-    _labccdcam.Text = "  Data - " + (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(var_k == "" ? 0d : double.Parse(var_k, cul)), true);
-    var_ccdx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_k == "" ? 0d : double.Parse(var_k, cul)), true); var_ccdy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)(var_k == "" ? 0d : double.Parse(var_k, cul)), true); var_pixx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_k == "" ? 0d : double.Parse(var_k, cul)), true); var_pixy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_k == "" ? 0d : double.Parse(var_k, cul)), true); var_horl = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_k == "" ? 0d : double.Parse(var_k, cul)), true); var_verl = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_k == "" ? 0d : double.Parse(var_k, cul)), true);
-    var_res = (1 / (2 * (var_pixy == "" ? 0d : double.Parse(var_pixy, cul)) / 1000)).ToString(cul);
-    var_l = ((var_horl == "" ? 0d : double.Parse(var_horl, cul)) * (var_verl == "" ? 0d : double.Parse(var_verl, cul))).ToString(cul);
-    if ((var_l == "" ? 0d : double.Parse(var_l, cul)) >= 1000000) {var_text = "Sensor class: " + FormatNumberValue((var_l == "" ? 0d : double.Parse(var_l, cul)) / 1000000, "N1") + " Megapixel\r\n"; }
-    if ((var_l == "" ? 0d : double.Parse(var_l, cul)) < 1000000) {var_text = "Sensor class: " + FormatNumberValue((var_l == "" ? 0d : double.Parse(var_l, cul)) / 1000, "N0") + " Kilopixel\r\n"; }
-    var_text += "Pixel area: " + var_horl + " x " + var_verl + " pixels\r\n"; var_text += "Light area: " + var_ccdx + " x " + var_ccdy + "mm\r\n"; var_text += "Pixel size: " + var_pixx + " x " + var_pixy +'µ'.ToString(cul)+"m\r\n"; var_text += "Line resolution: " + FormatNumberValue(var_res == "" ? 0d : double.Parse(var_res, cul), "N0") + "l/mm\r\n";
+    _labccdcam.Text = "  Data - " + (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true);
+    var_ccdx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_ccdy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_pixx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_pixy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_horl = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_verl = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true);
+    var_lineres = (1 / (2 * (var_pixy == "" ? 0d : double.Parse(var_pixy, cul)) / 1000)).ToString(cul);
+    var_pixels = ((var_horl == "" ? 0d : double.Parse(var_horl, cul)) * (var_verl == "" ? 0d : double.Parse(var_verl, cul))).ToString(cul);
+    if ((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) >= 1000000) {var_text = "Sensor class: " + FormatNumberValue((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) / 1000000, "N1") + " Megapixel\r\n"; }
+    if ((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) < 1000000) {var_text = "Sensor class: " + FormatNumberValue((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) / 1000, "N0") + " Kilopixel\r\n"; }
+    var_text += "Pixel area: " + var_horl + " x " + var_verl + " pixels\r\n"; var_text += "Light area: " + var_ccdx + " x " + var_ccdy + "mm\r\n"; var_text += "Pixel size: " + var_pixx + " x " + var_pixy +'µ'.ToString(cul)+"m\r\n"; var_text += "Line resolution: " + FormatNumberValue(var_lineres == "" ? 0d : double.Parse(var_lineres, cul), "N0") + "l/mm\r\n";
     _labccd.Text = var_text;
     var_cx = "120"; var_cy = "185"; var_sx = (640d / 288d).ToString(cul); var_sy = (390d / 180d).ToString(cul); _frmccdfacts.line(_frmccdfacts.graphics, (int)((var_cx == "" ? 0d : double.Parse(var_cx, cul)) - (var_ccdx == "" ? 0d : double.Parse(var_ccdx, cul)) * (var_sx == "" ? 0d : double.Parse(var_sx, cul))), (int)((var_cy == "" ? 0d : double.Parse(var_cy, cul)) - (var_ccdy == "" ? 0d : double.Parse(var_ccdy, cul)) * (var_sy == "" ? 0d : double.Parse(var_sy, cul))), (int)((var_cx == "" ? 0d : double.Parse(var_cx, cul)) + (var_ccdx == "" ? 0d : double.Parse(var_ccdx, cul)) * (var_sx == "" ? 0d : double.Parse(var_sx, cul))), (int)((var_cy == "" ? 0d : double.Parse(var_cy, cul)) + (var_ccdy == "" ? 0d : double.Parse(var_ccdy, cul)) * (var_sy == "" ? 0d : double.Parse(var_sy, cul))), System.Drawing.Color.FromArgb(255,255,0), true, false);
     _frmccdfacts.show();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_showccddata");
+  ShowError(ex,"_showccddata");
   return "";
  }
 }
@@ -125,9 +125,9 @@ try
     _computedewpoint(); _calcmaxexposure();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_frmbasics_show");
+  ShowError(ex,"_frmbasics_show");
   return "";
  }
 }
@@ -138,9 +138,9 @@ try
     _frmccdobjective.show();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnuccdobjective_click");
+  ShowError(ex,"_mnuccdobjective_click");
   return "";
  }
 }
@@ -151,9 +151,9 @@ try
     _showccddata((_cmbcam.SelectedIndex - 1).ToString(cul));
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_btnccd_click");
+  ShowError(ex,"_btnccd_click");
   return "";
  }
 }
@@ -168,9 +168,9 @@ try
      }
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_txtoc_keypress");
+  ShowError(ex,"_txtoc_keypress");
   return "";
  }
 }
@@ -181,9 +181,9 @@ try
     _tblsco.dataTable.DefaultView.RowFilter = "Type LIKE '*Kirkham*'";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnufilterdallkirkham_click");
+  ShowError(ex,"_mnufilterdallkirkham_click");
   return "";
  }
 }
@@ -194,9 +194,9 @@ try
     _tblsco.dataTable.DefaultView.RowFilter = "TELESCOPE LIKE '*kenko*'";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnumfckenko_click");
+  ShowError(ex,"_mnumfckenko_click");
   return "";
  }
 }
@@ -208,9 +208,9 @@ try
     _frmreallimmag.show();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnusimrealmag_click");
+  ShowError(ex,"_mnusimrealmag_click");
   return "";
  }
 }
@@ -221,9 +221,9 @@ try
     _showccddata(_cmbccdobj.SelectedIndex.ToString(cul));
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnuccdobj_click");
+  ShowError(ex,"_mnuccdobj_click");
   return "";
  }
 }
@@ -234,9 +234,9 @@ try
     _computerealmagnitudelimit();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_numrealpupil_valuechanged");
+  ShowError(ex,"_numrealpupil_valuechanged");
   return "";
  }
 }
@@ -248,58 +248,58 @@ try
     _drawondsobject();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnum45_click");
+  ShowError(ex,"_mnum45_click");
   return "";
  }
 }
 
  string _drawondsobject()
- {string var_cx = "", var_cy = "", var_focall = "", var_dx = "", var_dy = "", var_rat = "";
+ {string var_cx = "", var_cy = "", var_scale = "", var_dx = "", var_dy = "", var_lenstext = "";
 try
    {
     if (_txtp.Height > 250) {_txtp.Height = 100; }
     _txtp.Top = 170;
-    var_cx = (screenX / 2d).ToString(cul); var_cy = "85"; var_focall = 80.ToString(cul);
+    var_cx = (screenX / 2d).ToString(cul); var_cy = "85"; var_scale = 80.ToString(cul);
     if (var_ccdcam.ToLower(cul) == "true")
      {
-      var_dx = ((var_fowx == "" ? 0d : double.Parse(var_fowx, cul)) / 2 * (var_focall == "" ? 0d : double.Parse(var_focall, cul))).ToString(cul); var_dy = ((var_fowy == "" ? 0d : double.Parse(var_fowy, cul)) / 2 * (var_focall == "" ? 0d : double.Parse(var_focall, cul))).ToString(cul);
+      var_dx = ((var_fowx == "" ? 0d : double.Parse(var_fowx, cul)) / 2 * (var_scale == "" ? 0d : double.Parse(var_scale, cul))).ToString(cul); var_dy = ((var_fowy == "" ? 0d : double.Parse(var_fowy, cul)) / 2 * (var_scale == "" ? 0d : double.Parse(var_scale, cul))).ToString(cul);
       _frmperf.line(_frmperf.graphics, (int)((var_cx == "" ? 0d : double.Parse(var_cx, cul)) - (var_dx == "" ? 0d : double.Parse(var_dx, cul))), (int)((var_cy == "" ? 0d : double.Parse(var_cy, cul)) - (var_dy == "" ? 0d : double.Parse(var_dy, cul))), (int)((var_cx == "" ? 0d : double.Parse(var_cx, cul)) + (var_dx == "" ? 0d : double.Parse(var_dx, cul))), (int)((var_cy == "" ? 0d : double.Parse(var_cy, cul)) + (var_dy == "" ? 0d : double.Parse(var_dy, cul))), System.Drawing.Color.FromArgb(255,0,0), true, false);
       _frmperf.drawString(_frmperf.graphics, "FOV " + FormatNumberValue((var_fowx == "" ? 0d : double.Parse(var_fowx, cul)) * 60, "N2") + " x " + FormatNumberValue((var_fowy == "" ? 0d : double.Parse(var_fowy, cul)) * 60, "N2") + "'" , 7, 3, 2, 400, 400, System.Drawing.Color.FromArgb(255,255,255));
      }
     else
      {
-      var_dx = ((var_fow == "" ? 0d : double.Parse(var_fow, cul)) / 2 * (var_focall == "" ? 0d : double.Parse(var_focall, cul))).ToString(cul);
+      var_dx = ((var_fow == "" ? 0d : double.Parse(var_fow, cul)) / 2 * (var_scale == "" ? 0d : double.Parse(var_scale, cul))).ToString(cul);
       _frmperf.circle(_frmperf.graphics, (int)(var_cx == "" ? 0d : double.Parse(var_cx, cul)), (int)(var_cy == "" ? 0d : double.Parse(var_cy, cul)), (int)(var_dx == "" ? 0d : double.Parse(var_dx, cul)), System.Drawing.Color.FromArgb(255,0,0), false);
-      var_rat = ""; if ((var_mu == "" ? 0d : double.Parse(var_mu, cul)) < 1){var_rat = " with reducer " + FormatNumberValue(var_mu == "" ? 0d : double.Parse(var_mu, cul), "N2") + "x"; }
-      if ((var_mu == "" ? 0d : double.Parse(var_mu, cul)) > 1){var_rat = " with barlow " + FormatNumberValue(var_mu == "" ? 0d : double.Parse(var_mu, cul), "N2") + "x"; }
-      if (CompareEqual(var_mu, "1")){var_rat = "";}
-      _frmperf.drawString(_frmperf.graphics, "FOV " + FormatNumberValue(var_fow == "" ? 0d : double.Parse(var_fow, cul), "N2") + '°'.ToString(cul) + " " + FormatNumberValue(var_oc == "" ? 0d : double.Parse(var_oc, cul), "N0") + "mm " + FormatNumberValue(var_pw == "" ? 0d : double.Parse(var_pw, cul), "N0") + "x" + var_rat, 7, 3, 2, 400, 400, System.Drawing.Color.FromArgb(255,255,255));
+      var_lenstext = ""; if ((var_mu == "" ? 0d : double.Parse(var_mu, cul)) < 1){var_lenstext = " with reducer " + FormatNumberValue(var_mu == "" ? 0d : double.Parse(var_mu, cul), "N2") + "x"; }
+      if ((var_mu == "" ? 0d : double.Parse(var_mu, cul)) > 1){var_lenstext = " with barlow " + FormatNumberValue(var_mu == "" ? 0d : double.Parse(var_mu, cul), "N2") + "x"; }
+      if (CompareEqual(var_mu, "1")){var_lenstext = "";}
+      _frmperf.drawString(_frmperf.graphics, "FOV " + FormatNumberValue(var_fow == "" ? 0d : double.Parse(var_fow, cul), "N2") + '°'.ToString(cul) + " " + FormatNumberValue(var_oc == "" ? 0d : double.Parse(var_oc, cul), "N0") + "mm " + FormatNumberValue(var_pw == "" ? 0d : double.Parse(var_pw, cul), "N0") + "x" + var_lenstext, 7, 3, 2, 400, 400, System.Drawing.Color.FromArgb(255,255,255));
      }
     _mnuperf.Enabled = bool.Parse("true".ToLower(cul));
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_drawondsobject");
+  ShowError(ex,"_drawondsobject");
   return "";
  }
 }
 
  string _cmbteltype_selectionchanged(string var_index,string var_value)
- {string var_z = "";
+ {string var_imager = "";
 try
    {
     _labmark.Left = _imgbuttcd.Left;
     _imgbutted.Visible = bool.Parse("true".ToLower(cul)); _imgbuttsd.Visible = bool.Parse("true".ToLower(cul));
-    if ((var_index == "" ? 0d : double.Parse(var_index, cul)) > 1){_imgbutted.Visible = bool.Parse("false".ToLower(cul)); _imgbuttsd.Visible = bool.Parse("false".ToLower(cul)); var_z = "0"; }
-    _placeorientationimage(var_z);
+    if ((var_index == "" ? 0d : double.Parse(var_index, cul)) > 1){_imgbutted.Visible = bool.Parse("false".ToLower(cul)); _imgbuttsd.Visible = bool.Parse("false".ToLower(cul)); var_imager = "0"; }
+    _placeorientationimage(var_imager);
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_cmbteltype_selectionchanged");
+  ShowError(ex,"_cmbteltype_selectionchanged");
   return "";
  }
 }
@@ -311,9 +311,9 @@ try
     _labbinounit.Text = "Relative Brightness";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_buttbino4_click");
+  ShowError(ex,"_buttbino4_click");
   return "";
  }
 }
@@ -324,9 +324,9 @@ try
     _timertransit.Enabled = bool.Parse("false".ToLower(cul)); _numtransit.Enabled = bool.Parse("true".ToLower(cul));
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_cmdtransitstop_click");
+  ShowError(ex,"_cmdtransitstop_click");
   return "";
  }
 }
@@ -340,9 +340,9 @@ try
      }
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_txtp_keypress");
+  ShowError(ex,"_txtp_keypress");
   return "";
  }
 }
@@ -353,9 +353,9 @@ try
     _calculateccdfield();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_numobjfl_valuechanged");
+  ShowError(ex,"_numobjfl_valuechanged");
   return "";
  }
 }
@@ -366,60 +366,60 @@ try
     _computedewpoint();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_numrh_valuechanged");
+  ShowError(ex,"_numrh_valuechanged");
   return "";
  }
 }
 
  string _imgbuttep_click()
- {string var_z = "";
+ {string var_imager = "";
 try
    {
     _labmark.Left = _imgbuttep.Left;
-    var_z = "1"; _placeorientationimage(var_z);
+    var_imager = "1"; _placeorientationimage(var_imager);
     _labimager.Text = " Eyepiece only";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_imgbuttep_click");
+  ShowError(ex,"_imgbuttep_click");
   return "";
  }
 }
 
  string _imgbuttcd_click()
- {string var_z = "";
+ {string var_imager = "";
 try
    {
     _labmark.Left = _imgbuttcd.Left;
-    var_z = "0"; _placeorientationimage(var_z);
+    var_imager = "0"; _placeorientationimage(var_imager);
     _labimager.Text = " Camera on focal plane";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_imgbuttcd_click");
+  ShowError(ex,"_imgbuttcd_click");
   return "";
  }
 }
 
  string _cmbaperture_selectionchanged(string var_index,string var_value)
- {string u_os = "", u_ap = "", var_r = "";
+ {string var_item = "", var_aperture = "", var_report = "";
 try
    {
-    u_os = ((string[])var_apt)[(int)_cmbaperture.SelectedIndex]; u_ap = u_os == null ? "" : u_os;
-    _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/j"+u_ap+"mm.jpg"), 8, 25, 113, 130);
-    _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/s"+u_ap+"mm.gif"), 128, 20, 233, 125);
-    var_r = "\r\n THEORETICAL PERFORMANCE:\r\n";
-   var_r += " Maximum magnification: " + FormatNumberValue((u_ap == "" ? 0d : double.Parse(u_ap, cul)) / 0.63, "N0") + "x\r\n";    var_r += " Light gathering area: " + FormatNumberValue((var_pi == "" ? 0d : double.Parse(var_pi, cul)) * ((u_ap == "" ? 0d : double.Parse(u_ap, cul)) / 2 * new DDouble(2d)) / 100, "N0") + " cm" + '²'.ToString(cul)+"\r\n";    var_r += " Light gathering power: " + FormatNumberValue((u_ap == "" ? 0d : double.Parse(u_ap, cul)) / 7 * ((u_ap == "" ? 0d : double.Parse(u_ap, cul)) / 7), "N0") + "x\r\n";    var_r += " Limiting magnitude: " + FormatNumberValue(7.5 + 5 * System.Math.Log10((u_ap == "" ? 0d : double.Parse(u_ap, cul)) / 10), "N1") + " mv\r\n";    var_r += " Resolution power: " + FormatNumberValue(115.82400500000001 / (u_ap == "" ? 0d : double.Parse(u_ap, cul)), "N2") + '"'.ToString(cul)+"\r\n";
-    _labap.Text = var_r; var_r = "";
+    var_item = ((string[])var_apt)[(int)_cmbaperture.SelectedIndex]; var_aperture = var_item == null ? "" : var_item;
+    _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/j"+var_aperture+"mm.jpg"), 8, 25, 113, 130);
+    _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/s"+var_aperture+"mm.gif"), 128, 20, 233, 125);
+    var_report = "\r\n THEORETICAL PERFORMANCE:\r\n";
+   var_report += " Maximum magnification: " + FormatNumberValue((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 0.63, "N0") + "x\r\n";    var_report += " Light gathering area: " + FormatNumberValue((var_pi == "" ? 0d : double.Parse(var_pi, cul)) * ((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 2 * new DDouble(2d)) / 100, "N0") + " cm" + '²'.ToString(cul)+"\r\n";    var_report += " Light gathering power: " + FormatNumberValue((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 7 * ((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 7), "N0") + "x\r\n";    var_report += " Limiting magnitude: " + FormatNumberValue(7.5 + 5 * System.Math.Log10((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 10), "N1") + " mv\r\n";    var_report += " Resolution power: " + FormatNumberValue(115.82400500000001 / (var_aperture == "" ? 0d : double.Parse(var_aperture, cul)), "N2") + '"'.ToString(cul)+"\r\n";
+    _labap.Text = var_report; var_report = "";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_cmbaperture_selectionchanged");
+  ShowError(ex,"_cmbaperture_selectionchanged");
   return "";
  }
 }
@@ -430,9 +430,9 @@ try
     _tblsco.dataTable.DefaultView.RowFilter = "TELESCOPE LIKE '*saxon*'";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnumfcsaxon_click");
+  ShowError(ex,"_mnumfcsaxon_click");
   return "";
  }
 }
@@ -443,9 +443,9 @@ try
     _hard.ShowTodayScreen();
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnuminimize_click");
+  ShowError(ex,"_mnuminimize_click");
   return "";
  }
 }
@@ -481,9 +481,9 @@ SEL_0 = false; else SEL_0 = false;
     break;}_timerreg.Enabled = bool.Parse("true".ToLower(cul));
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnuregister_click");
+  ShowError(ex,"_mnuregister_click");
   return "";
  }
 }
@@ -494,9 +494,9 @@ SEL_0 = false; else SEL_0 = false;
     _tblepc.dataTable.DefaultView.RowFilter = "FOV < 60";
     return "";
    }
- catch (Exception db_err)
+ catch (Exception ex)
  {
-  ShowError(db_err,"_mnufilternarrow_click");
+  ShowError(ex,"_mnufilternarrow_click");
   return "";
  }
 }

@@ -51,9 +51,9 @@ public partial class b4p	{
 			_imgswap.MyBitmap=(Other.GetBitmapFromString(new System.Drawing.Bitmap((System.Drawing.Image)_frmperf.MyBitmap))); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameo)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameo, "_calculatevalues");
+			ShowError(ex, "_calculatevalues");
 			return "";
 		}
 	}
@@ -65,9 +65,9 @@ public partial class b4p	{
 			_computerealmagnitudelimit();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_numrealvisibility_valuechanged");
+			ShowError(ex, "_numrealvisibility_valuechanged");
 			return "";
 		}
 	}
@@ -94,9 +94,9 @@ public partial class b4p	{
 			var_changes=("true").ToString(cul);
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_cmbred_selectionchanged");
+			ShowError(ex, "_cmbred_selectionchanged");
 			return "";
 		}
 	}
@@ -108,16 +108,16 @@ public partial class b4p	{
 			_frmselecteyepiece.show();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_cmdepl_click");
+			ShowError(ex, "_cmdepl_click");
 			return "";
 		}
 	}
 
 	private string _saveinifile	()
 	{
-		string var_a="";
+		string var_spare="";
 		try
 		{
 			htStreams.Add("c1",new CStreamWriter(Path.Combine(b4pdir,"kogaku.ini"),false,System.Text.Encoding.UTF8));
@@ -130,11 +130,11 @@ public partial class b4p	{
 			((StreamWriter)htStreams["c1"]).WriteLine(_cmbcam.SelectedIndex.ToString(cul));
 			((StreamWriter)htStreams["c1"]).WriteLine(_cmbred.SelectedIndex.ToString(cul));
 			((StreamWriter)htStreams["c1"]).WriteLine(_cmbbino.SelectedIndex.ToString(cul));
-			var_a=("1").ToString(cul);
-			for(double vbdotnetiterator0=((double.Parse(var_a==""?"0":var_a, cul))), vbdotnetiterator1=((double)20);vbdotnetiterator0<=vbdotnetiterator1;vbdotnetiterator0+=(1D))
+			var_spare=("1").ToString(cul);
+			for(double spare=((double.Parse(var_spare==""?"0":var_spare, cul))), lastSpare=((double)20);spare<=lastSpare;spare+=(1D))
 			{
 				((StreamWriter)htStreams["c1"]).WriteLine("0");
-				var_a=(double.Parse(var_a==""?"0":var_a, cul)+(1D)).ToString(cul);
+				var_spare=(double.Parse(var_spare==""?"0":var_spare, cul)+(1D)).ToString(cul);
 			}
 			if(htStreams.Contains("c1"))
 			{
@@ -144,9 +144,9 @@ public partial class b4p	{
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameo)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameo, "_saveinifile");
+			ShowError(ex, "_saveinifile");
 			return "";
 		}
 	}
@@ -158,64 +158,64 @@ public partial class b4p	{
 			_computerealmagnitudelimit();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_frmreallimmag_show");
+			ShowError(ex, "_frmreallimmag_show");
 			return "";
 		}
 	}
 
 	private string _frmtransit_show	()
 	{
-		string var_a="";string var_b="";string var_c="";string var_d="";
+		string var_text="";string var_b="";string var_c="";string var_d="";
 		try
 		{
 			var_mu=(_cmbred.Items[(int)((double)_cmbred.SelectedIndex)]).ToString();
 			var_fl=(_txtfl.Text).ToString(cul);
 			var_oc=(_txtoc.Text).ToString(cul);
 			var_pw=((((var_fl==""?0:double.Parse(var_fl, cul))*(var_mu==""?0:double.Parse(var_mu, cul)))/(var_oc==""?0:double.Parse(var_oc, cul)))).ToString(cul);
-			var_a=("Selected Scope && Eyepiece:"+"\r\n");
+			var_text=("Selected Scope && Eyepiece:"+"\r\n");
 			var_d=("N0").ToLower(cul);
-			var_a=(var_a+("Scope focal length: ")+(var_d[0]=='d'?((int)((var_fl==""?0:double.Parse(var_fl, cul)))).ToString(var_d, cul):((var_fl==""?0:double.Parse(var_fl, cul))).ToString(var_d, cul))+"mm (")+(var_mu)+("x)"+"\r\n");
+			var_text=(var_text+("Scope focal length: ")+(var_d[0]=='d'?((int)((var_fl==""?0:double.Parse(var_fl, cul)))).ToString(var_d, cul):((var_fl==""?0:double.Parse(var_fl, cul))).ToString(var_d, cul))+"mm (")+(var_mu)+("x)"+"\r\n");
 			var_b=("N0").ToLower(cul);
-			var_a=(var_a+("Eyepiece focal length: ")+(var_b[0]=='d'?((int)((var_oc==""?0:double.Parse(var_oc, cul)))).ToString(var_b, cul):((var_oc==""?0:double.Parse(var_oc, cul))).ToString(var_b, cul))+"mm"+"\r\n");
+			var_text=(var_text+("Eyepiece focal length: ")+(var_b[0]=='d'?((int)((var_oc==""?0:double.Parse(var_oc, cul)))).ToString(var_b, cul):((var_oc==""?0:double.Parse(var_oc, cul))).ToString(var_b, cul))+"mm"+"\r\n");
 			var_c=("N0").ToLower(cul);
-			var_a=(var_a+("Magnification: ")+(var_c[0]=='d'?((int)((var_pw==""?0:double.Parse(var_pw, cul)))).ToString(var_c, cul):((var_pw==""?0:double.Parse(var_pw, cul))).ToString(var_c, cul))+"x"+"\r\n");
-			_labtr.Text =(var_a).ToString(cul); 
+			var_text=(var_text+("Magnification: ")+(var_c[0]=='d'?((int)((var_pw==""?0:double.Parse(var_pw, cul)))).ToString(var_c, cul):((var_pw==""?0:double.Parse(var_pw, cul))).ToString(var_c, cul))+"x"+"\r\n");
+			_labtr.Text =(var_text).ToString(cul); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_frmtransit_show");
+			ShowError(ex, "_frmtransit_show");
 			return "";
 		}
 	}
 
 	private string _chkfht_click	()
 	{
-		string var_a="";
+		string var_temperature="";
 		try
 		{
-			var_a=((decimal)_numtemp.Value).ToString(cul);
+			var_temperature=((decimal)_numtemp.Value).ToString(cul);
 			if(_chkfht.Checked.ToString(cul).ToLower(cul)=="true")
 			{
 				_label50.Text =("T["+((('°').ToString(cul)))+("F]")).ToString(cul); 
 				_numtemp.Minimum=((decimal)-58);
 				_numtemp.Maximum=((decimal)122);  
-				_numtemp.Value=((int)(Math.Round(((var_a==""?0:double.Parse(var_a, cul))*(1.8)+(32D)), 0))); 
+				_numtemp.Value=((int)(Math.Round(((var_temperature==""?0:double.Parse(var_temperature, cul))*(1.8)+(32D)), 0))); 
 			}
 			else
 			{
 				_label50.Text =("T["+((('°').ToString(cul)))+("C]")).ToString(cul); 
 				_numtemp.Minimum=((decimal)-50);
 				_numtemp.Maximum=((decimal)50);  
-				_numtemp.Value=((int)(Math.Round((((var_a==""?0:double.Parse(var_a, cul))-(32D))/(1.8)), 0))); 
+				_numtemp.Value=((int)(Math.Round((((var_temperature==""?0:double.Parse(var_temperature, cul))-(32D))/(1.8)), 0))); 
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_chkfht_click");
+			ShowError(ex, "_chkfht_click");
 			return "";
 		}
 	}
@@ -228,9 +228,9 @@ public partial class b4p	{
 			_reg.SetStringValue(var_regkey,"Path",b4pdir+"\\kogaku.exe");
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_registerpath");
+			ShowError(ex, "_registerpath");
 			return "";
 		}
 	}
@@ -242,9 +242,9 @@ public partial class b4p	{
 			_calpixres();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_numfocallength_valuechanged");
+			ShowError(ex, "_numfocallength_valuechanged");
 			return "";
 		}
 	}
@@ -264,9 +264,9 @@ public partial class b4p	{
 			_frmbino.show();_buttbino1_click();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnubino_click");
+			ShowError(ex, "_mnubino_click");
 			return "";
 		}
 	}
@@ -290,29 +290,29 @@ public partial class b4p	{
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnutextb_click");
+			ShowError(ex, "_mnutextb_click");
 			return "";
 		}
 	}
 
 	private string _loadinifile	()
 	{
-		string var_a="";string var_b="";string var_c="";string var_d="";string var_e="";string var_g="";string var_i="";string var_j="";string var_m="";string var_o="";
-		string var_p="";
+		string var_a="";string var_b="";string var_c="";string var_eyepiece="";string var_apparentfov="";string var_aperture="";string var_focallength="";string var_scope="";string var_m="";string var_obstruction="";
+		string var_exists="";
 		try
 		{
-			var_p=(File.Exists(Path.Combine(b4pdir,"kogaku.ini"))).ToString(cul);
-			if(var_p.ToLower(cul)=="true")
+			var_exists=(File.Exists(Path.Combine(b4pdir,"kogaku.ini"))).ToString(cul);
+			if(var_exists.ToLower(cul)=="true")
 			{
 				htStreams.Add("c2",new CStreamReader(Path.Combine(b4pdir,"kogaku.ini"),System.Text.Encoding.UTF8));
-				_txtscope.Text =((var_j=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_j)); 
-				_txtap.Text =((var_g=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_g)); 
-				_txtfl.Text =((var_i=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_i)); 
-				_txtoc.Text =((var_d=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_d)); 
-				_txtfov.Text =((var_e=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_e)); 
-				_txtobs.Text =((var_o=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_o)); 
+				_txtscope.Text =((var_scope=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_scope)); 
+				_txtap.Text =((var_aperture=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_aperture)); 
+				_txtfl.Text =((var_focallength=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_focallength)); 
+				_txtoc.Text =((var_eyepiece=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_eyepiece)); 
+				_txtfov.Text =((var_apparentfov=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_apparentfov)); 
+				_txtobs.Text =((var_obstruction=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_obstruction)); 
 				_cmbcam.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul)));  
 				_cmbred.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul)));  
 				_cmbbino.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul))); 
@@ -338,9 +338,9 @@ public partial class b4p	{
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_loadinifile");
+			ShowError(ex, "_loadinifile");
 			return "";
 		}
 	}
@@ -355,9 +355,9 @@ public partial class b4p	{
 			_timertransit.Enabled=bool.Parse("true".ToLower(cul)); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_cmdtransitstart_click");
+			ShowError(ex, "_cmdtransitstart_click");
 			return "";
 		}
 	}
@@ -369,9 +369,9 @@ public partial class b4p	{
 			_computerealmagnitudelimit();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_numrealap_valuechanged");
+			ShowError(ex, "_numrealap_valuechanged");
 			return "";
 		}
 	}
@@ -386,40 +386,40 @@ public partial class b4p	{
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_txtfov_keypress");
+			ShowError(ex, "_txtfov_keypress");
 			return "";
 		}
 	}
 
 	private string _mnubinocalc_click	()
 	{
-		string var_a="";string var_b="";string var_c="";
+		string var_step="";string var_left="";string var_target="";
 		try
 		{
 			if(_panbino.Left.ToString(cul)==(((double)-240)).ToString(cul))
 			{
-				var_c=("0").ToString(cul);
-				var_a=("5").ToString(cul);
+				var_target=("0").ToString(cul);
+				var_step=("5").ToString(cul);
 			}
 			else
 			{
-				var_c=(((double)-240)).ToString(cul);
-				var_a=(((double)-10)).ToString(cul);
+				var_target=(((double)-240)).ToString(cul);
+				var_step=(((double)-10)).ToString(cul);
 			}
-			var_b=((_panbino.Left)).ToString(cul);
-			for(double vbdotnetiterator2=((var_a==""?0:double.Parse(var_a, cul))), vbdotnetiterator3=((var_c==""?0:double.Parse(var_c, cul))), vbdotnetiterator4=((double.Parse(var_b==""?"0":var_b, cul)));!(((vbdotnetiterator2)>0D)?vbdotnetiterator4>vbdotnetiterator3:vbdotnetiterator4<vbdotnetiterator3);vbdotnetiterator4+=vbdotnetiterator2)
+			var_left=((_panbino.Left)).ToString(cul);
+			for(double step=((var_step==""?0:double.Parse(var_step, cul))), target=((var_target==""?0:double.Parse(var_target, cul))), left=((double.Parse(var_left==""?"0":var_left, cul)));!(((step)>0D)?left>target:left<target);left+=step)
 			{
-				_panbino.Left =((int)((var_b==""?0:double.Parse(var_b, cul)))); 
+				_panbino.Left =((int)((var_left==""?0:double.Parse(var_left, cul)))); 
 				System.Windows.Forms.Application.DoEvents();
-				var_b=(double.Parse(var_b==""?"0":var_b, cul)+(var_a==""?0:double.Parse(var_a, cul))).ToString(cul);
+				var_left=(double.Parse(var_left==""?"0":var_left, cul)+(var_step==""?0:double.Parse(var_step, cul))).ToString(cul);
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnubinocalc_click");
+			ShowError(ex, "_mnubinocalc_click");
 			return "";
 		}
 	}
@@ -431,9 +431,9 @@ public partial class b4p	{
 			_computerealmagnitudelimit();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_numrealobstruction_valuechanged");
+			ShowError(ex, "_numrealobstruction_valuechanged");
 			return "";
 		}
 	}
@@ -445,9 +445,9 @@ public partial class b4p	{
 			_tblsco.dataTable.DefaultView.RowFilter = "Type LIKE '*Schmi*'";
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnufiltercassegrain_click");
+			ShowError(ex, "_mnufiltercassegrain_click");
 			return "";
 		}
 	}
@@ -459,9 +459,9 @@ public partial class b4p	{
 			_computerealmagnitudelimit();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_numrealtransmittance_valuechanged");
+			ShowError(ex, "_numrealtransmittance_valuechanged");
 			return "";
 		}
 	}
@@ -474,9 +474,9 @@ public partial class b4p	{
 			_labbinounit.Text =("Exit Pupil ["+('m'.ToString(cul))+(('m').ToString(cul))+("]")).ToString(cul); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_buttbino1_click");
+			ShowError(ex, "_buttbino1_click");
 			return "";
 		}
 	}
@@ -497,9 +497,9 @@ public partial class b4p	{
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnutext_click");
+			ShowError(ex, "_mnutext_click");
 			return "";
 		}
 	}
@@ -513,9 +513,9 @@ public partial class b4p	{
 			_labbasexp.Text =(var_a[0]=='d'?((int)(((1000*(double)_numfilm.Value)/36)/(((double)_numfl.Value)*Math.Cos(((double)_numdec.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))))).ToString(var_a, cul):((((1000*(double)_numfilm.Value)/36)/(((double)_numfl.Value)*Math.Cos(((double)_numdec.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))))).ToString(var_a, cul)); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_calcmaxexposure");
+			ShowError(ex, "_calcmaxexposure");
 			return "";
 		}
 	}
@@ -527,9 +527,9 @@ public partial class b4p	{
 			_timertransit.Enabled=bool.Parse("false".ToLower(cul)); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_frmtransit_close");
+			ShowError(ex, "_frmtransit_close");
 			return "";
 		}
 	}
@@ -541,9 +541,9 @@ public partial class b4p	{
 			_frmbasics.show();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnusimbasic_click");
+			ShowError(ex, "_mnusimbasic_click");
 			return "";
 		}
 	}
@@ -558,9 +558,9 @@ public partial class b4p	{
 			}
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_txtb_keypress");
+			ShowError(ex, "_txtb_keypress");
 			return "";
 		}
 	}
@@ -573,9 +573,9 @@ public partial class b4p	{
 			_calpixres();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_btncalcfl_click");
+			ShowError(ex, "_btncalcfl_click");
 			return "";
 		}
 	}
@@ -587,9 +587,9 @@ public partial class b4p	{
 			_calcmaxexposure();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_numfilm_valuechanged");
+			ShowError(ex, "_numfilm_valuechanged");
 			return "";
 		}
 	}
@@ -601,9 +601,9 @@ public partial class b4p	{
 			_tblsco.dataTable.DefaultView.RowFilter = "Type LIKE '*Dobs*'";
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnufilterdobsonian_click");
+			ShowError(ex, "_mnufilterdobsonian_click");
 			return "";
 		}
 	}
@@ -616,9 +616,9 @@ public partial class b4p	{
 			_labbinounit.Text =("Angular Resolution ["+(('"').ToString(cul))+("]")).ToString(cul); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_buttbino8_click");
+			ShowError(ex, "_buttbino8_click");
 			return "";
 		}
 	}
@@ -632,9 +632,9 @@ public partial class b4p	{
 			_frmperf.drawString(_frmperf.graphics,"USE A SAFE SUN FILTER!",8D,110,150,400,400,System.Drawing.Color.FromArgb(-256)); 
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnusun_click");
+			ShowError(ex, "_mnusun_click");
 			return "";
 		}
 	}
@@ -647,9 +647,9 @@ public partial class b4p	{
 			_drawondsobject();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnum31_click");
+			ShowError(ex, "_mnum31_click");
 			return "";
 		}
 	}
@@ -661,9 +661,9 @@ public partial class b4p	{
 			Other.Shell(var_browser,b4pdir+"\\kogaku-help.htm");  
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnuapphelp_click");
+			ShowError(ex, "_mnuapphelp_click");
 			return "";
 		}
 	}
@@ -675,9 +675,9 @@ public partial class b4p	{
 			_calculateccdfield();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_cmbccdobj_selectionchanged");
+			ShowError(ex, "_cmbccdobj_selectionchanged");
 			return "";
 		}
 	}
@@ -689,9 +689,9 @@ public partial class b4p	{
 			_computedewpoint();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_numtemp_valuechanged");
+			ShowError(ex, "_numtemp_valuechanged");
 			return "";
 		}
 	}
@@ -703,9 +703,9 @@ public partial class b4p	{
 			_frmsimulate.show();
 			return "";
 		}
-		catch(Exception VBdotNETexceptionnameO)
+		catch(Exception ex)
 		{
-			ShowError(VBdotNETexceptionnameO, "_mnusimperformance_click");
+			ShowError(ex, "_mnusimperformance_click");
 			return "";
 		}
 	}
