@@ -8,12 +8,11 @@ namespace Dbasic
     {
         private string _cmbbino_selectionchanged(string var_index, string var_value)
         {
-            string formatExitPupil = "";string trueFov = "";string text = "";string formatResolving = "";
+            string trueFov = "";string text = "";
             string eyeRelief = "";
             string nearFocus = "";
             string objective = "";
-            string formatLightGathering = "";
-            string magnification = "";string formatTwilight = "";string formatLimitingMagnitude = "";string formatApparentFov = "";string formatLinearFov = "";string formatBrightness = "";string weight = "";
+            string magnification = "";string weight = "";
             string exitPupil = "";
             try
             {
@@ -29,8 +28,7 @@ namespace Dbasic
                 eyeRelief = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
                 nearFocus = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
                 weight = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
-                formatExitPupil = "n1".ToLower(cul);
-                exitPupil = formatExitPupil.Substring(0, 1) != "d" ? ((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString(formatExitPupil, cul) : ((int)((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)))).ToString(formatExitPupil, cul);
+                exitPupil = FormatNumberValue((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)), "n1");
                 _frmbino.line(_frmbino.foreGraphics, 0, 35, 240, 215, System.Drawing.Color.FromArgb(System.Drawing.Color.FromArgb(4, 4, 4).ToArgb()), true, true);
                 _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16777216), true);
                 _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16776961), false);
@@ -42,14 +40,14 @@ namespace Dbasic
                 {
                     text = (text + ("Eye relief: " + eyeRelief + "mm" + "\r\n"));
                 }
-                text = (text + ("Relative brightness: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)) * new DDouble(2d)).ToString(formatBrightness = "n1".ToLower(cul), cul) + "\r\n"));
+                text = (text + ("Relative brightness: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)) * new DDouble(2d)).ToString("n1", cul) + "\r\n"));
                 text = (text + ("True FOV: " + trueFov + '°'.ToString(cul) + "\r\n"));
-                text = (text + ("Apparent FOV: " + ((trueFov == "" ? 0d : double.Parse(trueFov, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString(formatApparentFov = "n1".ToLower(cul), cul) + '°'.ToString(cul) + "\r\n"));
-                text = (text + ("Linear FOV: " + (Math.Sin((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / (var_rad == "" ? 0d : double.Parse(var_rad, cul))) * 1000d).ToString(formatLinearFov = "n0".ToLower(cul), cul) + "m/1000m" + "\r\n"));
-                text = (text + ("Twilight factor: " + Math.Sqrt((objective == "" ? 0d : double.Parse(objective, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString(formatTwilight = "n1".ToLower(cul), cul) + "\r\n"));
-                text = (text + ("Limiting magnitude: " + (7.5 + 5d * Math.Log10((objective == "" ? 0d : double.Parse(objective, cul)) / 10d)).ToString(formatLimitingMagnitude = "n1".ToLower(cul), cul) + "mv" + "\r\n"));
-                text = (text + ("Light gathering ability: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / 7d * new DDouble(2d)).ToString(formatLightGathering = "n0".ToLower(cul), cul) + "x" + "\r\n"));
-                text = (text + ("Resolving limit: " + (115.80d / (objective == "" ? 0d : double.Parse(objective, cul))).ToString(formatResolving = "n1".ToLower(cul), cul) + '"'.ToString(cul) + "\r\n"));
+                text = (text + ("Apparent FOV: " + ((trueFov == "" ? 0d : double.Parse(trueFov, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString("n1", cul) + '°'.ToString(cul) + "\r\n"));
+                text = (text + ("Linear FOV: " + (Math.Sin((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / (var_rad == "" ? 0d : double.Parse(var_rad, cul))) * 1000d).ToString("n0", cul) + "m/1000m" + "\r\n"));
+                text = (text + ("Twilight factor: " + Math.Sqrt((objective == "" ? 0d : double.Parse(objective, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString("n1", cul) + "\r\n"));
+                text = (text + ("Limiting magnitude: " + (7.5 + 5d * Math.Log10((objective == "" ? 0d : double.Parse(objective, cul)) / 10d)).ToString("n1", cul) + "mv" + "\r\n"));
+                text = (text + ("Light gathering ability: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / 7d * new DDouble(2d)).ToString("n0", cul) + "x" + "\r\n"));
+                text = (text + ("Resolving limit: " + (115.80d / (objective == "" ? 0d : double.Parse(objective, cul))).ToString("n1", cul) + '"'.ToString(cul) + "\r\n"));
                 if (!CompareEqual(nearFocus, "-999"))
                 {
                     text = (text + ("Near focus: " + nearFocus + "m" + "\r\n"));

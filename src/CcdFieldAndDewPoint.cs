@@ -29,14 +29,13 @@ namespace Dbasic
         private string _calpixres()
         {
             string shalfpixel = "";
-            string sfmt = "";
             string spixres = "", sdelta = "";
             try
             {
                 spixres = (20.5 * (double)_numpixelsize.Value / (double)_numfocallength.Value).ToString(cul);
                 sdelta = Math.Abs((var_seeing == "" ? 0 : Double.Parse(var_seeing, cul))
             - (spixres == "" ? 0 : Double.Parse(spixres, cul))).ToString(cul);
-                _label69.Text = "Pixel resolution: " + ((sfmt = "N2".ToLower(cul))[0] == 'd' ? ((int)(spixres == "" ? 0 : Double.Parse(spixres, cul))).ToString(sfmt, cul) : (spixres == "" ? 0 : Double.Parse(spixres, cul)).ToString(sfmt, cul)) + '"'.ToString(cul);
+                _label69.Text = "Pixel resolution: " + FormatNumberValue(spixres == "" ? 0 : Double.Parse(spixres, cul), "N2") + '"'.ToString(cul);
                 if ((sdelta == "" ? 0 : Double.Parse(sdelta, cul)) <= 0.25) {
                     _imgbuttmatch.MyBitmap = this.Other.GetBitmapFromString("images\\ledgreen.gif");
                 }
@@ -302,7 +301,6 @@ namespace Dbasic
             string si = "";
             string simagetop = "";
             string sfl = "";
-            string sfmt = "";
             string sfovx = "", sfovy = "", sfovacross = "", sresx = "", sresy = "";
             try
             {
@@ -368,9 +366,9 @@ namespace Dbasic
             , (int)(120 + (shalfwidth == "" ? 0 : Double.Parse(shalfwidth, cul)))
             , (int)(124 + (shalfheight == "" ? 0 : Double.Parse(shalfheight, cul))), Color.FromArgb(-65536), true, false);
                 _frmccdobjective.drawString(_frmccdobjective.graphics, "FOV = " + var_fov + '°'.ToString(cul), 7, 6, 24, 400, 400, Color.FromArgb(-1));
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "CCD FOV: " + ((sfmt = "N2".ToLower(cul))[0] == 'd' ? ((int)(sfovx == "" ? 0 : Double.Parse(sfovx, cul))).ToString(sfmt, cul) : (sfovx == "" ? 0 : Double.Parse(sfovx, cul)).ToString(sfmt, cul)) + " x " + ((sfmt = "N2".ToLower(cul))[0] == 'd' ? ((int)(sfovy == "" ? 0 : Double.Parse(sfovy, cul))).ToString(sfmt, cul) : (sfovy == "" ? 0 : Double.Parse(sfovy, cul)).ToString(sfmt, cul)) + '°'.ToString(cul) + " (" + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sfovacross == "" ? 0 : Double.Parse(sfovacross, cul))).ToString(sfmt, cul) : (sfovacross == "" ? 0 : Double.Parse(sfovacross, cul)).ToString(sfmt, cul)) + '°'.ToString(cul) + " across)", 7, 6, 34, 400, 400, Color.FromArgb(-1));
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "Resolution: " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sresx == "" ? 0 : Double.Parse(sresx, cul))).ToString(sfmt, cul) : (sresx == "" ? 0 : Double.Parse(sresx, cul)).ToString(sfmt, cul)) + " x " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sresy == "" ? 0 : Double.Parse(sresy, cul))).ToString(sfmt, cul) : (sresy == "" ? 0 : Double.Parse(sresy, cul)).ToString(sfmt, cul)) + '"'.ToString(cul) + "/pixel", 7, 6, 44, 400, 400, Color.FromArgb(-1));
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "Unguided exposure: " + ((sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(1000 * (var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / 36 / (sfl == "" ? 0 : Double.Parse(sfl, cul)))).ToString(sfmt, cul) : (1000 * (var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / 36 / (sfl == "" ? 0 : Double.Parse(sfl, cul))).ToString(sfmt, cul)) + " s x cos(decl) max.", 7, 6, 215, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "CCD FOV: " + FormatNumberValue(sfovx == "" ? 0 : Double.Parse(sfovx, cul), "N2") + " x " + FormatNumberValue(sfovy == "" ? 0 : Double.Parse(sfovy, cul), "N2") + '°'.ToString(cul) + " (" + FormatNumberValue(sfovacross == "" ? 0 : Double.Parse(sfovacross, cul), "N1") + '°'.ToString(cul) + " across)", 7, 6, 34, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "Resolution: " + FormatNumberValue(sresx == "" ? 0 : Double.Parse(sresx, cul), "N1") + " x " + FormatNumberValue(sresy == "" ? 0 : Double.Parse(sresy, cul), "N1") + '"'.ToString(cul) + "/pixel", 7, 6, 44, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "Unguided exposure: " + FormatNumberValue(1000 * (var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / 36 / (sfl == "" ? 0 : Double.Parse(sfl, cul)), "N1") + " s x cos(decl) max.", 7, 6, 215, 400, 400, Color.FromArgb(-1));
                 return "";
             }
             catch (Exception ex)
@@ -430,7 +428,7 @@ namespace Dbasic
         {
             string sdewpoint = "";
             string vapourpressure = "", dewpoint = "";
-            string srelhum = "", stemperature = "", sfmt = "";
+            string srelhum = "", stemperature = "";
             try
             {
                 stemperature = _numtemp.Value.ToString(cul);
@@ -447,11 +445,11 @@ namespace Dbasic
                 bool showFahrenheit = _chkfht.Checked;
                 if (showFahrenheit.ToString(cul).ToLower(cul) == "true") {
                     sdewpoint = (double.Parse(dewpoint, cul) * 1.8 + 32).ToString(cul); // and display in fahrenheit
-                    _labbasdew.Text = (sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul))).ToString(sfmt, cul) : (sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul)).ToString(sfmt, cul);
+                    _labbasdew.Text = FormatNumberValue(sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul), "N1");
                 }
                 else {                                               // otherwise
                     sdewpoint = dewpoint;                            // dew point
-                    _labbasdew.Text = (sfmt = "N1".ToLower(cul))[0] == 'd' ? ((int)(sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul))).ToString(sfmt, cul) : (sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul)).ToString(sfmt, cul);
+                    _labbasdew.Text = FormatNumberValue(sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul), "N1");
                 }
 
                 if (double.Parse(stemperature, cul)  - double.Parse(dewpoint, cul) < 5) {

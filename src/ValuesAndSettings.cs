@@ -167,7 +167,7 @@ public partial class b4p	{
 
 	private string _frmtransit_show	()
 	{
-		string var_text="";string var_b="";string var_c="";string var_d="";
+		string var_text="";
 		try
 		{
 			var_mu=(_cmbred.Items[(int)((double)_cmbred.SelectedIndex)]).ToString();
@@ -175,12 +175,9 @@ public partial class b4p	{
 			var_oc=(_txtoc.Text).ToString(cul);
 			var_pw=((((var_fl==""?0:double.Parse(var_fl, cul))*(var_mu==""?0:double.Parse(var_mu, cul)))/(var_oc==""?0:double.Parse(var_oc, cul)))).ToString(cul);
 			var_text=("Selected Scope && Eyepiece:"+"\r\n");
-			var_d=("N0").ToLower(cul);
-			var_text=(var_text+("Scope focal length: ")+(var_d[0]=='d'?((int)((var_fl==""?0:double.Parse(var_fl, cul)))).ToString(var_d, cul):((var_fl==""?0:double.Parse(var_fl, cul))).ToString(var_d, cul))+"mm (")+(var_mu)+("x)"+"\r\n");
-			var_b=("N0").ToLower(cul);
-			var_text=(var_text+("Eyepiece focal length: ")+(var_b[0]=='d'?((int)((var_oc==""?0:double.Parse(var_oc, cul)))).ToString(var_b, cul):((var_oc==""?0:double.Parse(var_oc, cul))).ToString(var_b, cul))+"mm"+"\r\n");
-			var_c=("N0").ToLower(cul);
-			var_text=(var_text+("Magnification: ")+(var_c[0]=='d'?((int)((var_pw==""?0:double.Parse(var_pw, cul)))).ToString(var_c, cul):((var_pw==""?0:double.Parse(var_pw, cul))).ToString(var_c, cul))+"x"+"\r\n");
+			var_text=(var_text+("Scope focal length: ")+FormatNumberValue((var_fl==""?0:double.Parse(var_fl, cul)), "N0")+"mm (")+(var_mu)+("x)"+"\r\n");
+			var_text=(var_text+("Eyepiece focal length: ")+FormatNumberValue((var_oc==""?0:double.Parse(var_oc, cul)), "N0")+"mm"+"\r\n");
+			var_text=(var_text+("Magnification: ")+FormatNumberValue((var_pw==""?0:double.Parse(var_pw, cul)), "N0")+"x"+"\r\n");
 			_labtr.Text =(var_text).ToString(cul); 
 			return "";
 		}
@@ -299,7 +296,7 @@ public partial class b4p	{
 
 	private string _loadinifile	()
 	{
-		string var_a="";string var_b="";string var_c="";string var_eyepiece="";string var_apparentfov="";string var_aperture="";string var_focallength="";string var_scope="";string var_m="";string var_obstruction="";
+		string var_eyepiece="";string var_apparentfov="";string var_aperture="";string var_focallength="";string var_scope="";string var_obstruction="";
 		string var_exists="";
 		try
 		{
@@ -506,11 +503,9 @@ public partial class b4p	{
 
 	private string _calcmaxexposure	()
 	{
-		string var_a="";
 		try
 		{
-			var_a=("N0").ToLower(cul);
-			_labbasexp.Text =(var_a[0]=='d'?((int)(((1000*(double)_numfilm.Value)/36)/(((double)_numfl.Value)*Math.Cos(((double)_numdec.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))))).ToString(var_a, cul):((((1000*(double)_numfilm.Value)/36)/(((double)_numfl.Value)*Math.Cos(((double)_numdec.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))))).ToString(var_a, cul)); 
+			_labbasexp.Text =FormatNumberValue(((1000*(double)_numfilm.Value)/36)/(((double)_numfl.Value)*Math.Cos(((double)_numdec.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))), "N0"); 
 			return "";
 		}
 		catch(Exception ex)
