@@ -22,14 +22,14 @@ namespace Dbasic
                     _txtb.Height = 102;
                 }
                 _txtb.Top = 188;
-                magnification = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
-                objective = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[2].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
-                trueFov = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
-                eyeRelief = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
-                nearFocus = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
-                weight = (string)_tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                magnification = _tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                objective = _tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[2].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                trueFov = _tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                eyeRelief = _tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                nearFocus = _tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                weight = _tblbin.GetCell(_tblbin.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
                 exitPupil = FormatNumberValue((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)), "n1");
-                _frmbino.line(_frmbino.foreGraphics, 0, 35, 240, 215, System.Drawing.Color.FromArgb(System.Drawing.Color.FromArgb(4, 4, 4).ToArgb()), true, true);
+                _frmbino.line(_frmbino.foreGraphics, 0, 35, 240, 215, System.Drawing.Color.FromArgb(4, 4, 4), true, true);
                 _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16777216), true);
                 _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16776961), false);
                 _frmbino.drawString(_frmbino.graphics, "FOV " + trueFov + '°'.ToString(cul), 7d, 3, 25, 400, 400, System.Drawing.Color.FromArgb(-1));
@@ -79,10 +79,10 @@ namespace Dbasic
         {
             try
             {
-                _txtscope.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[0].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
-                _txtap.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[1].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
-                _txtfl.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[2].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
-                _txtobs.Text = (string)_tblsco.GetCell((string)_tblsco.TableStyles[0].GridColumnStyles[4].MappingName, (int)(double)_tblsco.CurrentCell.RowNumber, true);
+                _txtscope.Text = _tblsco.GetCell(_tblsco.TableStyles[0].GridColumnStyles[0].MappingName, _tblsco.CurrentCell.RowNumber, true);
+                _txtap.Text = _tblsco.GetCell(_tblsco.TableStyles[0].GridColumnStyles[1].MappingName, _tblsco.CurrentCell.RowNumber, true);
+                _txtfl.Text = _tblsco.GetCell(_tblsco.TableStyles[0].GridColumnStyles[2].MappingName, _tblsco.CurrentCell.RowNumber, true);
+                _txtobs.Text = _tblsco.GetCell(_tblsco.TableStyles[0].GridColumnStyles[4].MappingName, _tblsco.CurrentCell.RowNumber, true);
                 var_changes = "true";
                 return "";
             }
@@ -97,8 +97,8 @@ namespace Dbasic
             string focalLength = "";
             try
             {
-                focalLength = ((string[])var_lensfl)[(int)(var_index == "" ? 0d : double.Parse(var_index, cul))];
-                _numobjfl.Value = (decimal)(int)(focalLength == null ? 0d : double.Parse(focalLength == "" ? "0" : focalLength, cul));
+                focalLength = var_lensfl[(int)(var_index == "" ? 0d : double.Parse(var_index, cul))];
+                _numobjfl.Value = (int)(focalLength == null ? 0d : double.Parse(focalLength == "" ? "0" : focalLength, cul));
                 return "";
             }
             catch (Exception ex)
@@ -138,7 +138,7 @@ namespace Dbasic
             string imagePath = "";
             try
             {
-                imagePath = ((string[,])var_ori)[_cmbteltype.SelectedIndex, (int)(var_imager == "" ? 0d : double.Parse(var_imager, cul))];
+                imagePath = var_ori[_cmbteltype.SelectedIndex, (int)(var_imager == "" ? 0d : double.Parse(var_imager, cul))];
                 _frmorientation.drawImage(_frmorientation.graphics, this.Other.GetBitmapFromString(imagePath == null ? "" : imagePath), 0, 40, 240, 180);
                 return "";
             }
@@ -173,16 +173,16 @@ namespace Dbasic
                 _imgbuttep.MyBitmap = this.Other.GetBitmapFromString("images/ep.gif");
                 _imgbuttsd.MyBitmap = this.Other.GetBitmapFromString("images/sd.gif");
                 _imgbutted.MyBitmap = this.Other.GetBitmapFromString("images/ed.gif");
-                ((string[,])var_ori)[0, 0] = "images/r0.jpg";
-                ((string[,])var_ori)[0, 1] = "images/r3.jpg";
-                ((string[,])var_ori)[0, 2] = "images/r1.jpg";
-                ((string[,])var_ori)[0, 3] = "images/r0.jpg";
-                ((string[,])var_ori)[1, 0] = "images/r0.jpg";
-                ((string[,])var_ori)[1, 1] = "images/r3.jpg";
-                ((string[,])var_ori)[1, 2] = "images/r1.jpg";
-                ((string[,])var_ori)[1, 3] = "images/r0.jpg";
-                ((string[,])var_ori)[2, 0] = "images/r0.jpg";
-                ((string[,])var_ori)[2, 1] = "images/r3.jpg";
+                var_ori[0, 0] = "images/r0.jpg";
+                var_ori[0, 1] = "images/r3.jpg";
+                var_ori[0, 2] = "images/r1.jpg";
+                var_ori[0, 3] = "images/r0.jpg";
+                var_ori[1, 0] = "images/r0.jpg";
+                var_ori[1, 1] = "images/r3.jpg";
+                var_ori[1, 2] = "images/r1.jpg";
+                var_ori[1, 3] = "images/r0.jpg";
+                var_ori[2, 0] = "images/r0.jpg";
+                var_ori[2, 1] = "images/r3.jpg";
                 _cmbteltype.SelectedIndex = 0;
                 _labimager.Text = " Camera on focal plane";
                 return "";

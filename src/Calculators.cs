@@ -317,8 +317,8 @@ namespace Dbasic
             string spix = "";
             try
             {
-                spix = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
-                _numpixelsize.Value = (decimal)((int)(Math.Round((spix == "" ? 0 : Double.Parse(spix, cul)) * 10, 0)));
+                spix = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_index == "" ? 0d : double.Parse(var_index, cul)), true);
+                _numpixelsize.Value = ((int)(Math.Round((spix == "" ? 0 : Double.Parse(spix, cul)) * 10, 0)));
                 return "";
             }
             catch (Exception ex)
@@ -332,7 +332,7 @@ namespace Dbasic
         {
             try
             {
-                _numpixelsize.Value = (decimal)((int)(Math.Round((var_seeing == "" ? 0 : double.Parse(var_seeing, cul)) * (double)_numfocallength.Value / (20.5), 0)));
+                _numpixelsize.Value = ((int)(Math.Round((var_seeing == "" ? 0 : double.Parse(var_seeing, cul)) * (double)_numfocallength.Value / (20.5), 0)));
                 _calpixres();
                 return "";
             }

@@ -104,7 +104,7 @@ namespace Dbasic
                 _cmbcamlens.SelectedIndex = 1; // camera objective lens
                 _cmbccdobj.Items.Clear(); // clear box
                 for (si = "0"; (int.Parse(si) <= (_tblccd.dataTable.DefaultView.Count - 1)); si = (si == "" ? 0 : Double.Parse(si, cul) + 1).ToString(cul)) {
-                    _cmbccdobj.Items.Add((string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true));
+                    _cmbccdobj.Items.Add(_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true));
                 }
                 _cmbccdobj.SelectedIndex = 0;
                 return "";
@@ -126,10 +126,10 @@ namespace Dbasic
                 _txtps.Font = new Font(_txtps.Font.Name, 9, _txtps.Font.Style);
                 _txtsee.Font = new Font(_txtsee.Font.Name, 9, _txtsee.Font.Style);
                 if (cPPC == "false") {
-                    _txtsee.Width = (int)(_txtsee.Width + 10);
-                    _txtsee.Height = (int)(_txtsee.Height + 2);
-                    _txtps.Width = (int)(_txtps.Width + 10);
-                    _txtps.Height = (int)(_txtps.Height + 2);
+                    _txtsee.Width = _txtsee.Width + 10;
+                    _txtsee.Height = _txtsee.Height + 2;
+                    _txtps.Width = _txtps.Width + 10;
+                    _txtps.Height = _txtps.Height + 2;
                 }
                 _numseeing.Minimum = new decimal(10); // range: seeing
                 var_seeing = ((double)_numseeing.Value / 10 - 0.25 * (double)_numseeing.Value / 10).ToString(cul);
@@ -137,7 +137,7 @@ namespace Dbasic
                 _numfocallength.Minimum = new decimal(50); // range: focal length
                 _cmbccdmatch.Items.Clear();
                 for (si = "0"; (int.Parse(si) <= (_tblccd.dataTable.DefaultView.Count - 1)); si = (si == "" ? 0 : Double.Parse(si, cul) + 1).ToString(cul)) {
-                    _cmbccdmatch.Items.Add((string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true));
+                    _cmbccdmatch.Items.Add(_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true));
                 }
                 _cmbccdmatch.SelectedIndex = 0;
                 return "";
@@ -152,7 +152,7 @@ namespace Dbasic
         private string _txtfl_keypress(string var_key)
         {
             try {
-                if (((int)var_key[0]).ToString(cul) != "8" && ((double)var_key[0] < 43 || (double)var_key[0] > 57)) {
+                if (((int)var_key[0]).ToString(cul) != "8" && (var_key[0] < 43 || var_key[0] > 57)) {
                     _txtfl.handled = true;
                 }
                 return "";
@@ -268,8 +268,8 @@ namespace Dbasic
         {
             try
             {
-                _txtoc.Text = (string)_tblepc.GetCell(_tblepc.TableStyles[0].GridColumnStyles[1].MappingName, _tblepc.CurrentCell.RowNumber, true);
-                _txtfov.Text = (string)_tblepc.GetCell(_tblepc.TableStyles[0].GridColumnStyles[2].MappingName, _tblepc.CurrentCell.RowNumber, true);
+                _txtoc.Text = _tblepc.GetCell(_tblepc.TableStyles[0].GridColumnStyles[1].MappingName, _tblepc.CurrentCell.RowNumber, true);
+                _txtfov.Text = _tblepc.GetCell(_tblepc.TableStyles[0].GridColumnStyles[2].MappingName, _tblepc.CurrentCell.RowNumber, true);
                 var_changes = "true";
                 return "";
             }
@@ -311,10 +311,10 @@ namespace Dbasic
                 
                 simagetop = "35";
                 sfl = _numobjfl.Value.ToString(cul);
-                var_ccdx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
-                var_ccdy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
-                var_pixx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
-                var_pixy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
+                var_ccdx = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
+                var_ccdy = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
+                var_pixx = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
+                var_pixy = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)(si == "" ? 0 : Double.Parse(si, cul)), true);
                 sfovx = (Math.Atan((var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))) * (var_rad == "" ? 0 : Double.Parse(var_rad, cul))).ToString(cul);
                 sfovy = (Math.Atan((var_ccdy == "" ? 0 : Double.Parse(var_ccdy, cul)) / (sfl == "" ? 0 : Double.Parse(sfl, cul))) * (var_rad == "" ? 0 : Double.Parse(var_rad, cul))).ToString(cul);
                 sfovacross = Math.Sqrt((sfovx == "" ? 0 : Double.Parse(sfovx, cul)) * (sfovx == "" ? 0 : Double.Parse(sfovx, cul)) + (sfovy == "" ? 0 : Double.Parse(sfovy, cul)) * (sfovy == "" ? 0 : Double.Parse(sfovy, cul))).ToString(cul);

@@ -99,8 +99,8 @@ try
 try
    {
     _frmccdfacts.drawImage(_frmccdfacts.graphics, this.Other.GetBitmapFromString("images\\film-pos.gif"), 37, 110);
-    _labccdcam.Text = "  Data - " + (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true);
-    var_ccdx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_ccdy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_pixx = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_pixy = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_horl = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_verl = (string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true);
+    _labccdcam.Text = "  Data - " + _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[0].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true);
+    var_ccdx = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_ccdy = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_pixx = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_pixy = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_horl = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[5].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true); var_verl = _tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[6].MappingName, (int)(var_row == "" ? 0d : double.Parse(var_row, cul)), true);
     var_lineres = (1 / (2 * (var_pixy == "" ? 0d : double.Parse(var_pixy, cul)) / 1000)).ToString(cul);
     var_pixels = ((var_horl == "" ? 0d : double.Parse(var_horl, cul)) * (var_verl == "" ? 0d : double.Parse(var_verl, cul))).ToString(cul);
     if ((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) >= 1000000) {var_text = "Sensor class: " + FormatNumberValue((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) / 1000000, "N1") + " Megapixel\r\n"; }
@@ -409,7 +409,7 @@ try
  {string var_item = "", var_aperture = "", var_report = "";
 try
    {
-    var_item = ((string[])var_apt)[(int)_cmbaperture.SelectedIndex]; var_aperture = var_item == null ? "" : var_item;
+    var_item = var_apt[_cmbaperture.SelectedIndex]; var_aperture = var_item == null ? "" : var_item;
     _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/j"+var_aperture+"mm.jpg"), 8, 25, 113, 130);
     _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/s"+var_aperture+"mm.gif"), 128, 20, 233, 125);
     var_report = "\r\n THEORETICAL PERFORMANCE:\r\n";

@@ -21,7 +21,7 @@ namespace Dbasic
         private string _txtap_keypress(string var_key)
         {
             try {
-                if (((int)var_key[0]).ToString(cul) != "8" && ((double)var_key[0] < 43 || (double)var_key[0] > 57)) {
+                if (((int)var_key[0]).ToString(cul) != "8" && (var_key[0] < 43 || var_key[0] > 57)) {
                     _txtap.handled = true;
                 }
                 return "";
@@ -36,7 +36,7 @@ namespace Dbasic
         private string _txtobs_keypress(string var_key)
         {
             try {
-                if (((int)var_key[0]).ToString(cul) != "8" && ((double)var_key[0] < 43 || (double)var_key[0] > 57)) {
+                if (((int)var_key[0]).ToString(cul) != "8" && (var_key[0] < 43 || var_key[0] > 57)) {
                     _txtobs.handled = true;
                 }
                 return "";

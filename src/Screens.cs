@@ -178,7 +178,7 @@ namespace Dbasic
 			_lababout.Enabled = true;
 			_lababout.Visible = true;
 			_lababout.Font = new Font(_lababout.Font.Name, 9f, _lababout.Font.Style);
-			_frmabout.Controls.Add((System.Windows.Forms.Control)_lababout);
+			_frmabout.Controls.Add(_lababout);
 			htControls.Add("_lababout",_lababout);
     		_frmselecteyepiece = new CEnhancedForm(this);
     		_frmselecteyepiece.name = "_frmselecteyepiece";
@@ -203,7 +203,7 @@ namespace Dbasic
 			_imagebutton36.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton36.Font = new Font(_imagebutton36.Font.Name, 9f, _imagebutton36.Font.Style);
 			_imagebutton36.AddEvents();
-			_frmselecteyepiece.Controls.Add((System.Windows.Forms.Control)_imagebutton36);
+			_frmselecteyepiece.Controls.Add(_imagebutton36);
 			htControls.Add("_imagebutton36",_imagebutton36);
     		_cmdcanceleyepiece = new CEnhancedButton(this);
     		_cmdcanceleyepiece.name = "_cmdcanceleyepiece";
@@ -218,7 +218,7 @@ namespace Dbasic
 			_cmdcanceleyepiece.Visible = true;
 			_cmdcanceleyepiece.Font = new Font(_cmdcanceleyepiece.Font.Name, 9f, _cmdcanceleyepiece.Font.Style);
 			_cmdcanceleyepiece.AddEvents();
-			_frmselecteyepiece.Controls.Add((System.Windows.Forms.Control)_cmdcanceleyepiece);
+			_frmselecteyepiece.Controls.Add(_cmdcanceleyepiece);
 			htControls.Add("_cmdcanceleyepiece",_cmdcanceleyepiece);
     		_cmdselecteyepiece = new CEnhancedButton(this);
     		_cmdselecteyepiece.name = "_cmdselecteyepiece";
@@ -233,7 +233,7 @@ namespace Dbasic
 			_cmdselecteyepiece.Visible = true;
 			_cmdselecteyepiece.Font = new Font(_cmdselecteyepiece.Font.Name, 9f, _cmdselecteyepiece.Font.Style);
 			_cmdselecteyepiece.AddEvents();
-			_frmselecteyepiece.Controls.Add((System.Windows.Forms.Control)_cmdselecteyepiece);
+			_frmselecteyepiece.Controls.Add(_cmdselecteyepiece);
 			htControls.Add("_cmdselecteyepiece",_cmdselecteyepiece);
     		_tblepc = new CEnhancedTable(this,"_tblepc");
     		_tblepc.name = "_tblepc";
@@ -248,7 +248,7 @@ namespace Dbasic
 			_tblepc.Visible = true;
 			_tblepc.Font = new Font(_tblepc.Font.Name, 8f, _tblepc.Font.Style);
 			_tblepc.AddEvents();
-			_frmselecteyepiece.Controls.Add((System.Windows.Forms.Control)_tblepc);
+			_frmselecteyepiece.Controls.Add(_tblepc);
 			htControls.Add("_tblepc",_tblepc);
     		_mnuepcfilters = new CEnhancedMenu(this);
     		_mnuepcfilters.name = "_mnuepcfilters";
@@ -321,7 +321,7 @@ namespace Dbasic
 			_imagebutton37.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton37.Font = new Font(_imagebutton37.Font.Name, 9f, _imagebutton37.Font.Style);
 			_imagebutton37.AddEvents();
-			_frmselectscope.Controls.Add((System.Windows.Forms.Control)_imagebutton37);
+			_frmselectscope.Controls.Add(_imagebutton37);
 			htControls.Add("_imagebutton37",_imagebutton37);
     		_cmdcancelscope = new CEnhancedButton(this);
     		_cmdcancelscope.name = "_cmdcancelscope";
@@ -336,7 +336,7 @@ namespace Dbasic
 			_cmdcancelscope.Visible = true;
 			_cmdcancelscope.Font = new Font(_cmdcancelscope.Font.Name, 9f, _cmdcancelscope.Font.Style);
 			_cmdcancelscope.AddEvents();
-			_frmselectscope.Controls.Add((System.Windows.Forms.Control)_cmdcancelscope);
+			_frmselectscope.Controls.Add(_cmdcancelscope);
 			htControls.Add("_cmdcancelscope",_cmdcancelscope);
     		_cmdselectscope = new CEnhancedButton(this);
     		_cmdselectscope.name = "_cmdselectscope";
@@ -351,7 +351,7 @@ namespace Dbasic
 			_cmdselectscope.Visible = true;
 			_cmdselectscope.Font = new Font(_cmdselectscope.Font.Name, 9f, _cmdselectscope.Font.Style);
 			_cmdselectscope.AddEvents();
-			_frmselectscope.Controls.Add((System.Windows.Forms.Control)_cmdselectscope);
+			_frmselectscope.Controls.Add(_cmdselectscope);
 			htControls.Add("_cmdselectscope",_cmdselectscope);
     		_tblsco = new CEnhancedTable(this,"_tblsco");
     		_tblsco.name = "_tblsco";
@@ -366,7 +366,7 @@ namespace Dbasic
 			_tblsco.Visible = true;
 			_tblsco.Font = new Font(_tblsco.Font.Name, 8f, _tblsco.Font.Style);
 			_tblsco.AddEvents();
-			_frmselectscope.Controls.Add((System.Windows.Forms.Control)_tblsco);
+			_frmselectscope.Controls.Add(_tblsco);
 			htControls.Add("_tblsco",_tblsco);
     		_mnufiltersco = new CEnhancedMenu(this);
     		_mnufiltersco.name = "_mnufiltersco";
@@ -567,7 +567,7 @@ namespace Dbasic
 			_imagebutton40.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton40.Font = new Font(_imagebutton40.Font.Name, 9f, _imagebutton40.Font.Style);
 			_imagebutton40.AddEvents();
-			_frmaperture.Controls.Add((System.Windows.Forms.Control)_imagebutton40);
+			_frmaperture.Controls.Add(_imagebutton40);
 			htControls.Add("_imagebutton40",_imagebutton40);
     		_labap = new CEnhancedLabel(this);
     		_labap.name = "_labap";
@@ -581,7 +581,7 @@ namespace Dbasic
 			_labap.Enabled = true;
 			_labap.Visible = true;
 			_labap.Font = new Font(_labap.Font.Name, 9f, _labap.Font.Style);
-			_frmaperture.Controls.Add((System.Windows.Forms.Control)_labap);
+			_frmaperture.Controls.Add(_labap);
 			htControls.Add("_labap",_labap);
     		_cmbaperture = new CEnhancedCombo(this);
     		_cmbaperture.name = "_cmbaperture";
@@ -595,7 +595,7 @@ namespace Dbasic
 			_cmbaperture.Enabled = true;
 			_cmbaperture.Visible = true;
 			_cmbaperture.Font = new Font(_cmbaperture.Font.Name, 9f, _cmbaperture.Font.Style);
-			_frmaperture.Controls.Add((System.Windows.Forms.Control)_cmbaperture);
+			_frmaperture.Controls.Add(_cmbaperture);
 			htControls.Add("_cmbaperture",_cmbaperture);
 			_cmbaperture.AddEvents();
     		_frmreallimmag = new CEnhancedForm(this);
@@ -621,7 +621,7 @@ namespace Dbasic
 			_imagebutton45.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton45.Font = new Font(_imagebutton45.Font.Name, 9f, _imagebutton45.Font.Style);
 			_imagebutton45.AddEvents();
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_imagebutton45);
+			_frmreallimmag.Controls.Add(_imagebutton45);
 			htControls.Add("_imagebutton45",_imagebutton45);
     		_label38 = new CEnhancedLabel(this);
     		_label38.name = "_label38";
@@ -635,7 +635,7 @@ namespace Dbasic
 			_label38.Enabled = true;
 			_label38.Visible = true;
 			_label38.Font = new Font(_label38.Font.Name, 9f, _label38.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_label38);
+			_frmreallimmag.Controls.Add(_label38);
 			htControls.Add("_label38",_label38);
     		_label40 = new CEnhancedLabel(this);
     		_label40.name = "_label40";
@@ -649,7 +649,7 @@ namespace Dbasic
 			_label40.Enabled = true;
 			_label40.Visible = true;
 			_label40.Font = new Font(_label40.Font.Name, 9f, _label40.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_label40);
+			_frmreallimmag.Controls.Add(_label40);
 			htControls.Add("_label40",_label40);
     		_labtheoretic = new CEnhancedLabel(this);
     		_labtheoretic.name = "_labtheoretic";
@@ -663,7 +663,7 @@ namespace Dbasic
 			_labtheoretic.Enabled = true;
 			_labtheoretic.Visible = true;
 			_labtheoretic.Font = new Font(_labtheoretic.Font.Name, 18f, _labtheoretic.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_labtheoretic);
+			_frmreallimmag.Controls.Add(_labtheoretic);
 			htControls.Add("_labtheoretic",_labtheoretic);
     		_labrealistic = new CEnhancedLabel(this);
     		_labrealistic.name = "_labrealistic";
@@ -677,7 +677,7 @@ namespace Dbasic
 			_labrealistic.Enabled = true;
 			_labrealistic.Visible = true;
 			_labrealistic.Font = new Font(_labrealistic.Font.Name, 18f, _labrealistic.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_labrealistic);
+			_frmreallimmag.Controls.Add(_labrealistic);
 			htControls.Add("_labrealistic",_labrealistic);
     		_label36 = new CEnhancedLabel(this);
     		_label36.name = "_label36";
@@ -691,7 +691,7 @@ namespace Dbasic
 			_label36.Enabled = true;
 			_label36.Visible = true;
 			_label36.Font = new Font(_label36.Font.Name, 9f, _label36.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_label36);
+			_frmreallimmag.Controls.Add(_label36);
 			htControls.Add("_label36",_label36);
     		_label35 = new CEnhancedLabel(this);
     		_label35.name = "_label35";
@@ -705,7 +705,7 @@ namespace Dbasic
 			_label35.Enabled = true;
 			_label35.Visible = true;
 			_label35.Font = new Font(_label35.Font.Name, 9f, _label35.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_label35);
+			_frmreallimmag.Controls.Add(_label35);
 			htControls.Add("_label35",_label35);
     		_label34 = new CEnhancedLabel(this);
     		_label34.name = "_label34";
@@ -719,7 +719,7 @@ namespace Dbasic
 			_label34.Enabled = true;
 			_label34.Visible = true;
 			_label34.Font = new Font(_label34.Font.Name, 9f, _label34.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_label34);
+			_frmreallimmag.Controls.Add(_label34);
 			htControls.Add("_label34",_label34);
     		_label33 = new CEnhancedLabel(this);
     		_label33.name = "_label33";
@@ -733,7 +733,7 @@ namespace Dbasic
 			_label33.Enabled = true;
 			_label33.Visible = true;
 			_label33.Font = new Font(_label33.Font.Name, 9f, _label33.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_label33);
+			_frmreallimmag.Controls.Add(_label33);
 			htControls.Add("_label33",_label33);
     		_label32 = new CEnhancedLabel(this);
     		_label32.name = "_label32";
@@ -747,7 +747,7 @@ namespace Dbasic
 			_label32.Enabled = true;
 			_label32.Visible = true;
 			_label32.Font = new Font(_label32.Font.Name, 9f, _label32.Font.Style);
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_label32);
+			_frmreallimmag.Controls.Add(_label32);
 			htControls.Add("_label32",_label32);
     		_numrealobstruction = new CEnhancedNumUpDown(this);
     		_numrealobstruction.name = "_numrealobstruction";
@@ -760,7 +760,7 @@ namespace Dbasic
 			_numrealobstruction.Enabled = true;
 			_numrealobstruction.Visible = true;
 			_numrealobstruction.AddEvents();
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_numrealobstruction);
+			_frmreallimmag.Controls.Add(_numrealobstruction);
 			htControls.Add("_numrealobstruction",_numrealobstruction);
     		_numrealtransmittance = new CEnhancedNumUpDown(this);
     		_numrealtransmittance.name = "_numrealtransmittance";
@@ -773,7 +773,7 @@ namespace Dbasic
 			_numrealtransmittance.Enabled = true;
 			_numrealtransmittance.Visible = true;
 			_numrealtransmittance.AddEvents();
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_numrealtransmittance);
+			_frmreallimmag.Controls.Add(_numrealtransmittance);
 			htControls.Add("_numrealtransmittance",_numrealtransmittance);
     		_numrealvisibility = new CEnhancedNumUpDown(this);
     		_numrealvisibility.name = "_numrealvisibility";
@@ -786,7 +786,7 @@ namespace Dbasic
 			_numrealvisibility.Enabled = true;
 			_numrealvisibility.Visible = true;
 			_numrealvisibility.AddEvents();
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_numrealvisibility);
+			_frmreallimmag.Controls.Add(_numrealvisibility);
 			htControls.Add("_numrealvisibility",_numrealvisibility);
     		_numrealpupil = new CEnhancedNumUpDown(this);
     		_numrealpupil.name = "_numrealpupil";
@@ -799,7 +799,7 @@ namespace Dbasic
 			_numrealpupil.Enabled = true;
 			_numrealpupil.Visible = true;
 			_numrealpupil.AddEvents();
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_numrealpupil);
+			_frmreallimmag.Controls.Add(_numrealpupil);
 			htControls.Add("_numrealpupil",_numrealpupil);
     		_numrealap = new CEnhancedNumUpDown(this);
     		_numrealap.name = "_numrealap";
@@ -812,7 +812,7 @@ namespace Dbasic
 			_numrealap.Enabled = true;
 			_numrealap.Visible = true;
 			_numrealap.AddEvents();
-			_frmreallimmag.Controls.Add((System.Windows.Forms.Control)_numrealap);
+			_frmreallimmag.Controls.Add(_numrealap);
 			htControls.Add("_numrealap",_numrealap);
     		_frmccdobjective = new CEnhancedForm(this);
     		_frmccdobjective.name = "_frmccdobjective";
@@ -837,7 +837,7 @@ namespace Dbasic
 			_imagebutton41.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton41.Font = new Font(_imagebutton41.Font.Name, 9f, _imagebutton41.Font.Style);
 			_imagebutton41.AddEvents();
-			_frmccdobjective.Controls.Add((System.Windows.Forms.Control)_imagebutton41);
+			_frmccdobjective.Controls.Add(_imagebutton41);
 			htControls.Add("_imagebutton41",_imagebutton41);
     		_cmbcamlens = new CEnhancedCombo(this);
     		_cmbcamlens.name = "_cmbcamlens";
@@ -851,7 +851,7 @@ namespace Dbasic
 			_cmbcamlens.Enabled = true;
 			_cmbcamlens.Visible = true;
 			_cmbcamlens.Font = new Font(_cmbcamlens.Font.Name, 9f, _cmbcamlens.Font.Style);
-			_frmccdobjective.Controls.Add((System.Windows.Forms.Control)_cmbcamlens);
+			_frmccdobjective.Controls.Add(_cmbcamlens);
 			htControls.Add("_cmbcamlens",_cmbcamlens);
 			_cmbcamlens.AddEvents();
     		_numobjfl = new CEnhancedNumUpDown(this);
@@ -865,7 +865,7 @@ namespace Dbasic
 			_numobjfl.Enabled = true;
 			_numobjfl.Visible = true;
 			_numobjfl.AddEvents();
-			_frmccdobjective.Controls.Add((System.Windows.Forms.Control)_numobjfl);
+			_frmccdobjective.Controls.Add(_numobjfl);
 			htControls.Add("_numobjfl",_numobjfl);
     		_cmbccdobj = new CEnhancedCombo(this);
     		_cmbccdobj.name = "_cmbccdobj";
@@ -879,7 +879,7 @@ namespace Dbasic
 			_cmbccdobj.Enabled = true;
 			_cmbccdobj.Visible = true;
 			_cmbccdobj.Font = new Font(_cmbccdobj.Font.Name, 9f, _cmbccdobj.Font.Style);
-			_frmccdobjective.Controls.Add((System.Windows.Forms.Control)_cmbccdobj);
+			_frmccdobjective.Controls.Add(_cmbccdobj);
 			htControls.Add("_cmbccdobj",_cmbccdobj);
 			_cmbccdobj.AddEvents();
     		_mnuccdobj = new CEnhancedMenu(this);
@@ -913,7 +913,7 @@ namespace Dbasic
 			_imagebutton46.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton46.Font = new Font(_imagebutton46.Font.Name, 9f, _imagebutton46.Font.Style);
 			_imagebutton46.AddEvents();
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_imagebutton46);
+			_frmsimulate.Controls.Add(_imagebutton46);
 			htControls.Add("_imagebutton46",_imagebutton46);
     		_label47 = new CEnhancedLabel(this);
     		_label47.name = "_label47";
@@ -927,7 +927,7 @@ namespace Dbasic
 			_label47.Enabled = true;
 			_label47.Visible = true;
 			_label47.Font = new Font(_label47.Font.Name, 9f, _label47.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label47);
+			_frmsimulate.Controls.Add(_label47);
 			htControls.Add("_label47",_label47);
     		_numobs = new CEnhancedNumUpDown(this);
     		_numobs.name = "_numobs";
@@ -940,7 +940,7 @@ namespace Dbasic
 			_numobs.Enabled = true;
 			_numobs.Visible = true;
 			_numobs.AddEvents();
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_numobs);
+			_frmsimulate.Controls.Add(_numobs);
 			htControls.Add("_numobs",_numobs);
     		_labexp = new CEnhancedLabel(this);
     		_labexp.name = "_labexp";
@@ -954,7 +954,7 @@ namespace Dbasic
 			_labexp.Enabled = true;
 			_labexp.Visible = true;
 			_labexp.Font = new Font(_labexp.Font.Name, 20f, _labexp.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_labexp);
+			_frmsimulate.Controls.Add(_labexp);
 			htControls.Add("_labexp",_labexp);
     		_labfov = new CEnhancedLabel(this);
     		_labfov.name = "_labfov";
@@ -968,7 +968,7 @@ namespace Dbasic
 			_labfov.Enabled = true;
 			_labfov.Visible = true;
 			_labfov.Font = new Font(_labfov.Font.Name, 20f, _labfov.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_labfov);
+			_frmsimulate.Controls.Add(_labfov);
 			htControls.Add("_labfov",_labfov);
     		_labmag = new CEnhancedLabel(this);
     		_labmag.name = "_labmag";
@@ -982,7 +982,7 @@ namespace Dbasic
 			_labmag.Enabled = true;
 			_labmag.Visible = true;
 			_labmag.Font = new Font(_labmag.Font.Name, 20f, _labmag.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_labmag);
+			_frmsimulate.Controls.Add(_labmag);
 			htControls.Add("_labmag",_labmag);
     		_label13 = new CEnhancedLabel(this);
     		_label13.name = "_label13";
@@ -996,7 +996,7 @@ namespace Dbasic
 			_label13.Enabled = true;
 			_label13.Visible = true;
 			_label13.Font = new Font(_label13.Font.Name, 9f, _label13.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label13);
+			_frmsimulate.Controls.Add(_label13);
 			htControls.Add("_label13",_label13);
     		_label12 = new CEnhancedLabel(this);
     		_label12.name = "_label12";
@@ -1010,7 +1010,7 @@ namespace Dbasic
 			_label12.Enabled = true;
 			_label12.Visible = true;
 			_label12.Font = new Font(_label12.Font.Name, 9f, _label12.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label12);
+			_frmsimulate.Controls.Add(_label12);
 			htControls.Add("_label12",_label12);
     		_label11 = new CEnhancedLabel(this);
     		_label11.name = "_label11";
@@ -1024,7 +1024,7 @@ namespace Dbasic
 			_label11.Enabled = true;
 			_label11.Visible = true;
 			_label11.Font = new Font(_label11.Font.Name, 9f, _label11.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label11);
+			_frmsimulate.Controls.Add(_label11);
 			htControls.Add("_label11",_label11);
     		_label10 = new CEnhancedLabel(this);
     		_label10.name = "_label10";
@@ -1038,7 +1038,7 @@ namespace Dbasic
 			_label10.Enabled = true;
 			_label10.Visible = true;
 			_label10.Font = new Font(_label10.Font.Name, 9f, _label10.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label10);
+			_frmsimulate.Controls.Add(_label10);
 			htControls.Add("_label10",_label10);
     		_numfov = new CEnhancedNumUpDown(this);
     		_numfov.name = "_numfov";
@@ -1051,7 +1051,7 @@ namespace Dbasic
 			_numfov.Enabled = true;
 			_numfov.Visible = true;
 			_numfov.AddEvents();
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_numfov);
+			_frmsimulate.Controls.Add(_numfov);
 			htControls.Add("_numfov",_numfov);
     		_numepc = new CEnhancedNumUpDown(this);
     		_numepc.name = "_numepc";
@@ -1064,7 +1064,7 @@ namespace Dbasic
 			_numepc.Enabled = true;
 			_numepc.Visible = true;
 			_numepc.AddEvents();
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_numepc);
+			_frmsimulate.Controls.Add(_numepc);
 			htControls.Add("_numepc",_numepc);
     		_numflg = new CEnhancedNumUpDown(this);
     		_numflg.name = "_numflg";
@@ -1077,7 +1077,7 @@ namespace Dbasic
 			_numflg.Enabled = true;
 			_numflg.Visible = true;
 			_numflg.AddEvents();
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_numflg);
+			_frmsimulate.Controls.Add(_numflg);
 			htControls.Add("_numflg",_numflg);
     		_numapt = new CEnhancedNumUpDown(this);
     		_numapt.name = "_numapt";
@@ -1090,7 +1090,7 @@ namespace Dbasic
 			_numapt.Enabled = true;
 			_numapt.Visible = true;
 			_numapt.AddEvents();
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_numapt);
+			_frmsimulate.Controls.Add(_numapt);
 			htControls.Add("_numapt",_numapt);
     		_label21 = new CEnhancedLabel(this);
     		_label21.name = "_label21";
@@ -1104,7 +1104,7 @@ namespace Dbasic
 			_label21.Enabled = true;
 			_label21.Visible = true;
 			_label21.Font = new Font(_label21.Font.Name, 7f, _label21.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label21);
+			_frmsimulate.Controls.Add(_label21);
 			htControls.Add("_label21",_label21);
     		_label22 = new CEnhancedLabel(this);
     		_label22.name = "_label22";
@@ -1118,7 +1118,7 @@ namespace Dbasic
 			_label22.Enabled = true;
 			_label22.Visible = true;
 			_label22.Font = new Font(_label22.Font.Name, 7f, _label22.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label22);
+			_frmsimulate.Controls.Add(_label22);
 			htControls.Add("_label22",_label22);
     		_label23 = new CEnhancedLabel(this);
     		_label23.name = "_label23";
@@ -1132,7 +1132,7 @@ namespace Dbasic
 			_label23.Enabled = true;
 			_label23.Visible = true;
 			_label23.Font = new Font(_label23.Font.Name, 7f, _label23.Font.Style);
-			_frmsimulate.Controls.Add((System.Windows.Forms.Control)_label23);
+			_frmsimulate.Controls.Add(_label23);
 			htControls.Add("_label23",_label23);
     		_frmbino = new CEnhancedForm(this);
     		_frmbino.name = "_frmbino";
@@ -1157,7 +1157,7 @@ namespace Dbasic
 			_imagebutton47.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton47.Font = new Font(_imagebutton47.Font.Name, 9f, _imagebutton47.Font.Style);
 			_imagebutton47.AddEvents();
-			_frmbino.Controls.Add((System.Windows.Forms.Control)_imagebutton47);
+			_frmbino.Controls.Add(_imagebutton47);
 			htControls.Add("_imagebutton47",_imagebutton47);
     		_panbino = new CEnhancedPanel(this);
     		_panbino.name = "_panbino";
@@ -1169,7 +1169,7 @@ namespace Dbasic
 			_panbino.Enabled = true;
 			_panbino.Visible = true;
  			_panbino.AddEvents();
-			_frmbino.Controls.Add((System.Windows.Forms.Control)_panbino);
+			_frmbino.Controls.Add(_panbino);
 			htControls.Add("_panbino",_panbino);
     		_labbinounit = new CEnhancedLabel(this);
     		_labbinounit.name = "_labbinounit";
@@ -1183,7 +1183,7 @@ namespace Dbasic
 			_labbinounit.Enabled = true;
 			_labbinounit.Visible = true;
 			_labbinounit.Font = new Font(_labbinounit.Font.Name, 8f, _labbinounit.Font.Style);
-			_panbino.Controls.Add((System.Windows.Forms.Control)_labbinounit);
+			_panbino.Controls.Add(_labbinounit);
 			htControls.Add("_labbinounit",_labbinounit);
     		_labbinodisplay = new CEnhancedLabel(this);
     		_labbinodisplay.name = "_labbinodisplay";
@@ -1197,7 +1197,7 @@ namespace Dbasic
 			_labbinodisplay.Enabled = true;
 			_labbinodisplay.Visible = true;
 			_labbinodisplay.Font = new Font(_labbinodisplay.Font.Name, 36f, _labbinodisplay.Font.Style);
-			_panbino.Controls.Add((System.Windows.Forms.Control)_labbinodisplay);
+			_panbino.Controls.Add(_labbinodisplay);
 			htControls.Add("_labbinodisplay",_labbinodisplay);
     		_numbinofov = new CEnhancedNumUpDown(this);
     		_numbinofov.name = "_numbinofov";
@@ -1210,7 +1210,7 @@ namespace Dbasic
 			_numbinofov.Enabled = true;
 			_numbinofov.Visible = true;
 			_numbinofov.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_numbinofov);
+			_panbino.Controls.Add(_numbinofov);
 			htControls.Add("_numbinofov",_numbinofov);
     		_numbinomag = new CEnhancedNumUpDown(this);
     		_numbinomag.name = "_numbinomag";
@@ -1223,7 +1223,7 @@ namespace Dbasic
 			_numbinomag.Enabled = true;
 			_numbinomag.Visible = true;
 			_numbinomag.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_numbinomag);
+			_panbino.Controls.Add(_numbinomag);
 			htControls.Add("_numbinomag",_numbinomag);
     		_numbinolens = new CEnhancedNumUpDown(this);
     		_numbinolens.name = "_numbinolens";
@@ -1236,7 +1236,7 @@ namespace Dbasic
 			_numbinolens.Enabled = true;
 			_numbinolens.Visible = true;
 			_numbinolens.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_numbinolens);
+			_panbino.Controls.Add(_numbinolens);
 			htControls.Add("_numbinolens",_numbinolens);
     		_label106 = new CEnhancedLabel(this);
     		_label106.name = "_label106";
@@ -1250,7 +1250,7 @@ namespace Dbasic
 			_label106.Enabled = true;
 			_label106.Visible = true;
 			_label106.Font = new Font(_label106.Font.Name, 8f, _label106.Font.Style);
-			_panbino.Controls.Add((System.Windows.Forms.Control)_label106);
+			_panbino.Controls.Add(_label106);
 			htControls.Add("_label106",_label106);
     		_label105 = new CEnhancedLabel(this);
     		_label105.name = "_label105";
@@ -1264,7 +1264,7 @@ namespace Dbasic
 			_label105.Enabled = true;
 			_label105.Visible = true;
 			_label105.Font = new Font(_label105.Font.Name, 8f, _label105.Font.Style);
-			_panbino.Controls.Add((System.Windows.Forms.Control)_label105);
+			_panbino.Controls.Add(_label105);
 			htControls.Add("_label105",_label105);
     		_label104 = new CEnhancedLabel(this);
     		_label104.name = "_label104";
@@ -1278,7 +1278,7 @@ namespace Dbasic
 			_label104.Enabled = true;
 			_label104.Visible = true;
 			_label104.Font = new Font(_label104.Font.Name, 8f, _label104.Font.Style);
-			_panbino.Controls.Add((System.Windows.Forms.Control)_label104);
+			_panbino.Controls.Add(_label104);
 			htControls.Add("_label104",_label104);
     		_buttbino8 = new CEnhancedButton(this);
     		_buttbino8.name = "_buttbino8";
@@ -1293,7 +1293,7 @@ namespace Dbasic
 			_buttbino8.Visible = true;
 			_buttbino8.Font = new Font(_buttbino8.Font.Name, 9f, _buttbino8.Font.Style);
 			_buttbino8.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino8);
+			_panbino.Controls.Add(_buttbino8);
 			htControls.Add("_buttbino8",_buttbino8);
     		_buttbino7 = new CEnhancedButton(this);
     		_buttbino7.name = "_buttbino7";
@@ -1308,7 +1308,7 @@ namespace Dbasic
 			_buttbino7.Visible = true;
 			_buttbino7.Font = new Font(_buttbino7.Font.Name, 9f, _buttbino7.Font.Style);
 			_buttbino7.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino7);
+			_panbino.Controls.Add(_buttbino7);
 			htControls.Add("_buttbino7",_buttbino7);
     		_buttbino4 = new CEnhancedButton(this);
     		_buttbino4.name = "_buttbino4";
@@ -1323,7 +1323,7 @@ namespace Dbasic
 			_buttbino4.Visible = true;
 			_buttbino4.Font = new Font(_buttbino4.Font.Name, 9f, _buttbino4.Font.Style);
 			_buttbino4.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino4);
+			_panbino.Controls.Add(_buttbino4);
 			htControls.Add("_buttbino4",_buttbino4);
     		_buttbino6 = new CEnhancedButton(this);
     		_buttbino6.name = "_buttbino6";
@@ -1338,7 +1338,7 @@ namespace Dbasic
 			_buttbino6.Visible = true;
 			_buttbino6.Font = new Font(_buttbino6.Font.Name, 9f, _buttbino6.Font.Style);
 			_buttbino6.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino6);
+			_panbino.Controls.Add(_buttbino6);
 			htControls.Add("_buttbino6",_buttbino6);
     		_buttbino5 = new CEnhancedButton(this);
     		_buttbino5.name = "_buttbino5";
@@ -1353,7 +1353,7 @@ namespace Dbasic
 			_buttbino5.Visible = true;
 			_buttbino5.Font = new Font(_buttbino5.Font.Name, 9f, _buttbino5.Font.Style);
 			_buttbino5.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino5);
+			_panbino.Controls.Add(_buttbino5);
 			htControls.Add("_buttbino5",_buttbino5);
     		_buttbino3 = new CEnhancedButton(this);
     		_buttbino3.name = "_buttbino3";
@@ -1368,7 +1368,7 @@ namespace Dbasic
 			_buttbino3.Visible = true;
 			_buttbino3.Font = new Font(_buttbino3.Font.Name, 9f, _buttbino3.Font.Style);
 			_buttbino3.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino3);
+			_panbino.Controls.Add(_buttbino3);
 			htControls.Add("_buttbino3",_buttbino3);
     		_buttbino2 = new CEnhancedButton(this);
     		_buttbino2.name = "_buttbino2";
@@ -1383,7 +1383,7 @@ namespace Dbasic
 			_buttbino2.Visible = true;
 			_buttbino2.Font = new Font(_buttbino2.Font.Name, 9f, _buttbino2.Font.Style);
 			_buttbino2.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino2);
+			_panbino.Controls.Add(_buttbino2);
 			htControls.Add("_buttbino2",_buttbino2);
     		_buttbino1 = new CEnhancedButton(this);
     		_buttbino1.name = "_buttbino1";
@@ -1398,7 +1398,7 @@ namespace Dbasic
 			_buttbino1.Visible = true;
 			_buttbino1.Font = new Font(_buttbino1.Font.Name, 9f, _buttbino1.Font.Style);
 			_buttbino1.AddEvents();
-			_panbino.Controls.Add((System.Windows.Forms.Control)_buttbino1);
+			_panbino.Controls.Add(_buttbino1);
 			htControls.Add("_buttbino1",_buttbino1);
     		_txtb = new CEnhancedTextBox(this);
     		_txtb.name = "_txtb";
@@ -1414,7 +1414,7 @@ namespace Dbasic
 			_txtb.Font = new Font(_txtb.Font.Name, 9f, _txtb.Font.Style);
 			_txtb.multiline = true;
 			_txtb.AddEvents();
-			_frmbino.Controls.Add((System.Windows.Forms.Control)_txtb);
+			_frmbino.Controls.Add(_txtb);
 			htControls.Add("_txtb",_txtb);
     		_cmbbino = new CEnhancedCombo(this);
     		_cmbbino.name = "_cmbbino";
@@ -1428,7 +1428,7 @@ namespace Dbasic
 			_cmbbino.Enabled = true;
 			_cmbbino.Visible = true;
 			_cmbbino.Font = new Font(_cmbbino.Font.Name, 9f, _cmbbino.Font.Style);
-			_frmbino.Controls.Add((System.Windows.Forms.Control)_cmbbino);
+			_frmbino.Controls.Add(_cmbbino);
 			htControls.Add("_cmbbino",_cmbbino);
 			_cmbbino.AddEvents();
     		_tblbin = new CEnhancedTable(this,"_tblbin");
@@ -1444,7 +1444,7 @@ namespace Dbasic
 			_tblbin.Visible = false;
 			_tblbin.Font = new Font(_tblbin.Font.Name, 8f, _tblbin.Font.Style);
 			_tblbin.AddEvents();
-			_frmbino.Controls.Add((System.Windows.Forms.Control)_tblbin);
+			_frmbino.Controls.Add(_tblbin);
 			htControls.Add("_tblbin",_tblbin);
     		_mnutextb = new CEnhancedMenu(this);
     		_mnutextb.name = "_mnutextb";
@@ -1485,7 +1485,7 @@ namespace Dbasic
 			_labccdcam.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_labccdcam.Font = new Font(_labccdcam.Font.Name, 9f, _labccdcam.Font.Style);
 			_labccdcam.AddEvents();
-			_frmccdfacts.Controls.Add((System.Windows.Forms.Control)_labccdcam);
+			_frmccdfacts.Controls.Add(_labccdcam);
 			htControls.Add("_labccdcam",_labccdcam);
     		_labccd = new CEnhancedLabel(this);
     		_labccd.name = "_labccd";
@@ -1499,7 +1499,7 @@ namespace Dbasic
 			_labccd.Enabled = true;
 			_labccd.Visible = true;
 			_labccd.Font = new Font(_labccd.Font.Name, 9f, _labccd.Font.Style);
-			_frmccdfacts.Controls.Add((System.Windows.Forms.Control)_labccd);
+			_frmccdfacts.Controls.Add(_labccd);
 			htControls.Add("_labccd",_labccd);
     		_frmtransit = new CEnhancedForm(this);
     		_frmtransit.name = "_frmtransit";
@@ -1524,7 +1524,7 @@ namespace Dbasic
 			_imagebutton48.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton48.Font = new Font(_imagebutton48.Font.Name, 9f, _imagebutton48.Font.Style);
 			_imagebutton48.AddEvents();
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_imagebutton48);
+			_frmtransit.Controls.Add(_imagebutton48);
 			htControls.Add("_imagebutton48",_imagebutton48);
     		_cmdtransitstop = new CEnhancedImageButton(this);
     		_cmdtransitstop.name = "_cmdtransitstop";
@@ -1542,7 +1542,7 @@ namespace Dbasic
 			_cmdtransitstop.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_cmdtransitstop.Font = new Font(_cmdtransitstop.Font.Name, 9f, _cmdtransitstop.Font.Style);
 			_cmdtransitstop.AddEvents();
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_cmdtransitstop);
+			_frmtransit.Controls.Add(_cmdtransitstop);
 			htControls.Add("_cmdtransitstop",_cmdtransitstop);
     		_cmdtransitstart = new CEnhancedImageButton(this);
     		_cmdtransitstart.name = "_cmdtransitstart";
@@ -1560,7 +1560,7 @@ namespace Dbasic
 			_cmdtransitstart.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_cmdtransitstart.Font = new Font(_cmdtransitstart.Font.Name, 9f, _cmdtransitstart.Font.Style);
 			_cmdtransitstart.AddEvents();
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_cmdtransitstart);
+			_frmtransit.Controls.Add(_cmdtransitstart);
 			htControls.Add("_cmdtransitstart",_cmdtransitstart);
     		_labtrfstop = new CEnhancedLabel(this);
     		_labtrfstop.name = "_labtrfstop";
@@ -1574,7 +1574,7 @@ namespace Dbasic
 			_labtrfstop.Enabled = true;
 			_labtrfstop.Visible = true;
 			_labtrfstop.Font = new Font(_labtrfstop.Font.Name, 18f, _labtrfstop.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_labtrfstop);
+			_frmtransit.Controls.Add(_labtrfstop);
 			htControls.Add("_labtrfstop",_labtrfstop);
     		_labtrtruefov = new CEnhancedLabel(this);
     		_labtrtruefov.name = "_labtrtruefov";
@@ -1588,7 +1588,7 @@ namespace Dbasic
 			_labtrtruefov.Enabled = true;
 			_labtrtruefov.Visible = true;
 			_labtrtruefov.Font = new Font(_labtrtruefov.Font.Name, 18f, _labtrtruefov.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_labtrtruefov);
+			_frmtransit.Controls.Add(_labtrtruefov);
 			htControls.Add("_labtrtruefov",_labtrtruefov);
     		_labtrappfov = new CEnhancedLabel(this);
     		_labtrappfov.name = "_labtrappfov";
@@ -1602,7 +1602,7 @@ namespace Dbasic
 			_labtrappfov.Enabled = true;
 			_labtrappfov.Visible = true;
 			_labtrappfov.Font = new Font(_labtrappfov.Font.Name, 18f, _labtrappfov.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_labtrappfov);
+			_frmtransit.Controls.Add(_labtrappfov);
 			htControls.Add("_labtrappfov",_labtrappfov);
     		_label96 = new CEnhancedLabel(this);
     		_label96.name = "_label96";
@@ -1616,7 +1616,7 @@ namespace Dbasic
 			_label96.Enabled = true;
 			_label96.Visible = true;
 			_label96.Font = new Font(_label96.Font.Name, 8f, _label96.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_label96);
+			_frmtransit.Controls.Add(_label96);
 			htControls.Add("_label96",_label96);
     		_label95 = new CEnhancedLabel(this);
     		_label95.name = "_label95";
@@ -1630,7 +1630,7 @@ namespace Dbasic
 			_label95.Enabled = true;
 			_label95.Visible = true;
 			_label95.Font = new Font(_label95.Font.Name, 8f, _label95.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_label95);
+			_frmtransit.Controls.Add(_label95);
 			htControls.Add("_label95",_label95);
     		_label94 = new CEnhancedLabel(this);
     		_label94.name = "_label94";
@@ -1644,7 +1644,7 @@ namespace Dbasic
 			_label94.Enabled = true;
 			_label94.Visible = true;
 			_label94.Font = new Font(_label94.Font.Name, 8f, _label94.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_label94);
+			_frmtransit.Controls.Add(_label94);
 			htControls.Add("_label94",_label94);
     		_label93 = new CEnhancedLabel(this);
     		_label93.name = "_label93";
@@ -1658,7 +1658,7 @@ namespace Dbasic
 			_label93.Enabled = true;
 			_label93.Visible = true;
 			_label93.Font = new Font(_label93.Font.Name, 9f, _label93.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_label93);
+			_frmtransit.Controls.Add(_label93);
 			htControls.Add("_label93",_label93);
     		_labtrelapse = new CEnhancedLabel(this);
     		_labtrelapse.name = "_labtrelapse";
@@ -1672,7 +1672,7 @@ namespace Dbasic
 			_labtrelapse.Enabled = true;
 			_labtrelapse.Visible = true;
 			_labtrelapse.Font = new Font(_labtrelapse.Font.Name, 24f, _labtrelapse.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_labtrelapse);
+			_frmtransit.Controls.Add(_labtrelapse);
 			htControls.Add("_labtrelapse",_labtrelapse);
     		_labtr = new CEnhancedLabel(this);
     		_labtr.name = "_labtr";
@@ -1686,7 +1686,7 @@ namespace Dbasic
 			_labtr.Enabled = true;
 			_labtr.Visible = true;
 			_labtr.Font = new Font(_labtr.Font.Name, 9f, _labtr.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_labtr);
+			_frmtransit.Controls.Add(_labtr);
 			htControls.Add("_labtr",_labtr);
     		_timertransit = new CEnhancedTimer(this);
     		_timertransit.name = "_timertransit";
@@ -1705,7 +1705,7 @@ namespace Dbasic
 			_numtransit.Enabled = true;
 			_numtransit.Visible = true;
 			_numtransit.AddEvents();
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_numtransit);
+			_frmtransit.Controls.Add(_numtransit);
 			htControls.Add("_numtransit",_numtransit);
     		_label43 = new CEnhancedLabel(this);
     		_label43.name = "_label43";
@@ -1719,7 +1719,7 @@ namespace Dbasic
 			_label43.Enabled = true;
 			_label43.Visible = true;
 			_label43.Font = new Font(_label43.Font.Name, 7f, _label43.Font.Style);
-			_frmtransit.Controls.Add((System.Windows.Forms.Control)_label43);
+			_frmtransit.Controls.Add(_label43);
 			htControls.Add("_label43",_label43);
     		_frmbasics = new CEnhancedForm(this);
     		_frmbasics.name = "_frmbasics";
@@ -1744,7 +1744,7 @@ namespace Dbasic
 			_imagebutton44.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton44.Font = new Font(_imagebutton44.Font.Name, 9f, _imagebutton44.Font.Style);
 			_imagebutton44.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_imagebutton44);
+			_frmbasics.Controls.Add(_imagebutton44);
 			htControls.Add("_imagebutton44",_imagebutton44);
     		_imagebutton43 = new CEnhancedImageButton(this);
     		_imagebutton43.name = "_imagebutton43";
@@ -1762,7 +1762,7 @@ namespace Dbasic
 			_imagebutton43.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton43.Font = new Font(_imagebutton43.Font.Name, 9f, _imagebutton43.Font.Style);
 			_imagebutton43.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_imagebutton43);
+			_frmbasics.Controls.Add(_imagebutton43);
 			htControls.Add("_imagebutton43",_imagebutton43);
     		_labbasexp = new CEnhancedLabel(this);
     		_labbasexp.name = "_labbasexp";
@@ -1776,7 +1776,7 @@ namespace Dbasic
 			_labbasexp.Enabled = true;
 			_labbasexp.Visible = true;
 			_labbasexp.Font = new Font(_labbasexp.Font.Name, 28f, _labbasexp.Font.Style);
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_labbasexp);
+			_frmbasics.Controls.Add(_labbasexp);
 			htControls.Add("_labbasexp",_labbasexp);
     		_labbasdew = new CEnhancedLabel(this);
     		_labbasdew.name = "_labbasdew";
@@ -1790,7 +1790,7 @@ namespace Dbasic
 			_labbasdew.Enabled = true;
 			_labbasdew.Visible = true;
 			_labbasdew.Font = new Font(_labbasdew.Font.Name, 28f, _labbasdew.Font.Style);
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_labbasdew);
+			_frmbasics.Controls.Add(_labbasdew);
 			htControls.Add("_labbasdew",_labbasdew);
     		_label60 = new CEnhancedLabel(this);
     		_label60.name = "_label60";
@@ -1804,7 +1804,7 @@ namespace Dbasic
 			_label60.Enabled = true;
 			_label60.Visible = true;
 			_label60.Font = new Font(_label60.Font.Name, 8f, _label60.Font.Style);
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_label60);
+			_frmbasics.Controls.Add(_label60);
 			htControls.Add("_label60",_label60);
     		_numfilm = new CEnhancedNumUpDown(this);
     		_numfilm.name = "_numfilm";
@@ -1817,7 +1817,7 @@ namespace Dbasic
 			_numfilm.Enabled = true;
 			_numfilm.Visible = true;
 			_numfilm.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_numfilm);
+			_frmbasics.Controls.Add(_numfilm);
 			htControls.Add("_numfilm",_numfilm);
     		_label59 = new CEnhancedLabel(this);
     		_label59.name = "_label59";
@@ -1831,7 +1831,7 @@ namespace Dbasic
 			_label59.Enabled = true;
 			_label59.Visible = true;
 			_label59.Font = new Font(_label59.Font.Name, 8f, _label59.Font.Style);
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_label59);
+			_frmbasics.Controls.Add(_label59);
 			htControls.Add("_label59",_label59);
     		_label58 = new CEnhancedLabel(this);
     		_label58.name = "_label58";
@@ -1845,7 +1845,7 @@ namespace Dbasic
 			_label58.Enabled = true;
 			_label58.Visible = true;
 			_label58.Font = new Font(_label58.Font.Name, 8f, _label58.Font.Style);
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_label58);
+			_frmbasics.Controls.Add(_label58);
 			htControls.Add("_label58",_label58);
     		_numdec = new CEnhancedNumUpDown(this);
     		_numdec.name = "_numdec";
@@ -1858,7 +1858,7 @@ namespace Dbasic
 			_numdec.Enabled = true;
 			_numdec.Visible = true;
 			_numdec.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_numdec);
+			_frmbasics.Controls.Add(_numdec);
 			htControls.Add("_numdec",_numdec);
     		_numfl = new CEnhancedNumUpDown(this);
     		_numfl.name = "_numfl";
@@ -1871,7 +1871,7 @@ namespace Dbasic
 			_numfl.Enabled = true;
 			_numfl.Visible = true;
 			_numfl.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_numfl);
+			_frmbasics.Controls.Add(_numfl);
 			htControls.Add("_numfl",_numfl);
     		_imgbuttled = new CEnhancedImageButton(this);
     		_imgbuttled.name = "_imgbuttled";
@@ -1888,7 +1888,7 @@ namespace Dbasic
 			_imgbuttled.Visible = true;
 			_imgbuttled.Font = new Font(_imgbuttled.Font.Name, 9f, _imgbuttled.Font.Style);
 			_imgbuttled.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_imgbuttled);
+			_frmbasics.Controls.Add(_imgbuttled);
 			htControls.Add("_imgbuttled",_imgbuttled);
     		_label50 = new CEnhancedLabel(this);
     		_label50.name = "_label50";
@@ -1902,7 +1902,7 @@ namespace Dbasic
 			_label50.Enabled = true;
 			_label50.Visible = true;
 			_label50.Font = new Font(_label50.Font.Name, 8f, _label50.Font.Style);
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_label50);
+			_frmbasics.Controls.Add(_label50);
 			htControls.Add("_label50",_label50);
     		_numrh = new CEnhancedNumUpDown(this);
     		_numrh.name = "_numrh";
@@ -1915,7 +1915,7 @@ namespace Dbasic
 			_numrh.Enabled = true;
 			_numrh.Visible = true;
 			_numrh.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_numrh);
+			_frmbasics.Controls.Add(_numrh);
 			htControls.Add("_numrh",_numrh);
     		_numtemp = new CEnhancedNumUpDown(this);
     		_numtemp.name = "_numtemp";
@@ -1928,7 +1928,7 @@ namespace Dbasic
 			_numtemp.Enabled = true;
 			_numtemp.Visible = true;
 			_numtemp.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_numtemp);
+			_frmbasics.Controls.Add(_numtemp);
 			htControls.Add("_numtemp",_numtemp);
     		_label49 = new CEnhancedLabel(this);
     		_label49.name = "_label49";
@@ -1942,7 +1942,7 @@ namespace Dbasic
 			_label49.Enabled = true;
 			_label49.Visible = true;
 			_label49.Font = new Font(_label49.Font.Name, 8f, _label49.Font.Style);
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_label49);
+			_frmbasics.Controls.Add(_label49);
 			htControls.Add("_label49",_label49);
     		_chkfht = new CEnhancedCheckBox(this);
     		_chkfht.name = "_chkfht";
@@ -1958,7 +1958,7 @@ namespace Dbasic
 			_chkfht.Checked = false;
 			_chkfht.Font = new Font(_chkfht.Font.Name, 9f, _chkfht.Font.Style);
 			_chkfht.AddEvents();
-			_frmbasics.Controls.Add((System.Windows.Forms.Control)_chkfht);
+			_frmbasics.Controls.Add(_chkfht);
 			htControls.Add("_chkfht",_chkfht);
     		_frmorientation = new CEnhancedForm(this);
     		_frmorientation.name = "_frmorientation";
@@ -1983,7 +1983,7 @@ namespace Dbasic
 			_imagebutton39.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton39.Font = new Font(_imagebutton39.Font.Name, 9f, _imagebutton39.Font.Style);
 			_imagebutton39.AddEvents();
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_imagebutton39);
+			_frmorientation.Controls.Add(_imagebutton39);
 			htControls.Add("_imagebutton39",_imagebutton39);
     		_labmark = new CEnhancedLabel(this);
     		_labmark.name = "_labmark";
@@ -1997,7 +1997,7 @@ namespace Dbasic
 			_labmark.Enabled = true;
 			_labmark.Visible = true;
 			_labmark.Font = new Font(_labmark.Font.Name, 9f, _labmark.Font.Style);
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_labmark);
+			_frmorientation.Controls.Add(_labmark);
 			htControls.Add("_labmark",_labmark);
     		_labimager = new CEnhancedLabel(this);
     		_labimager.name = "_labimager";
@@ -2011,7 +2011,7 @@ namespace Dbasic
 			_labimager.Enabled = true;
 			_labimager.Visible = true;
 			_labimager.Font = new Font(_labimager.Font.Name, 9f, _labimager.Font.Style);
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_labimager);
+			_frmorientation.Controls.Add(_labimager);
 			htControls.Add("_labimager",_labimager);
     		_imgbutted = new CEnhancedImageButton(this);
     		_imgbutted.name = "_imgbutted";
@@ -2028,7 +2028,7 @@ namespace Dbasic
 			_imgbutted.Visible = true;
 			_imgbutted.Font = new Font(_imgbutted.Font.Name, 9f, _imgbutted.Font.Style);
 			_imgbutted.AddEvents();
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_imgbutted);
+			_frmorientation.Controls.Add(_imgbutted);
 			htControls.Add("_imgbutted",_imgbutted);
     		_imgbuttsd = new CEnhancedImageButton(this);
     		_imgbuttsd.name = "_imgbuttsd";
@@ -2045,7 +2045,7 @@ namespace Dbasic
 			_imgbuttsd.Visible = true;
 			_imgbuttsd.Font = new Font(_imgbuttsd.Font.Name, 9f, _imgbuttsd.Font.Style);
 			_imgbuttsd.AddEvents();
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_imgbuttsd);
+			_frmorientation.Controls.Add(_imgbuttsd);
 			htControls.Add("_imgbuttsd",_imgbuttsd);
     		_imgbuttep = new CEnhancedImageButton(this);
     		_imgbuttep.name = "_imgbuttep";
@@ -2062,7 +2062,7 @@ namespace Dbasic
 			_imgbuttep.Visible = true;
 			_imgbuttep.Font = new Font(_imgbuttep.Font.Name, 9f, _imgbuttep.Font.Style);
 			_imgbuttep.AddEvents();
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_imgbuttep);
+			_frmorientation.Controls.Add(_imgbuttep);
 			htControls.Add("_imgbuttep",_imgbuttep);
     		_imgbuttcd = new CEnhancedImageButton(this);
     		_imgbuttcd.name = "_imgbuttcd";
@@ -2079,7 +2079,7 @@ namespace Dbasic
 			_imgbuttcd.Visible = true;
 			_imgbuttcd.Font = new Font(_imgbuttcd.Font.Name, 9f, _imgbuttcd.Font.Style);
 			_imgbuttcd.AddEvents();
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_imgbuttcd);
+			_frmorientation.Controls.Add(_imgbuttcd);
 			htControls.Add("_imgbuttcd",_imgbuttcd);
     		_cmbteltype = new CEnhancedCombo(this);
     		_cmbteltype.name = "_cmbteltype";
@@ -2093,7 +2093,7 @@ namespace Dbasic
 			_cmbteltype.Enabled = true;
 			_cmbteltype.Visible = true;
 			_cmbteltype.Font = new Font(_cmbteltype.Font.Name, 9f, _cmbteltype.Font.Style);
-			_frmorientation.Controls.Add((System.Windows.Forms.Control)_cmbteltype);
+			_frmorientation.Controls.Add(_cmbteltype);
 			htControls.Add("_cmbteltype",_cmbteltype);
 			_cmbteltype.AddEvents();
     		_frmccdmatch = new CEnhancedForm(this);
@@ -2119,7 +2119,7 @@ namespace Dbasic
 			_imagebutton38.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton38.Font = new Font(_imagebutton38.Font.Name, 9f, _imagebutton38.Font.Style);
 			_imagebutton38.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_imagebutton38);
+			_frmccdmatch.Controls.Add(_imagebutton38);
 			htControls.Add("_imagebutton38",_imagebutton38);
     		_txtsee = new CEnhancedTextBox(this);
     		_txtsee.name = "_txtsee";
@@ -2135,7 +2135,7 @@ namespace Dbasic
 			_txtsee.Font = new Font(_txtsee.Font.Name, 8f, _txtsee.Font.Style);
 			_txtsee.multiline = false;
 			_txtsee.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_txtsee);
+			_frmccdmatch.Controls.Add(_txtsee);
 			htControls.Add("_txtsee",_txtsee);
     		_imgbuttmatch = new CEnhancedImageButton(this);
     		_imgbuttmatch.name = "_imgbuttmatch";
@@ -2152,7 +2152,7 @@ namespace Dbasic
 			_imgbuttmatch.Visible = true;
 			_imgbuttmatch.Font = new Font(_imgbuttmatch.Font.Name, 9f, _imgbuttmatch.Font.Style);
 			_imgbuttmatch.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_imgbuttmatch);
+			_frmccdmatch.Controls.Add(_imgbuttmatch);
 			htControls.Add("_imgbuttmatch",_imgbuttmatch);
     		_btncalcpix = new CEnhancedButton(this);
     		_btncalcpix.name = "_btncalcpix";
@@ -2167,7 +2167,7 @@ namespace Dbasic
 			_btncalcpix.Visible = true;
 			_btncalcpix.Font = new Font(_btncalcpix.Font.Name, 9f, _btncalcpix.Font.Style);
 			_btncalcpix.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_btncalcpix);
+			_frmccdmatch.Controls.Add(_btncalcpix);
 			htControls.Add("_btncalcpix",_btncalcpix);
     		_btncalcfl = new CEnhancedButton(this);
     		_btncalcfl.name = "_btncalcfl";
@@ -2182,7 +2182,7 @@ namespace Dbasic
 			_btncalcfl.Visible = true;
 			_btncalcfl.Font = new Font(_btncalcfl.Font.Name, 9f, _btncalcfl.Font.Style);
 			_btncalcfl.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_btncalcfl);
+			_frmccdmatch.Controls.Add(_btncalcfl);
 			htControls.Add("_btncalcfl",_btncalcfl);
     		_txtps = new CEnhancedTextBox(this);
     		_txtps.name = "_txtps";
@@ -2198,7 +2198,7 @@ namespace Dbasic
 			_txtps.Font = new Font(_txtps.Font.Name, 8f, _txtps.Font.Style);
 			_txtps.multiline = false;
 			_txtps.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_txtps);
+			_frmccdmatch.Controls.Add(_txtps);
 			htControls.Add("_txtps",_txtps);
     		_label68 = new CEnhancedLabel(this);
     		_label68.name = "_label68";
@@ -2212,7 +2212,7 @@ namespace Dbasic
 			_label68.Enabled = true;
 			_label68.Visible = true;
 			_label68.Font = new Font(_label68.Font.Name, 9f, _label68.Font.Style);
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_label68);
+			_frmccdmatch.Controls.Add(_label68);
 			htControls.Add("_label68",_label68);
     		_numfocallength = new CEnhancedNumUpDown(this);
     		_numfocallength.name = "_numfocallength";
@@ -2225,7 +2225,7 @@ namespace Dbasic
 			_numfocallength.Enabled = true;
 			_numfocallength.Visible = true;
 			_numfocallength.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_numfocallength);
+			_frmccdmatch.Controls.Add(_numfocallength);
 			htControls.Add("_numfocallength",_numfocallength);
     		_numpixelsize = new CEnhancedNumUpDown(this);
     		_numpixelsize.name = "_numpixelsize";
@@ -2238,7 +2238,7 @@ namespace Dbasic
 			_numpixelsize.Enabled = true;
 			_numpixelsize.Visible = true;
 			_numpixelsize.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_numpixelsize);
+			_frmccdmatch.Controls.Add(_numpixelsize);
 			htControls.Add("_numpixelsize",_numpixelsize);
     		_label67 = new CEnhancedLabel(this);
     		_label67.name = "_label67";
@@ -2252,7 +2252,7 @@ namespace Dbasic
 			_label67.Enabled = true;
 			_label67.Visible = true;
 			_label67.Font = new Font(_label67.Font.Name, 9f, _label67.Font.Style);
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_label67);
+			_frmccdmatch.Controls.Add(_label67);
 			htControls.Add("_label67",_label67);
     		_label66 = new CEnhancedLabel(this);
     		_label66.name = "_label66";
@@ -2266,7 +2266,7 @@ namespace Dbasic
 			_label66.Enabled = true;
 			_label66.Visible = true;
 			_label66.Font = new Font(_label66.Font.Name, 9f, _label66.Font.Style);
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_label66);
+			_frmccdmatch.Controls.Add(_label66);
 			htControls.Add("_label66",_label66);
     		_numseeing = new CEnhancedNumUpDown(this);
     		_numseeing.name = "_numseeing";
@@ -2279,7 +2279,7 @@ namespace Dbasic
 			_numseeing.Enabled = true;
 			_numseeing.Visible = true;
 			_numseeing.AddEvents();
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_numseeing);
+			_frmccdmatch.Controls.Add(_numseeing);
 			htControls.Add("_numseeing",_numseeing);
     		_cmbccdmatch = new CEnhancedCombo(this);
     		_cmbccdmatch.name = "_cmbccdmatch";
@@ -2293,7 +2293,7 @@ namespace Dbasic
 			_cmbccdmatch.Enabled = true;
 			_cmbccdmatch.Visible = true;
 			_cmbccdmatch.Font = new Font(_cmbccdmatch.Font.Name, 9f, _cmbccdmatch.Font.Style);
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_cmbccdmatch);
+			_frmccdmatch.Controls.Add(_cmbccdmatch);
 			htControls.Add("_cmbccdmatch",_cmbccdmatch);
 			_cmbccdmatch.AddEvents();
     		_label69 = new CEnhancedLabel(this);
@@ -2308,7 +2308,7 @@ namespace Dbasic
 			_label69.Enabled = true;
 			_label69.Visible = true;
 			_label69.Font = new Font(_label69.Font.Name, 9f, _label69.Font.Style);
-			_frmccdmatch.Controls.Add((System.Windows.Forms.Control)_label69);
+			_frmccdmatch.Controls.Add(_label69);
 			htControls.Add("_label69",_label69);
     		_frmmain = new CEnhancedForm(this);
     		_frmmain.name = "_frmmain";
@@ -2333,7 +2333,7 @@ namespace Dbasic
 			_imagebutton42.MyBitmap = this.Other.GetBitmapFromResource("b4p.black.gif");
 			_imagebutton42.Font = new Font(_imagebutton42.Font.Name, 9f, _imagebutton42.Font.Style);
 			_imagebutton42.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_imagebutton42);
+			_frmmain.Controls.Add(_imagebutton42);
 			htControls.Add("_imagebutton42",_imagebutton42);
     		_timerreg = new CEnhancedTimer(this);
     		_timerreg.name = "_timerreg";
@@ -2354,7 +2354,7 @@ namespace Dbasic
 			_cmdfov.Visible = true;
 			_cmdfov.Font = new Font(_cmdfov.Font.Name, 9f, _cmdfov.Font.Style);
 			_cmdfov.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_cmdfov);
+			_frmmain.Controls.Add(_cmdfov);
 			htControls.Add("_cmdfov",_cmdfov);
     		_txtobs = new CEnhancedTextBox(this);
     		_txtobs.name = "_txtobs";
@@ -2370,7 +2370,7 @@ namespace Dbasic
 			_txtobs.Font = new Font(_txtobs.Font.Name, 9f, _txtobs.Font.Style);
 			_txtobs.multiline = false;
 			_txtobs.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_txtobs);
+			_frmmain.Controls.Add(_txtobs);
 			htControls.Add("_txtobs",_txtobs);
     		_btnccd = new CEnhancedButton(this);
     		_btnccd.name = "_btnccd";
@@ -2385,7 +2385,7 @@ namespace Dbasic
 			_btnccd.Visible = true;
 			_btnccd.Font = new Font(_btnccd.Font.Name, 9f, _btnccd.Font.Style);
 			_btnccd.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_btnccd);
+			_frmmain.Controls.Add(_btnccd);
 			htControls.Add("_btnccd",_btnccd);
     		_btncalc = new CEnhancedImageButton(this);
     		_btncalc.name = "_btncalc";
@@ -2402,7 +2402,7 @@ namespace Dbasic
 			_btncalc.Visible = true;
 			_btncalc.Font = new Font(_btncalc.Font.Name, 9f, _btncalc.Font.Style);
 			_btncalc.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_btncalc);
+			_frmmain.Controls.Add(_btncalc);
 			htControls.Add("_btncalc",_btncalc);
     		_tblccd = new CEnhancedTable(this,"_tblccd");
     		_tblccd.name = "_tblccd";
@@ -2417,7 +2417,7 @@ namespace Dbasic
 			_tblccd.Visible = false;
 			_tblccd.Font = new Font(_tblccd.Font.Name, 9f, _tblccd.Font.Style);
 			_tblccd.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_tblccd);
+			_frmmain.Controls.Add(_tblccd);
 			htControls.Add("_tblccd",_tblccd);
     		_cmdepl = new CEnhancedButton(this);
     		_cmdepl.name = "_cmdepl";
@@ -2432,7 +2432,7 @@ namespace Dbasic
 			_cmdepl.Visible = true;
 			_cmdepl.Font = new Font(_cmdepl.Font.Name, 9f, _cmdepl.Font.Style);
 			_cmdepl.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_cmdepl);
+			_frmmain.Controls.Add(_cmdepl);
 			htControls.Add("_cmdepl",_cmdepl);
     		_cmbred = new CEnhancedCombo(this);
     		_cmbred.name = "_cmbred";
@@ -2463,7 +2463,7 @@ namespace Dbasic
 			_cmbred.Items.Add("0.63");
 			_cmbred.Items.Add("0.50");
 			_cmbred.Items.Add("0.33");
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_cmbred);
+			_frmmain.Controls.Add(_cmbred);
 			htControls.Add("_cmbred",_cmbred);
 			_cmbred.AddEvents();
     		_cmbcam = new CEnhancedCombo(this);
@@ -2478,7 +2478,7 @@ namespace Dbasic
 			_cmbcam.Enabled = true;
 			_cmbcam.Visible = true;
 			_cmbcam.Font = new Font(_cmbcam.Font.Name, 9f, _cmbcam.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_cmbcam);
+			_frmmain.Controls.Add(_cmbcam);
 			htControls.Add("_cmbcam",_cmbcam);
 			_cmbcam.AddEvents();
     		_txtfov = new CEnhancedTextBox(this);
@@ -2495,7 +2495,7 @@ namespace Dbasic
 			_txtfov.Font = new Font(_txtfov.Font.Name, 9f, _txtfov.Font.Style);
 			_txtfov.multiline = false;
 			_txtfov.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_txtfov);
+			_frmmain.Controls.Add(_txtfov);
 			htControls.Add("_txtfov",_txtfov);
     		_txtoc = new CEnhancedTextBox(this);
     		_txtoc.name = "_txtoc";
@@ -2511,7 +2511,7 @@ namespace Dbasic
 			_txtoc.Font = new Font(_txtoc.Font.Name, 9f, _txtoc.Font.Style);
 			_txtoc.multiline = false;
 			_txtoc.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_txtoc);
+			_frmmain.Controls.Add(_txtoc);
 			htControls.Add("_txtoc",_txtoc);
     		_txtfl = new CEnhancedTextBox(this);
     		_txtfl.name = "_txtfl";
@@ -2527,7 +2527,7 @@ namespace Dbasic
 			_txtfl.Font = new Font(_txtfl.Font.Name, 9f, _txtfl.Font.Style);
 			_txtfl.multiline = false;
 			_txtfl.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_txtfl);
+			_frmmain.Controls.Add(_txtfl);
 			htControls.Add("_txtfl",_txtfl);
     		_txtap = new CEnhancedTextBox(this);
     		_txtap.name = "_txtap";
@@ -2543,7 +2543,7 @@ namespace Dbasic
 			_txtap.Font = new Font(_txtap.Font.Name, 9f, _txtap.Font.Style);
 			_txtap.multiline = false;
 			_txtap.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_txtap);
+			_frmmain.Controls.Add(_txtap);
 			htControls.Add("_txtap",_txtap);
     		_cmdsco = new CEnhancedButton(this);
     		_cmdsco.name = "_cmdsco";
@@ -2558,7 +2558,7 @@ namespace Dbasic
 			_cmdsco.Visible = true;
 			_cmdsco.Font = new Font(_cmdsco.Font.Name, 9f, _cmdsco.Font.Style);
 			_cmdsco.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_cmdsco);
+			_frmmain.Controls.Add(_cmdsco);
 			htControls.Add("_cmdsco",_cmdsco);
     		_txtscope = new CEnhancedTextBox(this);
     		_txtscope.name = "_txtscope";
@@ -2574,7 +2574,7 @@ namespace Dbasic
 			_txtscope.Font = new Font(_txtscope.Font.Name, 9f, _txtscope.Font.Style);
 			_txtscope.multiline = false;
 			_txtscope.AddEvents();
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_txtscope);
+			_frmmain.Controls.Add(_txtscope);
 			htControls.Add("_txtscope",_txtscope);
     		_label1 = new CEnhancedLabel(this);
     		_label1.name = "_label1";
@@ -2588,7 +2588,7 @@ namespace Dbasic
 			_label1.Enabled = true;
 			_label1.Visible = true;
 			_label1.Font = new Font(_label1.Font.Name, 8f, _label1.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_label1);
+			_frmmain.Controls.Add(_label1);
 			htControls.Add("_label1",_label1);
     		_label2 = new CEnhancedLabel(this);
     		_label2.name = "_label2";
@@ -2602,7 +2602,7 @@ namespace Dbasic
 			_label2.Enabled = true;
 			_label2.Visible = true;
 			_label2.Font = new Font(_label2.Font.Name, 8f, _label2.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_label2);
+			_frmmain.Controls.Add(_label2);
 			htControls.Add("_label2",_label2);
     		_label3 = new CEnhancedLabel(this);
     		_label3.name = "_label3";
@@ -2616,7 +2616,7 @@ namespace Dbasic
 			_label3.Enabled = true;
 			_label3.Visible = true;
 			_label3.Font = new Font(_label3.Font.Name, 8f, _label3.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_label3);
+			_frmmain.Controls.Add(_label3);
 			htControls.Add("_label3",_label3);
     		_label4 = new CEnhancedLabel(this);
     		_label4.name = "_label4";
@@ -2630,7 +2630,7 @@ namespace Dbasic
 			_label4.Enabled = true;
 			_label4.Visible = true;
 			_label4.Font = new Font(_label4.Font.Name, 8f, _label4.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_label4);
+			_frmmain.Controls.Add(_label4);
 			htControls.Add("_label4",_label4);
     		_label5 = new CEnhancedLabel(this);
     		_label5.name = "_label5";
@@ -2644,7 +2644,7 @@ namespace Dbasic
 			_label5.Enabled = true;
 			_label5.Visible = true;
 			_label5.Font = new Font(_label5.Font.Name, 8f, _label5.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_label5);
+			_frmmain.Controls.Add(_label5);
 			htControls.Add("_label5",_label5);
     		_label7 = new CEnhancedLabel(this);
     		_label7.name = "_label7";
@@ -2658,7 +2658,7 @@ namespace Dbasic
 			_label7.Enabled = true;
 			_label7.Visible = true;
 			_label7.Font = new Font(_label7.Font.Name, 8f, _label7.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_label7);
+			_frmmain.Controls.Add(_label7);
 			htControls.Add("_label7",_label7);
     		_label39 = new CEnhancedLabel(this);
     		_label39.name = "_label39";
@@ -2672,7 +2672,7 @@ namespace Dbasic
 			_label39.Enabled = true;
 			_label39.Visible = true;
 			_label39.Font = new Font(_label39.Font.Name, 8f, _label39.Font.Style);
-			_frmmain.Controls.Add((System.Windows.Forms.Control)_label39);
+			_frmmain.Controls.Add(_label39);
 			htControls.Add("_label39",_label39);
     		_mnufile = new CEnhancedMenu(this);
     		_mnufile.name = "_mnufile";
@@ -2868,7 +2868,7 @@ namespace Dbasic
 			_imgswap.Visible = false;
 			_imgswap.MyImageMode = "cCenterImage";
  			_imgswap.AddEvents();
-			_frmperf.Controls.Add((System.Windows.Forms.Control)_imgswap);
+			_frmperf.Controls.Add(_imgswap);
 			htControls.Add("_imgswap",_imgswap);
     		_txtp = new CEnhancedTextBox(this);
     		_txtp.name = "_txtp";
@@ -2884,7 +2884,7 @@ namespace Dbasic
 			_txtp.Font = new Font(_txtp.Font.Name, 9f, _txtp.Font.Style);
 			_txtp.multiline = true;
 			_txtp.AddEvents();
-			_frmperf.Controls.Add((System.Windows.Forms.Control)_txtp);
+			_frmperf.Controls.Add(_txtp);
 			htControls.Add("_txtp",_txtp);
     		_mnufov = new CEnhancedMenu(this);
     		_mnufov.name = "_mnufov";

@@ -19,7 +19,7 @@ public partial class b4p	{
 		try
 		{
 			var_lambda=("0.00055").ToString(cul);
-			var_mu=(_cmbred.Items[(int)((double)_cmbred.SelectedIndex)]).ToString();
+			var_mu=(_cmbred.Items[_cmbred.SelectedIndex]).ToString();
 			var_ap=(_txtap.Text).ToString(cul);
 			var_fl=((double.Parse(_txtfl.Text, cul)*(var_mu==""?0:double.Parse(var_mu, cul)))).ToString(cul);
 			var_oc=(_txtoc.Text).ToString(cul);
@@ -28,18 +28,18 @@ public partial class b4p	{
 			var_ob=(1D-((var_ob==""?0:double.Parse(var_ob, cul))*(new DDouble(2)))).ToString(cul);
 			var_fr=(((var_fl==""?0:double.Parse(var_fl, cul))/(var_ap==""?0:double.Parse(var_ap, cul)))).ToString(cul);
 			var_apob=(((var_ap==""?0:double.Parse(var_ap, cul))*(var_ob==""?0:double.Parse(var_ob, cul)))).ToString(cul);
-			var_linres=((double)1/((var_fr==""?0:double.Parse(var_fr, cul))*(var_lambda==""?0:double.Parse(var_lambda, cul)))).ToString(cul);
+			var_linres=(1/((var_fr==""?0:double.Parse(var_fr, cul))*(var_lambda==""?0:double.Parse(var_lambda, cul)))).ToString(cul);
 			if(var_ccdcam.ToLower(cul)=="true")
 			{
-				var_ccdx=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
-				var_ccdy=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
-				var_pixx=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
-				var_pixy=(string)_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_ccdx=_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[1].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_ccdy=_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[2].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_pixx=_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[3].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
+				var_pixy=_tblccd.GetCell(_tblccd.TableStyles[0].GridColumnStyles[4].MappingName, (int)((_cmbcam.SelectedIndex)-(1D)), true);
 				var_ccdr=(Math.Sqrt(((var_pixx==""?0:double.Parse(var_pixx, cul))*(var_pixx==""?0:double.Parse(var_pixx, cul)))+((var_pixy==""?0:double.Parse(var_pixy, cul))*(var_pixy==""?0:double.Parse(var_pixy, cul))))).ToString(cul);
 				var_fowx=((Math.Atan(((var_ccdx==""?0:double.Parse(var_ccdx, cul))/(var_fl==""?0:double.Parse(var_fl, cul)))))*((var_rad==""?0:double.Parse(var_rad, cul)))).ToString(cul);
 				var_fowy=((Math.Atan(((var_ccdy==""?0:double.Parse(var_ccdy, cul))/(var_fl==""?0:double.Parse(var_fl, cul)))))*((var_rad==""?0:double.Parse(var_rad, cul)))).ToString(cul);
 				var_res=(((206D*(var_ccdr==""?0:double.Parse(var_ccdr, cul)))/(var_fl==""?0:double.Parse(var_fl, cul)))).ToString(cul);
-				var_ccdres=(((double)1/(((double)2*(var_pixy==""?0:double.Parse(var_pixy, cul)))/1000D))).ToString(cul);
+				var_ccdres=((1/((2*(var_pixy==""?0:double.Parse(var_pixy, cul)))/1000D))).ToString(cul);
 			}
 			else
 			{
@@ -48,7 +48,7 @@ public partial class b4p	{
 			}
 			_showperformance();
 			_frmperf.show();
-			_imgswap.MyBitmap=(Other.GetBitmapFromString(new System.Drawing.Bitmap((System.Drawing.Image)_frmperf.MyBitmap))); 
+			_imgswap.MyBitmap=(Other.GetBitmapFromString(new System.Drawing.Bitmap(_frmperf.MyBitmap))); 
 			return "";
 		}
 		catch(Exception ex)
@@ -170,7 +170,7 @@ public partial class b4p	{
 		string var_text="";
 		try
 		{
-			var_mu=(_cmbred.Items[(int)((double)_cmbred.SelectedIndex)]).ToString();
+			var_mu=(_cmbred.Items[_cmbred.SelectedIndex]).ToString();
 			var_fl=(_txtfl.Text).ToString(cul);
 			var_oc=(_txtoc.Text).ToString(cul);
 			var_pw=((((var_fl==""?0:double.Parse(var_fl, cul))*(var_mu==""?0:double.Parse(var_mu, cul)))/(var_oc==""?0:double.Parse(var_oc, cul)))).ToString(cul);
@@ -193,19 +193,19 @@ public partial class b4p	{
 		string var_temperature="";
 		try
 		{
-			var_temperature=((decimal)_numtemp.Value).ToString(cul);
+			var_temperature=(_numtemp.Value).ToString(cul);
 			if(_chkfht.Checked.ToString(cul).ToLower(cul)=="true")
 			{
 				_label50.Text =("T["+((('°').ToString(cul)))+("F]")).ToString(cul); 
-				_numtemp.Minimum=((decimal)-58);
-				_numtemp.Maximum=((decimal)122);  
+				_numtemp.Minimum=(-58);
+				_numtemp.Maximum=(122);  
 				_numtemp.Value=((int)(Math.Round(((var_temperature==""?0:double.Parse(var_temperature, cul))*(1.8)+(32D)), 0))); 
 			}
 			else
 			{
 				_label50.Text =("T["+((('°').ToString(cul)))+("C]")).ToString(cul); 
-				_numtemp.Minimum=((decimal)-50);
-				_numtemp.Maximum=((decimal)50);  
+				_numtemp.Minimum=(-50);
+				_numtemp.Maximum=(50);  
 				_numtemp.Value=((int)(Math.Round((((var_temperature==""?0:double.Parse(var_temperature, cul))-(32D))/(1.8)), 0))); 
 			}
 			return "";
@@ -304,15 +304,15 @@ public partial class b4p	{
 			if(var_exists.ToLower(cul)=="true")
 			{
 				htStreams.Add("c2",new CStreamReader(Path.Combine(b4pdir,"kogaku.ini"),System.Text.Encoding.UTF8));
-				_txtscope.Text =((var_scope=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_scope)); 
-				_txtap.Text =((var_aperture=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_aperture)); 
-				_txtfl.Text =((var_focallength=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_focallength)); 
-				_txtoc.Text =((var_eyepiece=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_eyepiece)); 
-				_txtfov.Text =((var_apparentfov=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_apparentfov)); 
-				_txtobs.Text =((var_obstruction=((string)((StreamReader)htStreams["c2"]).ReadLine()))==null?("@eof@"):(var_obstruction)); 
-				_cmbcam.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul)));  
-				_cmbred.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul)));  
-				_cmbbino.SelectedIndex=((int)(double.Parse(((string)((StreamReader)htStreams["c2"]).ReadLine()), cul))); 
+				_txtscope.Text =((var_scope=((StreamReader)htStreams["c2"]).ReadLine())==null?("@eof@"):(var_scope)); 
+				_txtap.Text =((var_aperture=((StreamReader)htStreams["c2"]).ReadLine())==null?("@eof@"):(var_aperture)); 
+				_txtfl.Text =((var_focallength=((StreamReader)htStreams["c2"]).ReadLine())==null?("@eof@"):(var_focallength)); 
+				_txtoc.Text =((var_eyepiece=((StreamReader)htStreams["c2"]).ReadLine())==null?("@eof@"):(var_eyepiece)); 
+				_txtfov.Text =((var_apparentfov=((StreamReader)htStreams["c2"]).ReadLine())==null?("@eof@"):(var_apparentfov)); 
+				_txtobs.Text =((var_obstruction=((StreamReader)htStreams["c2"]).ReadLine())==null?("@eof@"):(var_obstruction)); 
+				_cmbcam.SelectedIndex=((int)(double.Parse(((StreamReader)htStreams["c2"]).ReadLine(), cul)));  
+				_cmbred.SelectedIndex=((int)(double.Parse(((StreamReader)htStreams["c2"]).ReadLine(), cul)));  
+				_cmbbino.SelectedIndex=((int)(double.Parse(((StreamReader)htStreams["c2"]).ReadLine(), cul))); 
 				if(htStreams.Contains("c2"))
 				{
 					((CStreamReader)htStreams["c2"]).Close();
@@ -564,7 +564,7 @@ public partial class b4p	{
 	{
 		try
 		{
-			_numfocallength.Value=(decimal)((int)(Math.Round(((double)_numpixelsize.Value)*((20.5))/(((var_seeing==""?0:double.Parse(var_seeing, cul)))), 0))); 
+			_numfocallength.Value=((int)(Math.Round(((double)_numpixelsize.Value)*((20.5))/(((var_seeing==""?0:double.Parse(var_seeing, cul)))), 0))); 
 			_calpixres();
 			return "";
 		}

@@ -477,7 +477,7 @@ namespace Dbasic
                     _txtp.Height = 100;
                 }
                 _txtp.Top = 170;
-                this._frmperf.drawImage( this._frmperf.graphics, Other.GetBitmapFromString(new Bitmap((Image)_imgswap.MyBitmap)), 0, 0);
+                this._frmperf.drawImage( this._frmperf.graphics, Other.GetBitmapFromString(new Bitmap(_imgswap.MyBitmap)), 0, 0);
                 _mnuperf.Enabled = bool.Parse("false".ToLower(b4p.cul));
             }            
             catch (System.Exception ex)
