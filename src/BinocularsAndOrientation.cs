@@ -32,7 +32,7 @@ namespace Dbasic
                 _frmbino.line(_frmbino.foreGraphics, 0, 35, 240, 215, System.Drawing.Color.FromArgb(4, 4, 4), true, true);
                 _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16777216), true);
                 _frmbino.circle(_frmbino.foreGraphics, 120, 114, (int)((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / 2d * 24d), System.Drawing.Color.FromArgb(-16776961), false);
-                _frmbino.drawString(_frmbino.graphics, "FOV " + trueFov + '°'.ToString(cul), 7d, 3, 25, 400, 400, System.Drawing.Color.FromArgb(-1));
+                _frmbino.drawString(_frmbino.graphics, "FOV " + trueFov + "°", 7d, 3, 25, 400, 400, System.Drawing.Color.FromArgb(-1));
                 text = ("Objective: " + objective + "mm" + "\r\n");
                 text = (text + ("Magnification: " + magnification + "x" + "\r\n"));
                 text = (text + ("Exit pupil: " + exitPupil + "mm" + "\r\n"));
@@ -41,13 +41,13 @@ namespace Dbasic
                     text = (text + ("Eye relief: " + eyeRelief + "mm" + "\r\n"));
                 }
                 text = (text + ("Relative brightness: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / (magnification == "" ? 0d : double.Parse(magnification, cul)) * new DDouble(2d)).ToString("n1", cul) + "\r\n"));
-                text = (text + ("True FOV: " + trueFov + '°'.ToString(cul) + "\r\n"));
-                text = (text + ("Apparent FOV: " + ((trueFov == "" ? 0d : double.Parse(trueFov, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString("n1", cul) + '°'.ToString(cul) + "\r\n"));
+                text = (text + ("True FOV: " + trueFov + "°\r\n"));
+                text = (text + ("Apparent FOV: " + ((trueFov == "" ? 0d : double.Parse(trueFov, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString("n1", cul) + "°\r\n"));
                 text = (text + ("Linear FOV: " + (Math.Sin((trueFov == "" ? 0d : double.Parse(trueFov, cul)) / (var_rad == "" ? 0d : double.Parse(var_rad, cul))) * 1000d).ToString("n0", cul) + "m/1000m" + "\r\n"));
                 text = (text + ("Twilight factor: " + Math.Sqrt((objective == "" ? 0d : double.Parse(objective, cul)) * (magnification == "" ? 0d : double.Parse(magnification, cul))).ToString("n1", cul) + "\r\n"));
                 text = (text + ("Limiting magnitude: " + (7.5 + 5d * Math.Log10((objective == "" ? 0d : double.Parse(objective, cul)) / 10d)).ToString("n1", cul) + "mv" + "\r\n"));
                 text = (text + ("Light gathering ability: " + ((objective == "" ? 0d : double.Parse(objective, cul)) / 7d * new DDouble(2d)).ToString("n0", cul) + "x" + "\r\n"));
-                text = (text + ("Resolving limit: " + (115.80d / (objective == "" ? 0d : double.Parse(objective, cul))).ToString("n1", cul) + '"'.ToString(cul) + "\r\n"));
+                text = (text + ("Resolving limit: " + (115.80d / (objective == "" ? 0d : double.Parse(objective, cul))).ToString("n1", cul) + "\"\r\n"));
                 if (!CompareEqual(nearFocus, "-999"))
                 {
                     text = (text + ("Near focus: " + nearFocus + "m" + "\r\n"));

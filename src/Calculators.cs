@@ -183,7 +183,7 @@ namespace Dbasic
         {
             try
             {
-                MessageBox.Show("Red: less than 5" + '°'.ToString(cul) + " above the dew point, dew is near\r\nYellow: 5 to 10" + '°'.ToString(cul) + " above the dew point\r\nGreen: more than 10" + '°'.ToString(cul) + " above the dew point", " Dew Point", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1); // msgbox function
+                MessageBox.Show("Red: less than 5° above the dew point, dew is near\r\nYellow: 5 to 10° above the dew point\r\nGreen: more than 10° above the dew point", " Dew Point", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1); // msgbox function
                 return "";
             }
             catch (Exception ex)

@@ -35,7 +35,7 @@ namespace Dbasic
                 spixres = (20.5 * (double)_numpixelsize.Value / (double)_numfocallength.Value).ToString(cul);
                 sdelta = Math.Abs((var_seeing == "" ? 0 : Double.Parse(var_seeing, cul))
             - (spixres == "" ? 0 : Double.Parse(spixres, cul))).ToString(cul);
-                _label69.Text = "Pixel resolution: " + FormatNumberValue(spixres == "" ? 0 : Double.Parse(spixres, cul), "N2") + '"'.ToString(cul);
+                _label69.Text = "Pixel resolution: " + FormatNumberValue(spixres == "" ? 0 : Double.Parse(spixres, cul), "N2") + "\"";
                 if ((sdelta == "" ? 0 : Double.Parse(sdelta, cul)) <= 0.25) {
                     _imgbuttmatch.MyBitmap = this.Other.GetBitmapFromString("images\\ledgreen.gif");
                 }
@@ -121,8 +121,8 @@ namespace Dbasic
             string si = "";
             try
             {
-                _label67.Text = "Pixel size [" + 'µ'.ToString(cul) + "m]";
-                _label66.Text = "Seeing [" + '"'.ToString(cul) + "]";
+                _label67.Text = "Pixel size [µm]";
+                _label66.Text = "Seeing [\"]";
                 _txtps.Font = new Font(_txtps.Font.Name, 9, _txtps.Font.Style);
                 _txtsee.Font = new Font(_txtsee.Font.Name, 9, _txtsee.Font.Style);
                 if (cPPC == "false") {
@@ -215,7 +215,7 @@ namespace Dbasic
             try
             {
                 _labbinodisplay.Text = Math.Round((double)_numbinofov.Value / 10 * (double)_numbinomag.Value, 1).ToString(cul);
-                _labbinounit.Text = "Apparent FOV [" + '°'.ToString(cul) + "]";
+                _labbinounit.Text = "Apparent FOV [°]";
                 return "";
             }
             catch (Exception ex)
@@ -365,9 +365,9 @@ namespace Dbasic
             , (int)(124 - (shalfheight == "" ? 0 : Double.Parse(shalfheight, cul)))
             , (int)(120 + (shalfwidth == "" ? 0 : Double.Parse(shalfwidth, cul)))
             , (int)(124 + (shalfheight == "" ? 0 : Double.Parse(shalfheight, cul))), Color.FromArgb(-65536), true, false);
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "FOV = " + var_fov + '°'.ToString(cul), 7, 6, 24, 400, 400, Color.FromArgb(-1));
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "CCD FOV: " + FormatNumberValue(sfovx == "" ? 0 : Double.Parse(sfovx, cul), "N2") + " x " + FormatNumberValue(sfovy == "" ? 0 : Double.Parse(sfovy, cul), "N2") + '°'.ToString(cul) + " (" + FormatNumberValue(sfovacross == "" ? 0 : Double.Parse(sfovacross, cul), "N1") + '°'.ToString(cul) + " across)", 7, 6, 34, 400, 400, Color.FromArgb(-1));
-                _frmccdobjective.drawString(_frmccdobjective.graphics, "Resolution: " + FormatNumberValue(sresx == "" ? 0 : Double.Parse(sresx, cul), "N1") + " x " + FormatNumberValue(sresy == "" ? 0 : Double.Parse(sresy, cul), "N1") + '"'.ToString(cul) + "/pixel", 7, 6, 44, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "FOV = " + var_fov + "°", 7, 6, 24, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "CCD FOV: " + FormatNumberValue(sfovx == "" ? 0 : Double.Parse(sfovx, cul), "N2") + " x " + FormatNumberValue(sfovy == "" ? 0 : Double.Parse(sfovy, cul), "N2") + "° (" + FormatNumberValue(sfovacross == "" ? 0 : Double.Parse(sfovacross, cul), "N1") + "° across)", 7, 6, 34, 400, 400, Color.FromArgb(-1));
+                _frmccdobjective.drawString(_frmccdobjective.graphics, "Resolution: " + FormatNumberValue(sresx == "" ? 0 : Double.Parse(sresx, cul), "N1") + " x " + FormatNumberValue(sresy == "" ? 0 : Double.Parse(sresy, cul), "N1") + "\"/pixel", 7, 6, 44, 400, 400, Color.FromArgb(-1));
                 _frmccdobjective.drawString(_frmccdobjective.graphics, "Unguided exposure: " + FormatNumberValue(1000 * (var_ccdx == "" ? 0 : Double.Parse(var_ccdx, cul)) / 36 / (sfl == "" ? 0 : Double.Parse(sfl, cul)), "N1") + " s x cos(decl) max.", 7, 6, 215, 400, 400, Color.FromArgb(-1));
                 return "";
             }
@@ -432,8 +432,7 @@ namespace Dbasic
             try
             {
                 stemperature = _numtemp.Value.ToString(cul);
-                bool isFahrenheit = _chkfht.Checked;
-                if (isFahrenheit.ToString(cul).ToLower(cul) == "true") { // if in fahrenheit then do a conversion
+                if (_chkfht.Checked) { // if in fahrenheit then do a conversion
                     stemperature = ((double.Parse(stemperature, cul) - 32) / 1.8).ToString(cul); // fahrenheit to celsius
                 }
                 srelhum = _numrh.Value.ToString(cul);
@@ -442,8 +441,7 @@ namespace Dbasic
                 vapourpressure = (double.Parse(vapourpressure, cul) * double.Parse(srelhum, cul)  / 100).ToString(cul);
                 dewpoint = ((0.66077 - Math.Log10(double.Parse(vapourpressure, cul))) * 237.3 / (Math.Log10(double.Parse(vapourpressure, cul)) - 8.16077)).ToString(cul);
 
-                bool showFahrenheit = _chkfht.Checked;
-                if (showFahrenheit.ToString(cul).ToLower(cul) == "true") {
+                if (_chkfht.Checked) {
                     sdewpoint = (double.Parse(dewpoint, cul) * 1.8 + 32).ToString(cul); // and display in fahrenheit
                     _labbasdew.Text = FormatNumberValue(sdewpoint == "" ? 0 : Double.Parse(sdewpoint, cul), "N1");
                 }

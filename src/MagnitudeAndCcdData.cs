@@ -105,7 +105,7 @@ try
     var_pixels = ((var_horl == "" ? 0d : double.Parse(var_horl, cul)) * (var_verl == "" ? 0d : double.Parse(var_verl, cul))).ToString(cul);
     if ((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) >= 1000000) {var_text = "Sensor class: " + FormatNumberValue((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) / 1000000, "N1") + " Megapixel\r\n"; }
     if ((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) < 1000000) {var_text = "Sensor class: " + FormatNumberValue((var_pixels == "" ? 0d : double.Parse(var_pixels, cul)) / 1000, "N0") + " Kilopixel\r\n"; }
-    var_text += "Pixel area: " + var_horl + " x " + var_verl + " pixels\r\n"; var_text += "Light area: " + var_ccdx + " x " + var_ccdy + "mm\r\n"; var_text += "Pixel size: " + var_pixx + " x " + var_pixy +'µ'.ToString(cul)+"m\r\n"; var_text += "Line resolution: " + FormatNumberValue(var_lineres == "" ? 0d : double.Parse(var_lineres, cul), "N0") + "l/mm\r\n";
+    var_text += "Pixel area: " + var_horl + " x " + var_verl + " pixels\r\n"; var_text += "Light area: " + var_ccdx + " x " + var_ccdy + "mm\r\n"; var_text += "Pixel size: " + var_pixx + " x " + var_pixy +"µm\r\n"; var_text += "Line resolution: " + FormatNumberValue(var_lineres == "" ? 0d : double.Parse(var_lineres, cul), "N0") + "l/mm\r\n";
     _labccd.Text = var_text;
     var_cx = "120"; var_cy = "185"; var_sx = (640d / 288d).ToString(cul); var_sy = (390d / 180d).ToString(cul); _frmccdfacts.line(_frmccdfacts.graphics, (int)((var_cx == "" ? 0d : double.Parse(var_cx, cul)) - (var_ccdx == "" ? 0d : double.Parse(var_ccdx, cul)) * (var_sx == "" ? 0d : double.Parse(var_sx, cul))), (int)((var_cy == "" ? 0d : double.Parse(var_cy, cul)) - (var_ccdy == "" ? 0d : double.Parse(var_ccdy, cul)) * (var_sy == "" ? 0d : double.Parse(var_sy, cul))), (int)((var_cx == "" ? 0d : double.Parse(var_cx, cul)) + (var_ccdx == "" ? 0d : double.Parse(var_ccdx, cul)) * (var_sx == "" ? 0d : double.Parse(var_sx, cul))), (int)((var_cy == "" ? 0d : double.Parse(var_cy, cul)) + (var_ccdy == "" ? 0d : double.Parse(var_ccdy, cul)) * (var_sy == "" ? 0d : double.Parse(var_sy, cul))), System.Drawing.Color.FromArgb(255,255,0), true, false);
     _frmccdfacts.show();
@@ -121,7 +121,7 @@ try
  string _frmbasics_show()
  {try
    {
-    _label50.Text = "T["+'°'.ToString(cul)+"C]"; _numtemp.Minimum = -50; _numrh.Minimum = 1; _numfl.Minimum = 3; _numfilm.Minimum = 3; var_celsius = "true";
+    _label50.Text = "T[°C]"; _numtemp.Minimum = -50; _numrh.Minimum = 1; _numfl.Minimum = 3; _numfilm.Minimum = 3; var_celsius = "true";
     _computedewpoint(); _calcmaxexposure();
     return "";
    }
@@ -275,9 +275,9 @@ try
       var_lenstext = ""; if ((var_mu == "" ? 0d : double.Parse(var_mu, cul)) < 1){var_lenstext = " with reducer " + FormatNumberValue(var_mu == "" ? 0d : double.Parse(var_mu, cul), "N2") + "x"; }
       if ((var_mu == "" ? 0d : double.Parse(var_mu, cul)) > 1){var_lenstext = " with barlow " + FormatNumberValue(var_mu == "" ? 0d : double.Parse(var_mu, cul), "N2") + "x"; }
       if (CompareEqual(var_mu, "1")){var_lenstext = "";}
-      _frmperf.drawString(_frmperf.graphics, "FOV " + FormatNumberValue(var_fow == "" ? 0d : double.Parse(var_fow, cul), "N2") + '°'.ToString(cul) + " " + FormatNumberValue(var_oc == "" ? 0d : double.Parse(var_oc, cul), "N0") + "mm " + FormatNumberValue(var_pw == "" ? 0d : double.Parse(var_pw, cul), "N0") + "x" + var_lenstext, 7, 3, 2, 400, 400, System.Drawing.Color.FromArgb(255,255,255));
+      _frmperf.drawString(_frmperf.graphics, "FOV " + FormatNumberValue(var_fow == "" ? 0d : double.Parse(var_fow, cul), "N2") + "° " + FormatNumberValue(var_oc == "" ? 0d : double.Parse(var_oc, cul), "N0") + "mm " + FormatNumberValue(var_pw == "" ? 0d : double.Parse(var_pw, cul), "N0") + "x" + var_lenstext, 7, 3, 2, 400, 400, System.Drawing.Color.FromArgb(255,255,255));
      }
-    _mnuperf.Enabled = bool.Parse("true".ToLower(cul));
+    _mnuperf.Enabled = true;
     return "";
    }
  catch (Exception ex)
@@ -292,8 +292,8 @@ try
 try
    {
     _labmark.Left = _imgbuttcd.Left;
-    _imgbutted.Visible = bool.Parse("true".ToLower(cul)); _imgbuttsd.Visible = bool.Parse("true".ToLower(cul));
-    if ((var_index == "" ? 0d : double.Parse(var_index, cul)) > 1){_imgbutted.Visible = bool.Parse("false".ToLower(cul)); _imgbuttsd.Visible = bool.Parse("false".ToLower(cul)); var_imager = "0"; }
+    _imgbutted.Visible = true; _imgbuttsd.Visible = true;
+    if ((var_index == "" ? 0d : double.Parse(var_index, cul)) > 1){_imgbutted.Visible = false; _imgbuttsd.Visible = false; var_imager = "0"; }
     _placeorientationimage(var_imager);
     return "";
    }
@@ -321,7 +321,7 @@ try
  string _cmdtransitstop_click()
  {try
    {
-    _timertransit.Enabled = bool.Parse("false".ToLower(cul)); _numtransit.Enabled = bool.Parse("true".ToLower(cul));
+    _timertransit.Enabled = false; _numtransit.Enabled = true;
     return "";
    }
  catch (Exception ex)
@@ -413,7 +413,7 @@ try
     _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/j"+var_aperture+"mm.jpg"), 8, 25, 113, 130);
     _frmaperture.drawImage(_frmaperture.graphics, this.Other.GetBitmapFromString("aperture/s"+var_aperture+"mm.gif"), 128, 20, 233, 125);
     var_report = "\r\n THEORETICAL PERFORMANCE:\r\n";
-   var_report += " Maximum magnification: " + FormatNumberValue((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 0.63, "N0") + "x\r\n";    var_report += " Light gathering area: " + FormatNumberValue((var_pi == "" ? 0d : double.Parse(var_pi, cul)) * ((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 2 * new DDouble(2d)) / 100, "N0") + " cm" + '²'.ToString(cul)+"\r\n";    var_report += " Light gathering power: " + FormatNumberValue((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 7 * ((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 7), "N0") + "x\r\n";    var_report += " Limiting magnitude: " + FormatNumberValue(7.5 + 5 * System.Math.Log10((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 10), "N1") + " mv\r\n";    var_report += " Resolution power: " + FormatNumberValue(115.82400500000001 / (var_aperture == "" ? 0d : double.Parse(var_aperture, cul)), "N2") + '"'.ToString(cul)+"\r\n";
+   var_report += " Maximum magnification: " + FormatNumberValue((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 0.63, "N0") + "x\r\n";    var_report += " Light gathering area: " + FormatNumberValue((var_pi == "" ? 0d : double.Parse(var_pi, cul)) * ((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 2 * new DDouble(2d)) / 100, "N0") + " cm²\r\n";    var_report += " Light gathering power: " + FormatNumberValue((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 7 * ((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 7), "N0") + "x\r\n";    var_report += " Limiting magnitude: " + FormatNumberValue(7.5 + 5 * System.Math.Log10((var_aperture == "" ? 0d : double.Parse(var_aperture, cul)) / 10), "N1") + " mv\r\n";    var_report += " Resolution power: " + FormatNumberValue(115.82400500000001 / (var_aperture == "" ? 0d : double.Parse(var_aperture, cul)), "N2") + "\"\r\n";
     _labap.Text = var_report; var_report = "";
     return "";
    }

@@ -18,12 +18,12 @@ public partial class b4p	{
 	{
 		try
 		{
-			var_lambda=("0.00055").ToString(cul);
+			var_lambda="0.00055";
 			var_mu=(_cmbred.Items[_cmbred.SelectedIndex]).ToString();
-			var_ap=(_txtap.Text).ToString(cul);
+			var_ap=_txtap.Text;
 			var_fl=((double.Parse(_txtfl.Text, cul)*(var_mu==""?0:double.Parse(var_mu, cul)))).ToString(cul);
-			var_oc=(_txtoc.Text).ToString(cul);
-			var_fo=(_txtfov.Text).ToString(cul);
+			var_oc=_txtoc.Text;
+			var_fo=_txtfov.Text;
 			var_ob=((double.Parse(_txtobs.Text, cul)*(0.01))).ToString(cul);
 			var_ob=(1D-((var_ob==""?0:double.Parse(var_ob, cul))*(new DDouble(2)))).ToString(cul);
 			var_fr=(((var_fl==""?0:double.Parse(var_fl, cul))/(var_ap==""?0:double.Parse(var_ap, cul)))).ToString(cul);
@@ -91,7 +91,7 @@ public partial class b4p	{
 					_frmmain.drawImage(_frmmain.graphics,Other.GetBitmapFromString("images\\none.gif"),5,180);
 				}
 			}
-			var_changes=("true").ToString(cul);
+			var_changes="true";
 			return "";
 		}
 		catch(Exception ex)
@@ -130,7 +130,7 @@ public partial class b4p	{
 			((StreamWriter)htStreams["c1"]).WriteLine(_cmbcam.SelectedIndex.ToString(cul));
 			((StreamWriter)htStreams["c1"]).WriteLine(_cmbred.SelectedIndex.ToString(cul));
 			((StreamWriter)htStreams["c1"]).WriteLine(_cmbbino.SelectedIndex.ToString(cul));
-			var_spare=("1").ToString(cul);
+			var_spare="1";
 			for(double spare=((double.Parse(var_spare==""?"0":var_spare, cul))), lastSpare=((double)20);spare<=lastSpare;spare+=(1D))
 			{
 				((StreamWriter)htStreams["c1"]).WriteLine("0");
@@ -171,14 +171,14 @@ public partial class b4p	{
 		try
 		{
 			var_mu=(_cmbred.Items[_cmbred.SelectedIndex]).ToString();
-			var_fl=(_txtfl.Text).ToString(cul);
-			var_oc=(_txtoc.Text).ToString(cul);
+			var_fl=_txtfl.Text;
+			var_oc=_txtoc.Text;
 			var_pw=((((var_fl==""?0:double.Parse(var_fl, cul))*(var_mu==""?0:double.Parse(var_mu, cul)))/(var_oc==""?0:double.Parse(var_oc, cul)))).ToString(cul);
 			var_text=("Selected Scope && Eyepiece:"+"\r\n");
 			var_text=(var_text+("Scope focal length: ")+FormatNumberValue((var_fl==""?0:double.Parse(var_fl, cul)), "N0")+"mm (")+(var_mu)+("x)"+"\r\n");
 			var_text=(var_text+("Eyepiece focal length: ")+FormatNumberValue((var_oc==""?0:double.Parse(var_oc, cul)), "N0")+"mm"+"\r\n");
 			var_text=(var_text+("Magnification: ")+FormatNumberValue((var_pw==""?0:double.Parse(var_pw, cul)), "N0")+"x"+"\r\n");
-			_labtr.Text =(var_text).ToString(cul); 
+			_labtr.Text =var_text; 
 			return "";
 		}
 		catch(Exception ex)
@@ -194,16 +194,16 @@ public partial class b4p	{
 		try
 		{
 			var_temperature=(_numtemp.Value).ToString(cul);
-			if(_chkfht.Checked.ToString(cul).ToLower(cul)=="true")
+			if(_chkfht.Checked)
 			{
-				_label50.Text =("T["+((('°').ToString(cul)))+("F]")).ToString(cul); 
+				_label50.Text ="T[°F]"; 
 				_numtemp.Minimum=(-58);
 				_numtemp.Maximum=(122);  
 				_numtemp.Value=((int)(Math.Round(((var_temperature==""?0:double.Parse(var_temperature, cul))*(1.8)+(32D)), 0))); 
 			}
 			else
 			{
-				_label50.Text =("T["+((('°').ToString(cul)))+("C]")).ToString(cul); 
+				_label50.Text ="T[°C]"; 
 				_numtemp.Minimum=(-50);
 				_numtemp.Maximum=(50);  
 				_numtemp.Value=((int)(Math.Round((((var_temperature==""?0:double.Parse(var_temperature, cul))-(32D))/(1.8)), 0))); 
@@ -297,11 +297,9 @@ public partial class b4p	{
 	private string _loadinifile	()
 	{
 		string var_eyepiece="";string var_apparentfov="";string var_aperture="";string var_focallength="";string var_scope="";string var_obstruction="";
-		string var_exists="";
 		try
 		{
-			var_exists=(File.Exists(Path.Combine(b4pdir,"kogaku.ini"))).ToString(cul);
-			if(var_exists.ToLower(cul)=="true")
+			if(File.Exists(Path.Combine(b4pdir,"kogaku.ini")))
 			{
 				htStreams.Add("c2",new CStreamReader(Path.Combine(b4pdir,"kogaku.ini"),System.Text.Encoding.UTF8));
 				_txtscope.Text =((var_scope=((StreamReader)htStreams["c2"]).ReadLine())==null?("@eof@"):(var_scope)); 
@@ -323,12 +321,12 @@ public partial class b4p	{
 			}
 			else
 			{
-				_txtscope.Text =("My Scope").ToString(cul);
-				_txtap.Text=("125").ToString(cul);
-				_txtfl.Text=("1250").ToString(cul); 
-				_txtoc.Text =("14").ToString(cul);
-				_txtfov.Text=("65").ToString(cul); 
-				_txtobs.Text=("0").ToString(cul); 
+				_txtscope.Text ="My Scope";
+				_txtap.Text="125";
+				_txtfl.Text="1250"; 
+				_txtoc.Text ="14";
+				_txtfov.Text="65"; 
+				_txtobs.Text="0"; 
 				_cmbcam.SelectedIndex=(0); 
 				_cmbred.SelectedIndex=(7); 
 				_cmbbino.SelectedIndex=(0); 
@@ -347,9 +345,9 @@ public partial class b4p	{
 		try
 		{
 			var_cosstar=(Math.Cos(((double)_numtransit.Value)/((var_rad==""?0:double.Parse(var_rad, cul))))).ToString(cul);
-			var_elapse=("0").ToString(cul);
-			_numtransit.Enabled=bool.Parse("false".ToLower(cul)); 
-			_timertransit.Enabled=bool.Parse("true".ToLower(cul)); 
+			var_elapse="0";
+			_numtransit.Enabled=false; 
+			_timertransit.Enabled=true; 
 			return "";
 		}
 		catch(Exception ex)
@@ -397,8 +395,8 @@ public partial class b4p	{
 		{
 			if(_panbino.Left.ToString(cul)==(((double)-240)).ToString(cul))
 			{
-				var_target=("0").ToString(cul);
-				var_step=("5").ToString(cul);
+				var_target="0";
+				var_step="5";
 			}
 			else
 			{
@@ -468,7 +466,7 @@ public partial class b4p	{
 		try
 		{
 			_labbinodisplay.Text =(Math.Round(((double)_numbinolens.Value)/((double)_numbinomag.Value),1)).ToString(cul); 
-			_labbinounit.Text =("Exit Pupil ["+('m'.ToString(cul))+(('m').ToString(cul))+("]")).ToString(cul); 
+			_labbinounit.Text ="Exit Pupil [mm]"; 
 			return "";
 		}
 		catch(Exception ex)
@@ -519,7 +517,7 @@ public partial class b4p	{
 	{
 		try
 		{
-			_timertransit.Enabled=bool.Parse("false".ToLower(cul)); 
+			_timertransit.Enabled=false; 
 			return "";
 		}
 		catch(Exception ex)
@@ -608,7 +606,7 @@ public partial class b4p	{
 		try
 		{
 			_labbinodisplay.Text =(Math.Round(((115.8)/((double)_numbinolens.Value)),1)).ToString(cul); 
-			_labbinounit.Text =("Angular Resolution ["+(('"').ToString(cul))+("]")).ToString(cul); 
+			_labbinounit.Text ="Angular Resolution [\"]"; 
 			return "";
 		}
 		catch(Exception ex)

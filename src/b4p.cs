@@ -478,7 +478,7 @@ namespace Dbasic
                 }
                 _txtp.Top = 170;
                 this._frmperf.drawImage( this._frmperf.graphics, Other.GetBitmapFromString(new Bitmap(_imgswap.MyBitmap)), 0, 0);
-                _mnuperf.Enabled = bool.Parse("false".ToLower(b4p.cul));
+                _mnuperf.Enabled = false;
             }            
             catch (System.Exception ex)
             {
