@@ -11,8 +11,8 @@ namespace Dbasic
 
     // the three shapes of a sub in htSubs
     public delegate string del0();
-    public delegate string del1(string var_a);
-    public delegate string del2(string var_a, string var_b);
+    public delegate string del1(string var_argument);
+    public delegate string del2(string var_index, string var_value);
 
     // Basic's power operator: a * new DDouble(b) is a raised to b
     public struct DDouble
