@@ -250,9 +250,9 @@ public partial class b4p	{
 	{
 		try
 		{
-			_numbinomag.Minimum=((decimal)5);
+			_numbinomag.Minimum=(5);
 			  
-			_numbinolens.Minimum=((decimal)40);
+			_numbinolens.Minimum=(40);
 			   
 			_panbino.Left=(-240);
 			  
