@@ -146,6 +146,9 @@ public partial class b4p	{
 		}
 		catch(Exception ex)
 		{
+			CStreamWriter writer=(CStreamWriter)htStreams["c1"];
+			htStreams.Remove("c1");
+			if(writer!=null) writer.Close();
 			ShowError(ex, "_saveinifile");
 			return "";
 		}
@@ -335,6 +338,11 @@ public partial class b4p	{
 		}
 		catch(Exception ex)
 		{
+			if(htStreams.Contains("c2"))
+			{
+				((CStreamReader)htStreams["c2"]).Close();
+				htStreams.Remove("c2");
+			}
 			ShowError(ex, "_loadinifile");
 			return "";
 		}

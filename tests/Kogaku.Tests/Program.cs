@@ -15,13 +15,19 @@ public sealed class Program : IDisposable
     private readonly Thread thread;
     private readonly Form main;
 
-    public Program(bool keepSettings = false)
+    // startError: the title of an error that the start shows, answered Yes (continue)
+    public Program(bool keepSettings = false, string startError = null)
     {
         if (!keepSettings) File.Delete(Path.Combine(Folder, "kogaku.ini"));
         thread = new Thread(() => new Dbasic.b4p(new string[0]));
         thread.SetApartmentState(ApartmentState.STA);
         thread.IsBackground = true;
         thread.Start();
+        if (startError != null)
+        {
+            Form error = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == startError && f.Visible && f.IsHandleCreated));
+            error.Invoke((Action)(() => error.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick()));
+        }
         main = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "_frmmain" && f.Visible && f.IsHandleCreated));
     }
 

@@ -33,4 +33,19 @@ public class StartTests
             Assert.Equal("200", kogaku.Text("_frmmain", "_txtap"));
         }
     }
+
+    [Fact]
+    public void ASettingsFileThatCannotBeReadIsReportedAndStillSavedAtExit()
+    {
+        string ini = Path.Combine(Program.Folder, "kogaku.ini");
+        File.WriteAllLines(ini, new[] { "My Scope", "125", "1250", "14", "65", "0", "Eyepiece" });
+        using (Program kogaku = new Program(keepSettings: true, startError: "Basic4ppc"))
+        {
+            Assert.Equal("125", kogaku.Text("_frmmain", "_txtap"));
+            kogaku.SetText("_frmmain", "_txtap", "200");
+            kogaku.Choose("_frmmain", "_cmbred", 3);
+        }
+        Assert.Equal("200", File.ReadAllLines(ini)[1]);
+        Assert.Equal("3", File.ReadAllLines(ini)[7]);
+    }
 }
